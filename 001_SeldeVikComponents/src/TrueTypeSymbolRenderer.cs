@@ -1,0 +1,168 @@
+using System;
+using System.Drawing;
+using System.Drawing.Text;
+using System.Drawing.Drawing2D;
+using System.Text;
+
+namespace SeldeVik.Components
+{
+	/// <summary>
+	/// Renders one or more TrueType glyphs, each with its own font and colour, layered at the same
+	/// origin.
+	/// </summary>
+	public class TrueTypeSymbolRenderer : SymbolRenderer
+	{
+		/// <summary>
+		/// Constructor for TrueTypeSymbolRenderer
+		/// </summary>
+		/// <param name="symbol"></param>
+		public TrueTypeSymbolRenderer ( PointSymbolParserApi.SymbolDefinition symbol ) : base ( symbol )
+		{
+		}
+
+		/// <summary>
+		/// Render the instance of the TrueTypeSymbolDefinition as a bitmap picture.
+		/// </summary>
+		/// <param name="imageSize"></param>
+		/// <returns></returns>
+		public override Image RenderImage( int imageSize )
+		{
+			// On any ArgumentException or missing font, the whole preview is replaced with red
+			// error text.
+			Bitmap image = new Bitmap ( imageSize, imageSize);
+
+			// Set up the rectangle that will bound the images
+			RectangleF imageBoundaries;
+			imageBoundaries = new RectangleF ( 0, 0, imageSize, imageSize );
+			StringFormat stringFormat = new StringFormat();
+			stringFormat.Alignment = StringAlignment.Near;
+			stringFormat.FormatFlags = StringFormatFlags.NoFontFallback | StringFormatFlags.NoWrap;
+
+			try
+			{
+				// Dangerous stuff ahead. Get on the graphics object you just created. This is pretty messy I think, but they did
+				// give us one way or another or doing this.
+				Graphics g = Graphics.FromImage(image);
+
+				// First clear the image
+				g.FillRectangle ( new SolidBrush (Color.LightGray), 0, 0, imageSize, imageSize );
+
+				// Set up some quality rendering options for our graphics object
+				g.SmoothingMode = SmoothingMode.HighQuality;
+				g.TextRenderingHint = TextRenderingHint.AntiAlias;
+
+				// must convert logical dpi to physical dpi
+				float fontSize =  imageSize / (float) g.DpiY * (float) 72.0;
+
+				// Loop through the glyphs to determine the overall scaling of our images
+				string[] glyphImages = new string[m_symbol.glyphs.Length];
+				Font[] fonts = new Font[m_symbol.glyphs.Length];
+				Color[] colors = new Color[m_symbol.glyphs.Length];
+				float scaleFactor = 1.0f;
+				float overallFontDescent = 0.0f;
+				int j = 0;
+				foreach ( PointSymbolParserApi.GlyphType g1 in m_symbol.glyphs )
+				{
+					// A glyph with no font of its own inherits the symbol's font.
+					String fontName = g1.trueTypeFilename;
+					if ( fontName == null )
+					{
+						fontName = m_symbol.trueTypeFilename;
+					}
+					fonts[j] = new Font(fontName, fontSize );
+					
+					// GDI+ substitutes another font when the requested one is missing, and a name
+					// mismatch is how that substitution is detected.
+					if ( !fonts[j].Name.Equals( fontName, StringComparison.CurrentCultureIgnoreCase ) )
+					{
+						throw new SymbolFontNotFoundException ( Resources.SymbolPicker_FontNotFound );
+					}
+
+
+					// The largest descent ratio across all glyphs sets a shared baseline offset
+					// for every glyph.
+					float thisFontDescent = fonts[j].FontFamily.GetCellDescent(fonts[j].Style) / fonts[j].FontFamily.GetEmHeight(fonts[j].Style);
+					if ( thisFontDescent > overallFontDescent )
+					{
+						overallFontDescent = thisFontDescent;
+					}
+
+					byte[] character = new byte[1];
+					character[0] = g1.character;
+
+					// The character byte is decoded as Latin-1, which maps each byte to the code
+					// point with the same value.
+					glyphImages[j] = Encoding.GetEncoding("iso-8859-1").GetString(character);
+
+					// Set up the colors
+					if ( g1.color.colormodel == PointSymbolParserApi.ColorModelType.RGB )
+					{
+						colors[j] = Color.FromArgb((int) g1.color.color.rgbcolor.r, (int) g1.color.color.rgbcolor.g, (int) g1.color.color.rgbcolor.b);
+					}
+					else if ( g1.color.colormodel == PointSymbolParserApi.ColorModelType.CMYK )
+					{
+						int newr = (int) (Math.Round((1 - g1.color.color.cmykcolor.k) * (g1.color.color.cmykcolor.c + 1)) * 255);
+						int newg = (int) (Math.Round((1 - g1.color.color.cmykcolor.k) * (g1.color.color.cmykcolor.m + 1)) * 255);
+						int newb = (int) (Math.Round((1 - g1.color.color.cmykcolor.k) * (g1.color.color.cmykcolor.y + 1)) * 255);
+
+						colors[j] = Color.FromArgb ( newr, newg, newb );
+					}
+					else
+					{
+						throw new ArgumentException ( Resources.UnsupportedColorModel );
+					}
+
+					g.PageUnit = GraphicsUnit.Pixel;
+					SizeF glyphImageSize = g.MeasureString ( glyphImages[j], fonts[j], imageBoundaries.Location, stringFormat ) ;
+					// Only glyphs wider than the image shrink the scale, and the narrowest
+					// resulting fit wins. A glyph 108 pixels wide in a 72-pixel image gives a
+					// factor of 0.667.
+					if ( glyphImageSize.Width > imageSize )
+					{
+						float glyphScalingFactor = (imageSize / glyphImageSize.Width);
+						if ( glyphScalingFactor < scaleFactor )
+						{
+							scaleFactor = glyphScalingFactor;
+						}
+					}
+
+					j++;
+				}
+
+				for (j = 0 ; j < m_symbol.glyphs.Length ; j++ )
+				{
+					Font font;
+
+					if ( scaleFactor < 1 )
+					{
+						font = new Font ( fonts[j].FontFamily, fontSize * scaleFactor );
+					}
+					else
+					{
+						font = fonts[j];
+					}
+
+					// Each glyph is shifted down by the descent fraction of the image size. A
+					// descent of 0.2 in a 72-pixel image gives 15 pixels.
+					int glyphBottom = (int) Math.Ceiling(imageSize * overallFontDescent);
+
+					Point point = new Point ( 0, glyphBottom );
+
+					g.DrawString(glyphImages[j], font, new SolidBrush(colors[j]), point, stringFormat);
+				}
+
+			}
+			catch ( ArgumentException )
+			{
+				SymbolRenderer.DrawText ( Resources.CouldNotRenderGlyph, image, Color.Red, imageSize, imageSize );
+			}
+			catch ( SymbolFontNotFoundException )
+			{
+				SymbolRenderer.DrawText ( Resources.CouldNotRenderGlyph, image, Color.Red, imageSize, imageSize );
+			}
+
+
+			return image;
+		}
+	}
+}
