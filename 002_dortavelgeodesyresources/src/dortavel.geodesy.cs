@@ -18,7 +18,7 @@ namespace dortavel.geodesy.resources
 			}
 		}
 		
-		public static object getEmbeddedResource(string resName) {
+		public static System.IO.Stream getEmbeddedResource(string resName) {
 			System.Reflection.Assembly thisExe = Assembly;
 			// Manifest names carry the assembly name as prefix, e.g. "data.txt" becomes
 			// "<AssemblyName>.data.txt".
