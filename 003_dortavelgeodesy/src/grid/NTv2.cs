@@ -412,10 +412,10 @@ namespace dortavel.geodesy.grid
         private void GridPos(double lon, double lat, int subGrid, ref int grid_col, ref int grid_line)
         {
             // Column and line of the node at the south-east corner of the cell holding the point;
-            // a point exactly on the west or north edge yields the last node, and BiLinear then
-            // reads one step past it.
-            grid_col = Convert.ToInt32(Math.Floor(Math.Abs((sub_grids[subGrid].e_long - lon) / sub_grids[subGrid].long_inc)));
-            grid_line = Convert.ToInt32(Math.Floor((lat - sub_grids[subGrid].s_lat) / sub_grids[subGrid].lat_inc));
+            // a point exactly on the west or north edge is kept in the last cell, so that BiLinear
+            // does not read one step past the last node.
+            grid_col = Math.Min(Convert.ToInt32(Math.Floor(Math.Abs((sub_grids[subGrid].e_long - lon) / sub_grids[subGrid].long_inc))), sub_grids[subGrid].c_count - 2);
+            grid_line = Math.Min(Convert.ToInt32(Math.Floor((lat - sub_grids[subGrid].s_lat) / sub_grids[subGrid].lat_inc)), sub_grids[subGrid].l_count - 2);
         }
 
         /// <summary>
@@ -443,7 +443,9 @@ namespace dortavel.geodesy.grid
                     }
                 }
                 // 206264.806... is the number of arc seconds in one radian; the minus sign
-                // switches longitude to the file's positive-west convention.
+                // switches longitude to the file's positive-west convention. The input is kept to
+                // hand back unchanged for a point outside every sub-grid.
+                double lon_in = longitude, lat_in = latitude;
                 longitude = longitude * -206264.80624709636;
                 latitude = latitude * 206264.80624709636;
                 subgrid = CheckBorder(longitude, latitude);
@@ -459,6 +461,8 @@ namespace dortavel.geodesy.grid
                     latitude = latitude * (1.0 / 206264.80624709637);
                     return 0;
                 }
+                longitude = lon_in;
+                latitude = lat_in;
                 return -2;
             }
         }
