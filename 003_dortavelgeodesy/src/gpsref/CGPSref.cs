@@ -155,6 +155,17 @@ namespace dortavel.geodesy.gpsref
 				if (transformation <= 0 && !IsLV95(east, north))
 					throw new System.ArgumentOutOfRangeException("Input coordinates are not LV95");
 
+				// The DegMinSec (DD.MMSSsss) and DegMin (DD.MMmmm) members share the decimal-degree
+				// path: their input is unpacked before it, their output packed after it.
+				// (DegMinSec members are 2, 12 and DegMin members 3, 13, negative for the reverse.)
+				int family = Math.Abs((int)transformation) % 10;
+				string sexFormat = family == 2 ? "EL" : family == 3 ? "EM" : null;
+				if (sexFormat != null && transformation > 0)
+				{
+					SexToDecAngle(east, sexFormat, ref east);
+					SexToDecAngle(north, sexFormat, ref north);
+				}
+
 				// Positive members convert into LV95 and negative members convert out of it. A
 				// value matching no case falls through the switch and leaves east, north and
 				// height unchanged.
@@ -182,9 +193,8 @@ namespace dortavel.geodesy.gpsref
 						height = laH1;
 						break;
 
-					// The three sexagesimal members share the decimal-degree path. Their input is
-					// not converted from DD.MMSSsss or DD.MMmmm here, so callers must pass decimal
-					// degrees or convert first with SexToDecAngle.
+					// The three sexagesimal members share the decimal-degree path; their input has
+					// already been unpacked to decimal degrees above.
 					case ProjectionChange.ETRF93GeographicDegMinSec_to_LV95:
 					case ProjectionChange.ETRF93GeographicDegMin_to_LV95:
 					case ProjectionChange.ETRF93GeographicDeg_to_LV95:
@@ -287,8 +297,8 @@ namespace dortavel.geodesy.gpsref
 						height = laH1;
 						break;
 
-					// Like the ETRF93 geographic cases, all three WGS84 sexagesimal members expect
-					// decimal degrees; only the ellipsoid name differs ("wgs84" instead of
+					// Like the ETRF93 geographic cases, all three WGS84 sexagesimal members arrive
+					// here in decimal degrees; only the ellipsoid name differs ("wgs84" instead of
 					// "grs80").
 					case ProjectionChange.WGS84GeographicDegMinSec_to_LV95:
 					case ProjectionChange.WGS84GeographicDegMin_to_LV95:
@@ -367,8 +377,8 @@ namespace dortavel.geodesy.gpsref
 						height = laZ;
 						break;
 
-					// All three output formats receive decimal degrees. No DMS or DM packing is
-					// applied here; callers can use DecToSexAngle for that.
+					// All three output formats receive decimal degrees here; the DMS and DM members
+					// are packed after the switch.
 					case ProjectionChange.LV95_to_ETRF93GeographicDegMinSec:
 					case ProjectionChange.LV95_to_ETRF93GeographicDegMin:
 					case ProjectionChange.LV95_to_ETRF93GeographicDeg:
@@ -522,6 +532,11 @@ namespace dortavel.geodesy.gpsref
 						height = laH;
 						break;
 				}
+				if (sexFormat != null && transformation < 0)
+				{
+					DecToSexAngle(east, sexFormat, ref east);
+					DecToSexAngle(north, sexFormat, ref north);
+				}
 			}
 		}
 		/// <summary>
@@ -561,11 +576,12 @@ namespace dortavel.geodesy.gpsref
 			double ang_min = 0.0;
 			double ang_sec = 0.0;
 
-			// Any format other than "EL" or "EM" leaves all parts at 0, so dec becomes 0.
+			// Any format other than "EL" or "EM" leaves all parts at 0, so dec becomes 0. The sign
+			// is split off so that the floors work on the absolute value, and reapplied at the end.
+			int ang_sig = Math.Sign(dms);
+			dms = Math.Abs(dms);
 			if (format == "EL")
 			{
-				// Math.Floor assumes a non-negative angle. For a negative input such as -46.3, the
-				// floor is -47 and the minutes come out shifted.
 				ang_deg = Math.Floor(dms);
 				// For example, with 46.3036 the minutes are floor(0.3036 * 100) = 30 and the
 				// seconds are (30.36 - 30) * 100, about 36. Floating-point error can leave the
@@ -580,7 +596,7 @@ namespace dortavel.geodesy.gpsref
 				ang_min = (dms - ang_deg) * 100.0;
 				ang_sec = 0.0;
 			}
-			dec = ang_deg + (ang_min / 60.0) + (ang_sec / 3600.0);
+			dec = ang_sig * (ang_deg + (ang_min / 60.0) + (ang_sec / 3600.0));
 		}
 
 		/// <summary>
@@ -638,9 +654,8 @@ namespace dortavel.geodesy.gpsref
 				int ang_min = (int)Math.Floor((dec - ang_deg) * 60.0);
 				double ang_sec = ((dec - ang_deg) * 60.0 - ang_min) * 60.0;
 				// Packs the angle as DD.MMSSsss. For example, 46.51 gives 46 + 30/100 + 36/10000 =
-				// 46.3036. The sign multiplies only the degrees, so for negative angles the
-				// fraction is still added.
-				dms = ang_sig * ang_deg + ((double)ang_min) / 100.0 + ang_sec / 10000.0;
+				// 46.3036; the sign applies to the whole packed value.
+				dms = ang_sig * (ang_deg + ((double)ang_min) / 100.0 + ang_sec / 10000.0);
 			}
 			else if (format == "EM")
 			{
@@ -648,7 +663,7 @@ namespace dortavel.geodesy.gpsref
 				double ang_min = (dec - ang_deg) * 60.0;
 				// Packs the angle as DD.MMmmm. For example, 46.5025 gives 46 + 30.15/100 =
 				// 46.3015.
-				dms = ang_sig * ang_deg + ang_min / 100.0;
+				dms = ang_sig * (ang_deg + ang_min / 100.0);
 			}
 		}
 
