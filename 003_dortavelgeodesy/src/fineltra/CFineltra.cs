@@ -464,8 +464,8 @@ namespace dortavel.geodesy.fineltra
                     break;
                 }
                 bp.name = line.Substring(0, 14);
-                bp.e = Convert.ToDouble(line.Substring(15, 12));
-                bp.n = Convert.ToDouble(line.Substring(27, 12));
+                bp.e = Convert.ToDouble(line.Substring(15, 12), System.Globalization.CultureInfo.InvariantCulture);
+                bp.n = Convert.ToDouble(line.Substring(27, 12), System.Globalization.CultureInfo.InvariantCulture);
                 bp.yearAdd = line.Substring(40, 4).Trim();
                 if (bp.yearAdd == "")
                 {
@@ -507,8 +507,8 @@ namespace dortavel.geodesy.fineltra
             {
                 line = textReader.ReadLine().PadRight(44, ' ');
                 bp.name = line.Substring(0, 14);
-                bp.e = Convert.ToDouble(line.Substring(15, 12));
-                bp.n = Convert.ToDouble(line.Substring(27, 12));
+                bp.e = Convert.ToDouble(line.Substring(15, 12), System.Globalization.CultureInfo.InvariantCulture);
+                bp.n = Convert.ToDouble(line.Substring(27, 12), System.Globalization.CultureInfo.InvariantCulture);
                 bp.yearAdd = line.Substring(40, 4).Trim();
                 if (bp.yearAdd == "")
                 {

@@ -167,9 +167,9 @@ namespace dortavel.geodesy.fineltra
                 // check.
                 if (!m_FileAlreadyRead)
                 {
-                    // The status code returned here is ignored. If loading fails, m_alltriangle
-                    // stays as it was.
-                    ReadInputFineltra();
+                    // A failed load is reported; the flag stays false, so the next call retries.
+                    if (ReadInputFineltra() != 0)
+                        throw new System.IO.FileLoadException("FINELTRA dataset CHENyx06.bin could not be loaded");
                     GetCoordExtents();
                     DimensionGrid();
                     ReadSpatialIndexBin();
@@ -629,7 +629,8 @@ namespace dortavel.geodesy.fineltra
             m_rectangle = new Rectangle();
             if (!m_FileAlreadyRead)
             {
-                ReadInputFineltra();
+                if (ReadInputFineltra() != 0)
+                    throw new System.IO.FileLoadException("FINELTRA dataset CHENyx06.bin could not be loaded");
                 GetCoordExtents();
                 DimensionGrid();
                 ReadSpatialIndexBin();
@@ -955,12 +956,12 @@ namespace dortavel.geodesy.fineltra
             while (true)
             {
                 // Point lines use fixed columns: name 0–13, easting 15–26, northing 27–38, added
-                // year 40–43. Numbers are parsed with the current culture.
+                // year 40–43. Numbers are parsed with the invariant culture (decimal point).
                 buff = sr.ReadLine().PadRight(44);
                 if (buff.Substring(0, 4) == "-999") break;
                 inputPointTmp.name = buff.Substring(0, 14);
-                inputPointTmp.e = Convert.ToDouble(buff.Substring(15, 12));
-                inputPointTmp.n = Convert.ToDouble(buff.Substring(27, 12));
+                inputPointTmp.e = Convert.ToDouble(buff.Substring(15, 12), System.Globalization.CultureInfo.InvariantCulture);
+                inputPointTmp.n = Convert.ToDouble(buff.Substring(27, 12), System.Globalization.CultureInfo.InvariantCulture);
                 inputPointTmp.yearAdd = buff.Substring(40, 4).Trim();
                 if (inputPointTmp.yearAdd == "") inputPointTmp.yearAdd = null;
 
@@ -995,8 +996,8 @@ namespace dortavel.geodesy.fineltra
             {
                 buff = sr.ReadLine().PadRight(44);
                 outputPointTmp.name = buff.Substring(0, 14);
-                outputPointTmp.e = Convert.ToDouble(buff.Substring(15, 12));
-                outputPointTmp.n = Convert.ToDouble(buff.Substring(27, 12));
+                outputPointTmp.e = Convert.ToDouble(buff.Substring(15, 12), System.Globalization.CultureInfo.InvariantCulture);
+                outputPointTmp.n = Convert.ToDouble(buff.Substring(27, 12), System.Globalization.CultureInfo.InvariantCulture);
                 outputPointTmp.yearAdd = buff.Substring(40, 4).Trim();
                 if (outputPointTmp.yearAdd == "") outputPointTmp.yearAdd = null;
 
