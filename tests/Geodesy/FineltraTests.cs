@@ -1,0 +1,155 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using dortavel.geodesy.fineltra;
+using dortavel.geodesy.reframe;
+using Xunit;
+
+namespace Program.Tests.Geodesy
+{
+    /// <summary>
+    /// LV03 &lt;-&gt; LV95 through the shipped made-up network around Bern: LV95 = LV03 + 2000000 /
+    /// 1000000 + a shift that is 0.30 / -0.20 m at 600000 / 200000 and changes linearly.
+    /// </summary>
+    [Collection("Geodesy datasets")]
+    public class FineltraTests
+    {
+        public FineltraTests()
+        {
+            GeodesyData.UseShippedDatasets();
+        }
+
+        [Fact]
+        public void BundledNetworkTurnsLv03IntoLv95AndBack()
+        {
+            double east = 605000, north = 195500;
+            Assert.True(new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV03toLV95));
+            Assert.Equal(2605000.3275, east, 6);
+            Assert.Equal(1195499.775, north, 6);
+
+            Assert.True(new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV95toLV03));
+            Assert.Equal(605000, east, 6);
+            Assert.Equal(195500, north, 6);
+        }
+
+        [Fact]
+        public void OutsideTheNetworkOnlyTheFalseOriginIsApplied()
+        {
+            double east = 650000, north = 250000;
+            Assert.False(new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV03toLV95));
+            Assert.Equal(2650000, east);
+            Assert.Equal(1250000, north);
+        }
+
+        [Fact]
+        public void ExtLoadsTheBundledNetworkAndConvertsBothWays()
+        {
+            object[] summary = null;
+            CFineltraExt.LoadDataset("CHENyx06", ref summary);
+            Assert.Equal(new object[] { 590000.0, 190000.0, 610000.0, 210000.0, 8, new DateTime(2007, 3, 29) }, summary);
+
+            double east = 605000, north = 195500;
+            new CFineltraExt().computeFineltra(ref east, ref north, true);
+            Assert.Equal(2605000.3275, east, 6);
+            Assert.Equal(1195499.775, north, 6);
+            new CFineltraExt().computeFineltra(ref east, ref north, false);
+            Assert.Equal(605000, east, 6);
+            Assert.Equal(195500, north, 6);
+
+            // Outside the network an offset would be needed, and none has been set.
+            east = 650000;
+            Assert.Throws<ArgumentException>(() => new CFineltraExt().computeFineltra(ref east, ref north, true));
+        }
+
+        [Fact]
+        public void ExtLoadsAUserDatNetworkIntoBinAndIndexFiles()
+        {
+            string dir = GeodesyData.TempDir();
+            string dat = Path.Combine(dir, "bern-local.dat");
+            File.Copy(GeodesyData.Data("bern-local.dat"), dat);
+            object[] summary = null;
+            CFineltraExt.LoadDataset(dat, ref summary);
+            Assert.Equal(new object[] { 596000.0, 196000.0, 604000.0, 204000.0, 2 }, new[] { summary[0], summary[1], summary[2], summary[3], summary[4] });
+            Assert.True(File.Exists(Path.Combine(dir, "bern-local.bin")));
+            Assert.True(File.Exists(Path.Combine(dir, "bern-local.bin.sidx")));
+
+            // The middle of the square lies on the diagonal U1-U3: the mean of their LV95 points.
+            double east = 600000, north = 200000;
+            new CFineltraExt().computeFineltra(ref east, ref north, true);
+            Assert.Equal(2600000.15, east, 6);
+            Assert.Equal(1200000.09, north, 6);
+            Directory.Delete(dir, true);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ConvertersReadTheDatWithItsDecimalPointUnderAnyCulture(bool ext)
+        {
+            string bin = Path.Combine(GeodesyData.TempDir(), "net.bin");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                if (ext)
+                    CFineltraExt.ConvertAsciiToBinaryBin(GeodesyData.Data("bern-local.dat"), bin);
+                else
+                    Assert.Equal(0, CFineltra.convertAsciiToBinaryBin(GeodesyData.Data("bern-local.dat"), bin));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(bin)))
+            {
+                reader.BaseStream.Position = 320;
+                int triangles = reader.ReadInt32();
+                reader.BaseStream.Position = 324 + 56 * triangles;
+                Assert.Equal(new[] { 596000.0, 196000.0 }, new[] { reader.ReadDouble(), reader.ReadDouble() });
+                reader.BaseStream.Position = 324 + 104 * triangles;
+                Assert.Equal(new[] { 2596000.12, 1196000.08 }, new[] { reader.ReadDouble(), reader.ReadDouble() });
+            }
+            Directory.Delete(Path.GetDirectoryName(bin), true);
+        }
+
+        [Fact]
+        public void MissingNetworkFilesAreReported()
+        {
+            string empty = GeodesyData.TempDir();
+            object[] summary = null;
+            Assert.Throws<FileNotFoundException>(() => CFineltraExt.LoadDataset(Path.Combine(empty, "none.dat"), ref summary));
+            Reframe.DatasetsDir = empty;
+            try
+            {
+                Assert.Throws<FileLoadException>(() => CFineltraExt.LoadDataset("CHENyx06", ref summary));
+            }
+            finally
+            {
+                GeodesyData.UseShippedDatasets();
+                Directory.Delete(empty);
+            }
+        }
+
+        [Fact]
+        public void WithDatasetsXmlTheNetworkComesFromTheResourcesAssembly()
+        {
+            string xml = Path.Combine(Path.GetDirectoryName(typeof(CFineltraExt).Assembly.Location), Reframe.DatasetsFile);
+            string empty = GeodesyData.TempDir();
+            File.WriteAllText(xml, "<datasets />");
+            Reframe.DatasetsDir = empty;
+            try
+            {
+                object[] summary = null;
+                CFineltraExt.LoadDataset("CHENyx06", ref summary);
+                Assert.Equal(8, summary[4]);
+            }
+            finally
+            {
+                File.Delete(xml);
+                GeodesyData.UseShippedDatasets();
+                Directory.Delete(empty);
+            }
+        }
+    }
+}
