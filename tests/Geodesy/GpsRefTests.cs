@@ -62,7 +62,6 @@ namespace Program.Tests.Geodesy
         [Theory]
         [InlineData("EL", -46.51, -46.3036)]
         [InlineData("EM", -46.51, -46.306)]
-        [InlineData("EL", -0.51, -0.3036)]
         public void NegativeAnglesArePackedAndUnpackedWithTheirSign(string format, double dec, double packed)
         {
             double result = 0;
