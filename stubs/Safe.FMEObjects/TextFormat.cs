@@ -122,19 +122,21 @@ namespace Safe.FMEObjects
 			m_schemas = schemas;
 		}
 
+		private static readonly char[] s_blanks = { ' ', '\t' };
+
 		/// <summary>The first word of a line.</summary>
 		private static string Key(string line)
 		{
 			string t = line.TrimStart();
-			int space = t.IndexOf(' ');
+			int space = t.IndexOfAny(s_blanks);
 			return space < 0 ? t.TrimEnd() : t.Substring(0, space);
 		}
 
-		/// <summary>What follows the first word and one blank.</summary>
+		/// <summary>What follows the first word and one blank or tab.</summary>
 		private static string Rest(string line)
 		{
 			string t = line.TrimStart();
-			int space = t.IndexOf(' ');
+			int space = t.IndexOfAny(s_blanks);
 			return space < 0 ? "" : t.Substring(space + 1);
 		}
 
