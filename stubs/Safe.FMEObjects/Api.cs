@@ -59,7 +59,7 @@ namespace Safe.FMEObjects
 		void Init(StringCollection nameValuePairs);
 		IFMEOLogFile LogFile();
 		IFMEODialog CreateDialogBox();
-		IFMEOReader CreateReader(string format, bool createDirectivesGiven, StringCollection directives);
+		IFMEOReader CreateReader(string format, bool reserved, StringCollection directives);
 		IFMEOWriter CreateWriter(string format, StringCollection directives);
 		IFMEOFeature CreateFeature();
 		IFMEOFeatureVectorOnDisk CreateFeatureVectorOnDisk(int maxInMemory);

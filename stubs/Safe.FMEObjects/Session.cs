@@ -30,7 +30,7 @@ namespace Safe.FMEObjects
 		public IFMEOLogFile LogFile() { return new LogFile(); }
 		public IFMEODialog CreateDialogBox() { return new Dialog(); }
 
-		public IFMEOReader CreateReader(string format, bool createDirectivesGiven, StringCollection directives)
+		public IFMEOReader CreateReader(string format, bool reserved, StringCollection directives)
 		{
 			CheckFormat(format);
 			return new FeatTextReader();

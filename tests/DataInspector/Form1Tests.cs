@@ -12,7 +12,13 @@ using Xunit;
 
 namespace Program.Tests.DataInspector
 {
+	// File > Exit calls Application.Exit, which closes every open form, and the prompts read process-wide
+	// variables: so these tests run alone, after the others.
+	[CollectionDefinition("Form1", DisableParallelization = true)]
+	public class Form1Collection { }
+
 	// Drives Form1 as a user does: the menus by PerformClick, the stand-in's prompts by FMEO_STANDIN_SOURCE/_DEST.
+	[Collection("Form1")]
 	public class Form1Tests : IDisposable
 	{
 		private readonly Form1 m_form = new Form1();
