@@ -99,7 +99,7 @@ namespace SeldeVik.LabelingSetupGui
             // DefaultRule. An existing rule shows its own values.
             if (placementRule == null)
             {
-                ruleProperties.PlacementRule = PlacementRule.GetNewPlacementRule(featureType);
+                ruleProperties.PlacementRule = Interfaces.PlacementRule.GetNewPlacementRule(featureType);
                 ruleProperties.tbRuleName.Text = ruleName;
                 ruleProperties.tbRuleDescription.Text = "";
                 ruleProperties.chbxShared.Checked = false;

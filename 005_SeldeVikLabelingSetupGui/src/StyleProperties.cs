@@ -398,9 +398,9 @@ namespace SeldeVik.LabelingSetupGui
                         //subitem2 - color
                         //subitem3 - valid
                         bool expressionIsValid = true;
-                        if ((TextExpressionValidator != null) && (m_layer != null))
+                        if ((SymbolExpressionValidator != null) && (m_layer != null))
                         {
-                            expressionIsValid = TextExpressionValidator.IsExpressionValid(symbol.Expression, m_layer.Fields);
+                            expressionIsValid = SymbolExpressionValidator.IsExpressionValid(symbol.Expression, m_layer.Fields);
                         }
                         ImageListViewSubItem si1 = new ImageListViewSubItem(image);
                         item.SubItems.Add(si1);

@@ -3,8 +3,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 using System.Xml;
-using SeldeVik.TextLabeling;
-using SeldeVik.TextLabeling.LocalizedLabeling;
 
 namespace SeldeVik.LabelingSetupGui.Interfaces
 {
@@ -280,7 +278,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 
             XmlElement xmlPointRule = AddElement(xmlPointRules, "PointRule");
 
-            SerializePlacementRule(xmlPointRule, pointPlacementRule);
+            SerializePlacementRule(xmlPointRule, (IPlacementRule)pointPlacementRule);
 
             // Positions is stored as a string, exactly as it is.
             AddElement(xmlPointRule, "Positions", pointPlacementRule.Positions);
@@ -298,7 +296,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 
             XmlElement xmlLineRule = AddElement(xmlLineRules, "LineRule");
 
-            SerializePlacementRule(xmlLineRule, linePlacementRule);
+            SerializePlacementRule(xmlLineRule, (IPlacementRule)linePlacementRule);
 
             AddElement(xmlLineRule, "DividedRoads", linePlacementRule.DividedRoads.ToString());
             AddElement(xmlLineRule, "JoinFeatures", linePlacementRule.JoinFeatures.ToString());
@@ -326,7 +324,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 
             XmlElement xmlAreaRule = AddElement(xmlAreaRules, "AreaRule");
 
-            SerializePlacementRule(xmlAreaRule, areaPlacementRule);
+            SerializePlacementRule(xmlAreaRule, (IPlacementRule)areaPlacementRule);
 
             AddElement(xmlAreaRule, "PlaceAlongBoundary", areaPlacementRule.PlaceAlongBoundary.ToString());
             AddElement(xmlAreaRule, "PlaceAtDominantAngle", areaPlacementRule.PlaceAtDominantAngle.ToString());
@@ -413,7 +411,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             }
             catch (Exception exc)
             {
-                throw new ConfigurationSerializerException(exc.Message, ConfigurationSerializerException.ErrorCode.ErrorCode_Decompression);
+                throw new ConfigurationSerializerException(exc.Message, ConfigurationSerializerException.ErrorCode.ErrorCode_Compression);
             }
             return serializedConfiguration;
         }
@@ -527,7 +525,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             string fontStyle = GetElement(xmlLabelClass, "FontStyle");
             if (fontStyle != null)
             {
-                SeldeVik.TextLabeling.FontStyle intFontStyle = (SeldeVik.TextLabeling.FontStyle)Convert.ToInt32(fontStyle);
+                FontStyle intFontStyle = (FontStyle)Convert.ToInt32(fontStyle);
                 labelClass.LabelStyle.FontDef.Style = intFontStyle;
             }
 
@@ -654,6 +652,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             XmlNode xmlDefaultFeatureClass = xmlLayer.SelectSingleNode("DefaultFeatureClass");
             if (xmlDefaultFeatureClass != null)
             {
+                layer.DefaultFeatureClass.Name = GetElement(xmlDefaultFeatureClass, "Name");
                 DeserializeFeatureClass(xmlDefaultFeatureClass, layer.DefaultFeatureClass);
             }
 

@@ -44,7 +44,8 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
         Bucket      = 0,
         Layer       = 1,
         FeatureClass= 2,
-        LabelClass  = 3
+        LabelClass  = 3,
+        FeatureCategory = 4
     }
 
 }

@@ -95,6 +95,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 				name = newName;
 			}
 			item.Name = name;
+			item.Shared = shared;
 			m_list.Add(item);
 			return item;
 		}

@@ -81,7 +81,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			if (this.m_loadDefaults == true)
 			{
 				this.cbxAllowFontReduction.Checked = this.frConfig.DefaultAllow;
-				this.nudSteps.Value = this.CheckValueRangeAndSetWarning(this.frConfig.DefaultSteps, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
+				this.nudSteps.Value = (decimal)this.CheckValueRangeAndSetWarning(this.frConfig.DefaultSteps, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
 			}
 			else
 			{
@@ -89,9 +89,9 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 				this.cbxAllowFontReduction.Checked = this.m_placementRule.NumberOfFontReductions != 0;                             // Allow attribute.
 
 				if (this.cbxAllowFontReduction.Checked)                                                                             // If allowed, set the number of steps field.
-					this.nudSteps.Value = this.CheckValueRangeAndSetWarning(this.m_placementRule.NumberOfFontReductions, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
+					this.nudSteps.Value = (decimal)this.CheckValueRangeAndSetWarning(this.m_placementRule.NumberOfFontReductions, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
 				else                                                                                                                // If not allowed, use default number of steps field.
-					this.nudSteps.Value = this.CheckValueRangeAndSetWarning(this.frConfig.DefaultSteps, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
+					this.nudSteps.Value = (decimal)this.CheckValueRangeAndSetWarning(this.frConfig.DefaultSteps, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
 			}
 
 			// Add tool tip
