@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using SeldeVik.Components.TreeGridView;
 
 namespace SeldeVik.LabelingSetupGui
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SeldeVik.ClassLibrary.Logging;
 using SeldeVik.Components.TreeGridView;
 using System.Collections;
 using SeldeVik.LabelingSetupGui.Interfaces;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SeldeVik.ClassLibrary.Logging;
 using SeldeVik.Components.TreeGridView;
 using SeldeVik.LabelingSetupGui.Interfaces;
 using SeldeVik.LabelingSetupGui.Properties;

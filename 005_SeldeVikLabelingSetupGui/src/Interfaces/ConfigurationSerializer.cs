@@ -4,7 +4,6 @@ using System.IO.Compression;
 using System.Text;
 using System.Xml;
 using SeldeVik.TextLabeling;
-using SeldeVik.TextLabeling.LocalizedLabeling;
 
 namespace SeldeVik.LabelingSetupGui.Interfaces
 {

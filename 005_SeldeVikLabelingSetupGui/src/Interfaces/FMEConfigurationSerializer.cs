@@ -1,4 +1,3 @@
-using SeldeVik.ClassLibrary.Common;
 using System;
 using System.Xml;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Globalization;
-using SeldeVik.ClassLibrary.Components;
 
 namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 {

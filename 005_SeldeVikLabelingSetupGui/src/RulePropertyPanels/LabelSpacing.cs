@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SeldeVik.ClassLibrary.Components;
 using SeldeVik.LabelingSetupGui.Properties;
 
 namespace SeldeVik.LabelingSetupGui.RulePropertyPanels

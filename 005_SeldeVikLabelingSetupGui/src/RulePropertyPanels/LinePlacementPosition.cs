@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using SeldeVik.Components;
 using SeldeVik.LabelingSetupGui.Interfaces;
-using SeldeVik.LabelingSetupGui.Templates;
 using SeldeVik.LabelingSetupGui.Properties;
 
 namespace SeldeVik.LabelingSetupGui.RulePropertyPanels

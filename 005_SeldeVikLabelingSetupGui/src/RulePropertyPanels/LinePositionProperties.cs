@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SeldeVik.LabelingSetupGui.Controllers;
 using SeldeVik.LabelingSetupGui.Interfaces;
 
 namespace SeldeVik.LabelingSetupGui.RulePropertyPanels

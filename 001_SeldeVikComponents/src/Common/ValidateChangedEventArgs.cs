@@ -1,0 +1,11 @@
+using System;
+
+namespace SeldeVik.Common
+{
+    /// <summary>
+    /// Arguments of <code>MtForm.ValidationChanged</code>
+    /// </summary>
+    public class ValidateChangedEventArgs : EventArgs
+    {
+    }
+}
