@@ -70,8 +70,16 @@ namespace SeldeVik.Common
 
         private static bool HasError(Control parent, ErrorProvider errors)
         {
-            foreach (Control c in parent.Controls)
+            // Under Mono GetError adds the provider's icon window (a nested ErrorProvider type) to
+            // the control's parent, so the children are copied first and those windows skipped.
+            Control[] children = new Control[parent.Controls.Count];
+            parent.Controls.CopyTo(children, 0);
+            foreach (Control c in children)
             {
+                if (c.GetType().DeclaringType == typeof(ErrorProvider))
+                {
+                    continue;
+                }
                 if (!String.IsNullOrEmpty(errors.GetError(c)) || HasError(c, errors))
                 {
                     return true;
