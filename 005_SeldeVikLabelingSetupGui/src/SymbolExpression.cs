@@ -98,12 +98,6 @@ namespace SeldeVik.LabelingSetupGui
             set { m_symbolParserDllPath = value; }
         }
 
-        public DialogHelpConfig HelpConfig
-        {
-            get { return m_helpConfig; }
-            set { m_helpConfig = value; }
-        }
-
         public string Expression
         {
             get { return m_expression; }
