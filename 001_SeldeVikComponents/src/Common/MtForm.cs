@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace SeldeVik.Common
@@ -70,16 +72,23 @@ namespace SeldeVik.Common
 
         private static bool HasError(Control parent, ErrorProvider errors)
         {
-            // Under Mono GetError adds the provider's icon window (a nested ErrorProvider type) to
-            // the control's parent, so the children are copied first and those windows skipped.
-            Control[] children = new Control[parent.Controls.Count];
-            parent.Controls.CopyTo(children, 0);
-            foreach (Control c in children)
+            // Mono's ErrorProvider adds an icon window to a control's parent the first time
+            // GetError meets the control, so there only the controls it already holds are asked.
+            FieldInfo known = typeof(ErrorProvider).GetField("controls", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (known != null && parent is Form)
             {
-                if (c.GetType().DeclaringType == typeof(ErrorProvider))
+                foreach (object c in ((IDictionary)known.GetValue(errors)).Keys)
                 {
-                    continue;
+                    Control control = c as Control;
+                    if (control != null && control.FindForm() == parent && !String.IsNullOrEmpty(errors.GetError(control)))
+                    {
+                        return true;
+                    }
                 }
+                return false;
+            }
+            foreach (Control c in parent.Controls)
+            {
                 if (!String.IsNullOrEmpty(errors.GetError(c)) || HasError(c, errors))
                 {
                     return true;
