@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -151,7 +152,11 @@ namespace SeldeVik.Components.TreeGridView
 			if (node == null)
 				return;
 			bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
-			e.PaintBackground(e.ClipBounds, selected);
+			using (Brush b = new SolidBrush(selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor))
+			{
+				e.Graphics.FillRectangle(b, e.CellBounds);
+			}
+			e.Paint(e.ClipBounds, DataGridViewPaintParts.Border);
 			int glyphLeft = e.CellBounds.Left + (node.Level - 1) * INDENT_WIDTH;
 			if (node.Nodes.Count > 0)
 			{
@@ -184,6 +189,39 @@ namespace SeldeVik.Components.TreeGridView
 					node.Collapse();
 				else
 					node.Expand();
+			}
+		}
+
+		/// <summary>
+		/// Sorts by a column and then puts the rows in tree order: every row stays under its
+		/// parent, siblings are ordered as OnSortCompare says, reversed for a descending sort.
+		/// </summary>
+		public override void Sort(DataGridViewColumn dataGridViewColumn, ListSortDirection direction)
+		{
+			// The base sort sets SortedColumn, SortOrder and the header glyph, but orders the rows flat.
+			base.Sort(dataGridViewColumn, direction);
+			List<TreeGridNode> nodes = new List<TreeGridNode>();
+			foreach (DataGridViewRow row in Rows)
+			{
+				TreeGridNode node = GetNodeForRow(row);
+				if (node == null)
+					return;
+				nodes.Add(node);
+			}
+			int sign = (direction == ListSortDirection.Descending) ? -1 : 1;
+			nodes.Sort(delegate(TreeGridNode a, TreeGridNode b)
+			{
+				if (a == b)
+					return 0;
+				DataGridViewSortCompareEventArgs e = new DataGridViewSortCompareEventArgs(dataGridViewColumn,
+					a.Cells[dataGridViewColumn.Index].Value, b.Cells[dataGridViewColumn.Index].Value, a.Index, b.Index);
+				OnSortCompare(e);
+				return sign * e.SortResult;
+			});
+			Rows.Clear();
+			foreach (TreeGridNode node in nodes)
+			{
+				Rows.Add(node);
 			}
 		}
 
