@@ -106,7 +106,7 @@ namespace SeldeVik.Components
             }
             // The dialog closes only when every parameter accepted its value.
             if (ok)
-                Close();
+                DialogResult = DialogResult.OK;
             else
                 MessageBox.Show(this, Resources.ValidationProblem, Resources.ValidationProblemTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
