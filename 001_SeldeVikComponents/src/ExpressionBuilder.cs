@@ -102,7 +102,10 @@ namespace SeldeVik.Components
         private void InsertText(string text)
         {
             tbExpression.SelectedText = text;
+            int caret = tbExpression.SelectionStart;
             tbExpression.Focus();
+            // Focusing may select the whole text; the caret stays after the inserted text.
+            tbExpression.Select(caret, 0);
         }
 
         private void btnInsertField_Click(object sender, EventArgs e)
