@@ -208,11 +208,8 @@ namespace SeldeVik.LabelingSetupGui
             btnTextColor.BackColor = m_textColor;
             spSymbols.SymbolParserDllPath = m_symbolParserDllPath;
             tbSymbolFile.Text = m_chosenSymbolFileName;
-            if (File.Exists(tbSymbolFile.Text))
-            {
-                ValidateSymbol();
-                spSymbols.SelectedSymbolNumber = m_chosenSymbolNumber;
-            }
+            ValidateSymbol();
+            spSymbols.SelectedSymbolNumber = m_chosenSymbolNumber;
         }
 
         private void btnExpressionBuilder_Click(object sender, EventArgs e)
