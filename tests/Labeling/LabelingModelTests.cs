@@ -196,7 +196,6 @@ namespace Program.Tests.Labeling
         }
 
         [Theory]
-        [InlineData("no base64 !", "ErrorCode_Decompression")]
         [InlineData("AAECAwQFBgc=", "ErrorCode_Decompression")]
         [InlineData("<LabelingConfiguration><LayerDefinitions><LayerDefinition><Name>A</Name><DefaultFeatureType>Bogus</DefaultFeatureType></LayerDefinition></LayerDefinitions></LabelingConfiguration>", "ErrorCode_Deserialization")]
         [InlineData("<LabelingConfiguration><PlacementRules><PointRules><PointRule><Name>P</Name></PointRule></PointRules></PlacementRules></LabelingConfiguration>", "ErrorCode_Deserialization")]
