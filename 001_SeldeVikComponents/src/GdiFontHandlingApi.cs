@@ -18,7 +18,7 @@ namespace SeldeVik.Components
         // Declare the GDI32 entry point
         [DllImport("gdi32.dll", CharSet = CharSet.Unicode)]
         private static extern int EnumFontFamiliesExW(
-        int hdc,
+        IntPtr hdc,
         IntPtr lpLogfont,
         EnumFontExDelegate lpEnumFontFamExProc,
         int lParam,
@@ -311,12 +311,16 @@ namespace SeldeVik.Components
 
             // The call returns only after every callback has run, so the table is complete by the
             // time it is read below. The callback delegate must stay referenced until then.
+            Graphics graphics = Graphics.FromHwnd((IntPtr)0);
+            IntPtr hdc = graphics.GetHdc();
             EnumFontFamiliesExW(
-            (Int32)Graphics.FromHwnd((IntPtr)0).GetHdc(),
+            hdc,
             pLogFont,
             callback,
             0, // Additional application-defined data. Not used for our purposes.
             0); // This parameter is reserved and must be set to 0.
+            graphics.ReleaseHdc(hdc);
+            graphics.Dispose();
             // free the memory from the heap - allocated using Marshal
             Marshal.FreeHGlobal(pLogFont);
 

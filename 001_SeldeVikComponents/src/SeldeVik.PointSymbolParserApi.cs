@@ -142,7 +142,7 @@ namespace SeldeVik.Components
 		}
 
 		[StructLayout(LayoutKind.Sequential)]
-		public class RGBColorType
+		public struct RGBColorType
 		{
 
 			public byte r;
@@ -152,7 +152,7 @@ namespace SeldeVik.Components
 		}
 
 		[StructLayout(LayoutKind.Sequential)]
-		public class CMYKColorType 
+		public struct CMYKColorType 
 		{
 			public float c;
 			public float m;
@@ -249,9 +249,8 @@ namespace SeldeVik.Components
 					this.glyphs = new GlyphType[numGlyphs];
 					for ( int i=0;i < this.numGlyphs; i++ )
 					{
-						// Glyphs are stored contiguously, not through pointers. The pointer is
-						// cast to int, so it only holds addresses that fit in 32 bits.
-						IntPtr glyphPtr = (IntPtr)(((int)this._glyphs) + ( i * Marshal.SizeOf(typeof(GlyphType))));
+						// Glyphs are stored contiguously, not through pointers.
+						IntPtr glyphPtr = (IntPtr)(((long)this._glyphs) + ( i * Marshal.SizeOf(typeof(GlyphType))));
 						this.glyphs[i] = new GlyphType();
 						Marshal.PtrToStructure(glyphPtr,this.glyphs[i]);
 					}

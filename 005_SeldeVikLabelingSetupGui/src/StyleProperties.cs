@@ -224,9 +224,12 @@ namespace SeldeVik.LabelingSetupGui
 
         private List<String> EnumerateAllFontFamilies()
         {
-            // The HDC taken here is passed straight to the enumerator; neither the Graphics nor
-            // the HDC is released in this method.
-            return FontFamilyEnumerator.EnumerateAllFontFamilies(this.CreateGraphics().GetHdc());
+            Graphics graphics = this.CreateGraphics();
+            IntPtr hdc = graphics.GetHdc();
+            List<String> families = FontFamilyEnumerator.EnumerateAllFontFamilies(hdc);
+            graphics.ReleaseHdc(hdc);
+            graphics.Dispose();
+            return families;
         }
 
         private void InitializeFiledsList(ILayer layer)
