@@ -24,9 +24,10 @@ namespace Program.Tests.Native
         {
             var styles = new GdiFontHandlingApi().GetFontFamilyStyles("DejaVu Sans").ToDictionary(s => s.m_styleName);
 
-            Assert.Equal(new[] { "Bold", "Bold Oblique", "Book", "Oblique" }, styles.Keys.OrderBy(k => k));
-            Assert.True(styles["Bold Oblique"].m_bold && styles["Bold Oblique"].m_italic);
-            Assert.False(styles["Book"].m_bold || styles["Book"].m_italic);
+            Assert.Equal(new[] { false, false }, new[] { styles["Book"].m_bold, styles["Book"].m_italic });
+            Assert.Equal(new[] { true, false }, new[] { styles["Bold"].m_bold, styles["Bold"].m_italic });
+            Assert.Equal(new[] { false, true }, new[] { styles["Oblique"].m_bold, styles["Oblique"].m_italic });
+            Assert.Equal(new[] { true, true }, new[] { styles["Bold Oblique"].m_bold, styles["Bold Oblique"].m_italic });
         }
 
         [Fact]
