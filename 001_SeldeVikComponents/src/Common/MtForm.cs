@@ -70,8 +70,13 @@ namespace SeldeVik.Common
 
         private static bool HasError(Control parent, ErrorProvider errors)
         {
-            foreach (Control c in parent.Controls)
+            // A copy: asking an error provider about a control may add its icon window to the controls.
+            Control[] children = new Control[parent.Controls.Count];
+            parent.Controls.CopyTo(children, 0);
+            foreach (Control c in children)
             {
+                if (c.GetType().DeclaringType == typeof(ErrorProvider))
+                    continue;
                 if (!String.IsNullOrEmpty(errors.GetError(c)) || HasError(c, errors))
                 {
                     return true;
