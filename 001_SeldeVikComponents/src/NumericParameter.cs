@@ -11,6 +11,7 @@ namespace SeldeVik.Components
     public class NumericParameter : CommandParameter
     {
         private bool m_isFloat;
+        // Without minVal/maxVal in the configuration the range is that of a new NumericUpDown.
         private double m_minVal = 0;
         private double m_maxVal = 100;
         private double m_defaultVal;
