@@ -281,7 +281,8 @@ namespace SeldeVik.Components
 
 			e.DrawBackground();
 
-			Image img = e.Item.ImageList.Images[e.Item.ImageKey];
+			// Tile view draws from LargeImageList; Mono's Item.ImageList gives the small list there.
+			Image img = this.LargeImageList.Images[e.Item.ImageKey];
 			if (img != null)
 			{
 				e.Graphics.DrawImage(img, e.Bounds.Left, e.Bounds.Top, img.Width, img.Height);
