@@ -53,6 +53,17 @@ namespace SeldeVik.Components.TreeGridView
 			return node;
 		}
 
+		/// <summary>
+		/// Removes all child nodes, and their rows from the grid
+		/// </summary>
+		public void Clear()
+		{
+			TreeGridView grid = m_owner.m_grid;
+			if (grid != null && m_owner.IsShown && m_owner.IsExpanded)
+				grid.HideChildren(m_owner);
+			m_list.Clear();
+		}
+
 		internal int IndexOf(TreeGridNode node)
 		{
 			return m_list.IndexOf(node);
