@@ -165,6 +165,16 @@ namespace SeldeVik.Components.TreeGridView
 			combo.SelectedItem = value;
 		}
 
+		/// <summary>
+		/// Hides the drop-down list when the edit ends (Mono's grid leaves it over the cell)
+		/// </summary>
+		public override void DetachEditingControl()
+		{
+			base.DetachEditingControl();
+			if (DataGridView != null && DataGridView.EditingControl is KeyImageComboBoxEditingControl<T>)
+				DataGridView.EditingControl.Visible = false;
+		}
+
 		protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
 			DataGridViewElementStates cellState, object value, object formattedValue, string errorText,
 			DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
