@@ -20,6 +20,7 @@ namespace LabelingExample
         public HostForm()
         {
             Text = "Labeling example host";
+            StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(300, 90);
             Button btnSetup = new Button { Name = "btnSetup", Text = "Labeling setup...", Location = new Point(12, 12), Size = new Size(276, 28) };
             btnSetup.Click += btnSetup_Click;
