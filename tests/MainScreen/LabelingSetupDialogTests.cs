@@ -24,9 +24,15 @@ namespace Program.Tests.MainScreen
             File.WriteAllText(m_builderConfig, "<ExpressionBuilderConfig />");
         }
 
+        // The forms of this thread (the screen and the dialogs it opened).
+        static List<Form> Forms()
+        {
+            return Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList();
+        }
+
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            foreach (Form f in Forms())
                 f.Dispose();
             File.Delete(m_builderConfig);
         }
@@ -155,7 +161,7 @@ namespace Program.Tests.MainScreen
 
         static Form Top()
         {
-            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+            return Forms().LastOrDefault(f => f.Visible);
         }
 
         // A step that acts on the top form once it is a T.
@@ -225,7 +231,7 @@ namespace Program.Tests.MainScreen
                 catch (Exception x)
                 {
                     failure = x;
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToList())
+                    foreach (Form f in Forms().Where(f => f.Modal).Reverse())
                         f.Close();
                 }
             };
