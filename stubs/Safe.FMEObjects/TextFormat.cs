@@ -54,7 +54,7 @@ namespace Safe.FMEObjects
 				return false;
 			Feature f = (Feature)feature;
 			int i = m_features[m_nextFeature++];
-			f.FeatureType = Rest(m_lines[i]);
+			f.FeatureType = Rest(m_lines[i]).Trim();
 			f.CoordinateSystem = "";
 			f.Geometry = null;
 			f.Attributes.Clear();

@@ -278,6 +278,16 @@ namespace Program.Tests.DataInspector
 		}
 
 		[Fact]
+		public void FeatureTypeNameIsTrimmedLikeTheSchemaName()
+		{
+			Open(Write("blank.ftx", "SCHEMA roads\nATTR name char(40)\nEND\nFEATURE roads \nATTR name Main\nEND\n"));
+			Assert.Equal(new[] { new[] { "roads", "1" } }, Rows("featureTypeView"));
+			ShowTab(5);
+			Get<ComboBox>("featTypeAttrDropBox").SelectedItem = "roads";
+			Assert.Equal(new[] { new[] { "name", "char(40)" } }, Rows("attributesInfoView"));
+		}
+
+		[Fact]
 		public void BoundingBoxesGrowWithGeometryAndIgnoreFeaturesWithout()
 		{
 			Open(Write("boxes.ftx", OneCoordSys));
