@@ -101,9 +101,9 @@ namespace SeldeVik.Components
 					}
 					else if ( g1.color.colormodel == PointSymbolParserApi.ColorModelType.CMYK )
 					{
-						int newr = (int) (Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.c)) * 255);
-						int newg = (int) (Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.m)) * 255);
-						int newb = (int) (Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.y)) * 255);
+						int newr = (int) Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.c) * 255);
+						int newg = (int) Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.m) * 255);
+						int newb = (int) Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.y) * 255);
 
 						colors[j] = Color.FromArgb ( newr, newg, newb );
 					}

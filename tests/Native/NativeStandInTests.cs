@@ -61,9 +61,9 @@ namespace Program.Tests.Native
         {
             var image = (Bitmap)Picker(Sample).GetSingleGlyph(2, 48);
 
-            // cmyk 1 0.5 0 0 comes out blue; a channel out of range gives the red error text instead
+            // cmyk 1 0.5 0 0 is (0, 128, 255); a channel out of range gives the red error text instead
             var pixels = Enumerable.Range(0, 48 * 48).Select(i => image.GetPixel(i % 48, i / 48)).ToList();
-            Assert.Contains(pixels, p => p.B > 200 && p.R < 60 && p.G < 60);
+            Assert.Contains(pixels, p => p.R == 0 && p.G == 128 && p.B == 255);
             Assert.DoesNotContain(pixels, p => p.R > 200 && p.G < 60 && p.B < 60);
         }
 
