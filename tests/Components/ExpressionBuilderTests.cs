@@ -94,6 +94,33 @@ namespace Program.Tests.Components
         }
 
         [Fact]
+        public void F1OpensTheHelpPageOfTheDialog()
+        {
+            // Mono opens a help page with the program named in MONO_HELP_VIEWER: touch makes the page's file.
+            string page = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".html");
+            string viewer = System.Environment.GetEnvironmentVariable("MONO_HELP_VIEWER");
+            System.Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "touch");
+            using (ExpressionBuilder builder = NewBuilder())
+            {
+                builder.HelpConfig = new SeldeVik.Common.DialogHelpConfig { HelpSourceUrl = page };
+                Ui.When<ExpressionBuilder>(f =>
+                {
+                    TextBox box = Ui.Find<TextBox>(f, "tbExpression");
+                    box.Focus();
+                    Message f1 = Message.Create(box.Handle, 0x100 /* WM_KEYDOWN */, (System.IntPtr)Keys.F1, System.IntPtr.Zero);
+                    box.PreProcessMessage(ref f1);
+                    for (int i = 0; i < 50 && !File.Exists(page); i++)
+                        System.Threading.Thread.Sleep(100);
+                    Ui.Find<Button>(f, "btnCancel").PerformClick();
+                });
+                builder.ShowDialog();
+            }
+            System.Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+            Assert.True(File.Exists(page));
+            File.Delete(page);
+        }
+
+        [Fact]
         public void SampleConfigReadsEveryKindOfParameter()
         {
             string dir = System.AppDomain.CurrentDomain.BaseDirectory;

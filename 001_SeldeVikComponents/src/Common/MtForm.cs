@@ -52,6 +52,19 @@ namespace SeldeVik.Common
         }
 
         /// <summary>
+        /// F1 opens the dialog's help source, as Help.ShowHelp does (Mono's HelpProvider opens no HelpNamespace).
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1 && m_helpConfig != null && !String.IsNullOrEmpty(m_helpConfig.HelpSourceUrl))
+            {
+                Help.ShowHelp(this, m_helpConfig.HelpSourceUrl);
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
         /// Called when the validation state of a control of the dialog changed.
         /// </summary>
         /// <param name="sender">The control whose state changed, or null</param>
