@@ -53,6 +53,36 @@ namespace Program.Tests.Components
         }
 
         [Fact]
+        public void TickAfterAPickInTheImageComboIsStoredToo()
+        {
+            using (Form form = new Form())
+            {
+                PressableTreeGridView grid = new PressableTreeGridView { Dock = DockStyle.Fill };
+                grid.Columns.Add("name", "Name");
+                DataGridViewKeyImageComboBoxColumn<Kind> kind = new DataGridViewKeyImageComboBoxColumn<Kind>();
+                kind.Items.Add(Kind.Area, new Bitmap(16, 16));
+                kind.Items.Add(Kind.Point, new Bitmap(16, 16));
+                grid.Columns.Add(kind);
+                grid.Columns.Add(new DataGridViewDisableCheckBoxColumn());
+                TreeGridNode node = grid.Nodes.Add("n", Kind.Area, false);
+                string error = null;
+                grid.DataError += (s, e) => error = e.Exception.Message;
+                form.Controls.Add(grid);
+                form.Show();
+
+                grid.CurrentCell = node[1];
+                Assert.True(grid.BeginEdit(false));
+                ((ComboBox)grid.EditingControl).SelectedIndex = 1;
+                grid.Click(0, 0);
+                grid.Click(2, 0);
+                grid.Click(0, 0);
+                Assert.Null(error);
+                Assert.Equal(Kind.Point, node[1].Value);
+                Assert.Equal(true, node[2].Value);
+            }
+        }
+
+        [Fact]
         public void ClickingADisabledCheckBoxCellDoesNotToggleIt()
         {
             using (Form form = new Form())

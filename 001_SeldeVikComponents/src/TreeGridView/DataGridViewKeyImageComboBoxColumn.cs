@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace SeldeVik.Components.TreeGridView
@@ -166,13 +167,15 @@ namespace SeldeVik.Components.TreeGridView
 		}
 
 		/// <summary>
-		/// Hides the drop-down list when the edit ends (Mono's grid leaves it over the cell)
+		/// Drops the drop-down list when the edit ends: Mono's grid keeps its editing control, over the
+		/// cell and for the next cell's edit, until the cell drops it, as Mono's own combo box cell does
 		/// </summary>
 		public override void DetachEditingControl()
 		{
 			base.DetachEditingControl();
-			if (DataGridView != null && DataGridView.EditingControl is KeyImageComboBoxEditingControl<T>)
-				DataGridView.EditingControl.Visible = false;
+			PropertyInfo editingControl = typeof(DataGridView).GetProperty("EditingControlInternal", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (DataGridView != null && DataGridView.EditingControl is KeyImageComboBoxEditingControl<T> && editingControl != null)
+				editingControl.SetValue(DataGridView, null, null);
 		}
 
 		protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
