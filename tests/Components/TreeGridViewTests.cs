@@ -100,6 +100,24 @@ namespace Program.Tests.Components
         }
 
         [Fact]
+        public void GlyphOfTheSelectedRowOnlyExpandsAndStartsNoEdit()
+        {
+            using (Form form = new Form())
+            {
+                PressableTreeGridView grid = NewGrid(form);
+                TreeGridNode a = grid.Nodes.Add("A", 1);
+                a.Nodes.Add("A1", 3);
+                form.Show();
+                grid.CurrentCell = a[0];
+
+                Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
+                grid.Press(new Point(cell.Left + 8, cell.Top + cell.Height / 2));
+                Assert.True(a.IsExpanded);
+                Assert.False(grid.IsCurrentCellInEditMode);
+            }
+        }
+
+        [Fact]
         public void SortingByAColumnKeepsEveryRowUnderItsParent()
         {
             using (Form form = new Form())

@@ -172,7 +172,7 @@ namespace SeldeVik.Components.TreeGridView
 		}
 
 		/// <summary>
-		/// A click on the glyph of a node with children expands or collapses it.
+		/// A click on the glyph of a node with children expands or collapses it, and starts no edit.
 		/// </summary>
 		protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
 		{
@@ -189,6 +189,8 @@ namespace SeldeVik.Components.TreeGridView
 					node.Collapse();
 				else
 					node.Expand();
+				// The grid began an edit when the click was on the current cell.
+				EndEdit();
 			}
 		}
 
