@@ -137,11 +137,15 @@ namespace Program.Tests.Components
                 Assert.Equal("B B1 A A2 A1", Names(grid));
                 grid.Sort(grid.Columns[1], ListSortDirection.Descending);
                 Assert.Equal("A A1 A2 B B1", Names(grid));
+                // Equal siblings keep their tree order in a descending sort too.
+                a.Nodes.Add("A3", 5);
+                grid.Sort(grid.Columns[1], ListSortDirection.Descending);
+                Assert.Equal("A A1 A3 A2 B B1", Names(grid));
                 // Rows shown later are sorted in as well.
                 b.Collapse();
                 b.Nodes.Add("B0", 9);
                 b.Expand();
-                Assert.Equal("A A1 A2 B B0 B1", Names(grid));
+                Assert.Equal("A A1 A3 A2 B B0 B1", Names(grid));
             }
         }
     }

@@ -247,7 +247,8 @@ namespace SeldeVik.Components.TreeGridView
 
 		private int CompareNodes(TreeGridNode a, TreeGridNode b, int column)
 		{
-			// The grid reverses every result for a descending sort; a parent must still come first.
+			// The grid reverses every result for a descending sort; a parent must still come first
+			// and equal siblings keep their tree order.
 			int factor = (SortOrder == SortOrder.Descending) ? -1 : 1;
 			while (a.Parent != b.Parent)
 			{
@@ -273,7 +274,7 @@ namespace SeldeVik.Components.TreeGridView
 				return 0;
 			int res = CompareValues(a.Cells[column].Value, b.Cells[column].Value);
 			if (res == 0)
-				res = a.Parent.Nodes.IndexOf(a).CompareTo(b.Parent.Nodes.IndexOf(b));
+				res = factor * a.Parent.Nodes.IndexOf(a).CompareTo(b.Parent.Nodes.IndexOf(b));
 			return res;
 		}
 
