@@ -100,6 +100,24 @@ namespace Program.Tests.Components
         }
 
         [Fact]
+        public void GlyphOfTheSelectedRowOnlyExpandsAndStartsNoEdit()
+        {
+            using (Form form = new Form())
+            {
+                PressableTreeGridView grid = NewGrid(form);
+                TreeGridNode a = grid.Nodes.Add("A", 1);
+                a.Nodes.Add("A1", 3);
+                form.Show();
+                grid.CurrentCell = a[0];
+
+                Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
+                grid.Press(new Point(cell.Left + 8, cell.Top + cell.Height / 2));
+                Assert.True(a.IsExpanded);
+                Assert.False(grid.IsCurrentCellInEditMode);
+            }
+        }
+
+        [Fact]
         public void SortingByAColumnKeepsEveryRowUnderItsParent()
         {
             using (Form form = new Form())
@@ -119,11 +137,15 @@ namespace Program.Tests.Components
                 Assert.Equal("B B1 A A2 A1", Names(grid));
                 grid.Sort(grid.Columns[1], ListSortDirection.Descending);
                 Assert.Equal("A A1 A2 B B1", Names(grid));
+                // Equal siblings keep their tree order in a descending sort too.
+                a.Nodes.Add("A3", 5);
+                grid.Sort(grid.Columns[1], ListSortDirection.Descending);
+                Assert.Equal("A A1 A3 A2 B B1", Names(grid));
                 // Rows shown later are sorted in as well.
                 b.Collapse();
                 b.Nodes.Add("B0", 9);
                 b.Expand();
-                Assert.Equal("A A1 A2 B B0 B1", Names(grid));
+                Assert.Equal("A A1 A3 A2 B B0 B1", Names(grid));
             }
         }
     }
