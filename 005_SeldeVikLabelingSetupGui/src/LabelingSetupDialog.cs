@@ -267,6 +267,11 @@ namespace SeldeVik.LabelingSetupGui
                 {
                     CollapseLayers(node);
                 }
+                // The grid sorted the rows as they were added, before their values were loaded.
+                if (tgvSetup.SortedColumn != null)
+                {
+                    tgvSetup.Sort(tgvSetup.SortedColumn, tgvSetup.SortOrder == SortOrder.Descending ? ListSortDirection.Descending : ListSortDirection.Ascending);
+                }
             }
             finally
             {

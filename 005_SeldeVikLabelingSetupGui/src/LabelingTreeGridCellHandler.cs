@@ -324,14 +324,13 @@ namespace SeldeVik.LabelingSetupGui
                     b = b.Parent;
                 }
             }
-            //Method '=' returns 0 if parents are the same -- this seems to confuse DataGridView logic,
-            //so we use getHashCode when the values are equal to break the tie (and the order is 
-            //not disturbed -- identical rows will be interchanging only in the left part of the grid, which is not 
-            //visible for end user anyway)
+            // Equal values keep the siblings' tree order, in both directions: the grid reverses
+            // the result of a descending sort.
             int res = CompareValues(GetCellValue(a), GetCellValue(b));
             if (res == 0)
             {
-                res = a.GetHashCode().CompareTo(b.GetHashCode());
+                List<TreeGridNode> siblings = new List<TreeGridNode>(a.Parent.Nodes);
+                return factor * siblings.IndexOf(a).CompareTo(siblings.IndexOf(b));
             }
 
             // The factor applies only when ReversedSorting is set. Otherwise the grid's own sort

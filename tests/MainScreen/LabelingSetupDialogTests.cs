@@ -391,6 +391,29 @@ namespace Program.Tests.MainScreen
         }
 
         [Fact]
+        public void ASortedScreenReopensInTheOrderOfItsArrow()
+        {
+            LabelingSetup setup = Setup();
+            object[] rows = null;
+            for (int i = 1; i <= 3; i++)
+                setup.Layers.Add("Empty " + i);
+
+            Modal(() => setup.Show(0), On<LabelingSetupDialog>(d =>
+            {
+                Invoke(Grid(d), "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(LabelingSetupDialog.CN_PRIORITY, -1, 0, 0,
+                    new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                Ok(d);
+            }));
+            Modal(() => setup.Show(0), On<LabelingSetupDialog>(d =>
+            {
+                rows = Grid(d).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToArray();
+                Find<Button>(d, "btnCancel").PerformClick();
+            }));
+            // The rows without a common priority keep their tree order.
+            Assert.Equal(new[] { "Transport", "Roads", "Places", "Empty 1", "Empty 2", "Empty 3", "Towns" }, rows);
+        }
+
+        [Fact]
         public void RuleDialogCreatesAndEditsRules()
         {
             LabelingSetup setup = Setup();
