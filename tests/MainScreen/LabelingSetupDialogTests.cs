@@ -333,6 +333,20 @@ namespace Program.Tests.MainScreen
         }
 
         [Fact]
+        public void RowsThatCannotBeLabelledStayOffAndTheUserIsTold()
+        {
+            LabelingSetup setup = Setup();
+            LabelingSetupDialog f = Open(setup);
+
+            Modal(() => Click(f, "Places", LabelingSetupDialog.CN_IS_LABELED), Press("Yes"), Press("OK"));
+            Assert.Equal(new object[] { -1, 1, 0 }, new[] { "Places", "Building name", "Path name" }
+                .Select(n => Value(f, n, LabelingSetupDialog.CN_IS_LABELED)));
+            Ok(f);
+
+            Assert.False(setup.Layers.GetByIndex(2).FeatureClasses.GetByIndex(1).LabelClasses.GetByIndex(0).ShouldLabel);
+        }
+
+        [Fact]
         public void AChildThatDiffersClearsItsParents()
         {
             LabelingSetupDialog f = Open(Setup());
