@@ -333,6 +333,20 @@ namespace Program.Tests.MainScreen
         }
 
         [Fact]
+        public void RowsThatCannotBeLabelledStayOffAndTheUserIsTold()
+        {
+            LabelingSetup setup = Setup();
+            LabelingSetupDialog f = Open(setup);
+
+            Modal(() => Click(f, "Places", LabelingSetupDialog.CN_IS_LABELED), Press("Yes"), Press("OK"));
+            Assert.Equal(new object[] { -1, 1, 0 }, new[] { "Places", "Building name", "Path name" }
+                .Select(n => Value(f, n, LabelingSetupDialog.CN_IS_LABELED)));
+            Ok(f);
+
+            Assert.False(setup.Layers.GetByIndex(2).FeatureClasses.GetByIndex(1).LabelClasses.GetByIndex(0).ShouldLabel);
+        }
+
+        [Fact]
         public void AChildThatDiffersClearsItsParents()
         {
             LabelingSetupDialog f = Open(Setup());
@@ -388,6 +402,29 @@ namespace Program.Tests.MainScreen
                 new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
             Assert.Equal(new[] { "Places", "Towns", "Transport", "Roads" },
                 grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+        }
+
+        [Fact]
+        public void ASortedScreenReopensInTheOrderOfItsArrow()
+        {
+            LabelingSetup setup = Setup();
+            object[] rows = null;
+            for (int i = 1; i <= 3; i++)
+                setup.Layers.Add("Empty " + i);
+
+            Modal(() => setup.Show(0), On<LabelingSetupDialog>(d =>
+            {
+                Invoke(Grid(d), "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(LabelingSetupDialog.CN_PRIORITY, -1, 0, 0,
+                    new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                Ok(d);
+            }));
+            Modal(() => setup.Show(0), On<LabelingSetupDialog>(d =>
+            {
+                rows = Grid(d).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToArray();
+                Find<Button>(d, "btnCancel").PerformClick();
+            }));
+            // The rows without a common priority keep their tree order.
+            Assert.Equal(new[] { "Transport", "Roads", "Places", "Empty 1", "Empty 2", "Empty 3", "Towns" }, rows);
         }
 
         [Fact]
