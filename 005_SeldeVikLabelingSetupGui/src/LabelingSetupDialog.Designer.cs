@@ -44,6 +44,7 @@ namespace SeldeVik.LabelingSetupGui
             this.pnlBottom = new System.Windows.Forms.Panel();
             this.btnRule = new System.Windows.Forms.Button();
             this.btnStyle = new System.Windows.Forms.Button();
+            this.btnScaleRange = new System.Windows.Forms.Button();
             this.btnHelp = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
@@ -184,6 +185,7 @@ namespace SeldeVik.LabelingSetupGui
             // 
             this.pnlBottom.Controls.Add(this.btnRule);
             this.pnlBottom.Controls.Add(this.btnStyle);
+            this.pnlBottom.Controls.Add(this.btnScaleRange);
             this.pnlBottom.Controls.Add(this.btnHelp);
             this.pnlBottom.Controls.Add(this.btnOK);
             this.pnlBottom.Controls.Add(this.btnCancel);
@@ -216,6 +218,18 @@ namespace SeldeVik.LabelingSetupGui
             this.toolTip.SetToolTip(this.btnStyle, "Edit the label style of the selected row");
             this.btnStyle.UseVisualStyleBackColor = true;
             this.btnStyle.Click += new System.EventHandler(this.btnStyle_Click);
+            // 
+            // btnScaleRange
+            // 
+            this.btnScaleRange.Enabled = false;
+            this.btnScaleRange.Location = new System.Drawing.Point(170, 8);
+            this.btnScaleRange.Name = "btnScaleRange";
+            this.btnScaleRange.Size = new System.Drawing.Size(90, 23);
+            this.btnScaleRange.TabIndex = 5;
+            this.btnScaleRange.Text = "Scale R&ange...";
+            this.toolTip.SetToolTip(this.btnScaleRange, "Edit the minimum and maximum scale of the selected row");
+            this.btnScaleRange.UseVisualStyleBackColor = true;
+            this.btnScaleRange.Click += new System.EventHandler(this.btnScaleRange_Click);
             // 
             // btnHelp
             // 
@@ -290,6 +304,7 @@ namespace SeldeVik.LabelingSetupGui
         private System.Windows.Forms.Panel pnlBottom;
         private System.Windows.Forms.Button btnRule;
         private System.Windows.Forms.Button btnStyle;
+        private System.Windows.Forms.Button btnScaleRange;
         private System.Windows.Forms.Button btnHelp;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;

@@ -180,6 +180,7 @@ namespace SeldeVik.LabelingSetupGui
             RuleProperties.LinePropertiesConfig = help.LineRulePropertiesHelpConfig;
 
             pnlMap.Visible = m_maps != null && config.MainScreenPropertiesConfig.MultipleMapPropertiesConfig.ShowControlGroup;
+            btnScaleRange.Visible = config.MainScreenPropertiesConfig.ScaleRangePropertiesConfig.ShowControlGroup;
         }
 
         private void FillMapSelector()
@@ -430,24 +431,27 @@ namespace SeldeVik.LabelingSetupGui
         #region Buttons
 
         /// <summary>
-        /// Enables the Rule and Style buttons when every handler allows them for the selected
-        /// row.
+        /// Enables the Rule, Style and Scale Range buttons when every handler allows them for the
+        /// selected row.
         /// </summary>
         public void AdjustRowButtons()
         {
             TreeGridNode node = CurrentNode;
             bool ruleEnabled = node != null && m_handlers != null;
             bool styleEnabled = ruleEnabled;
+            bool scaleRangeEnabled = ruleEnabled;
             if (ruleEnabled)
             {
                 foreach (ILabelingTreeGridCellHandler handler in m_handlers)
                 {
                     ruleEnabled &= handler.RuleButtonEnabled(node);
                     styleEnabled &= handler.StyleButtonEnabled(node);
+                    scaleRangeEnabled &= handler.LabelScaleRangeButtonEnabled(node);
                 }
             }
             btnRule.Enabled = ruleEnabled;
             btnStyle.Enabled = styleEnabled;
+            btnScaleRange.Enabled = scaleRangeEnabled;
         }
 
         /// <summary>
@@ -692,6 +696,106 @@ namespace SeldeVik.LabelingSetupGui
                     m_updating = false;
                 }
             }
+        }
+
+        /// <summary>
+        /// The scale ranges of the label classes of a row and its descendants.
+        /// </summary>
+        private static void AddScaleRanges(TreeGridNode node, List<ScaleRange> ranges)
+        {
+            IGridPresentableLabelingItem item = LabelingTreeGridCellHandler.GetUsableTagObject(node);
+            if (item.Type == GridPresentableItemType.LabelClass)
+            {
+                ranges.Add(item.LabelInScaleRangePresentedValue);
+            }
+            foreach (TreeGridNode child in node.Nodes)
+            {
+                AddScaleRanges(child, ranges);
+            }
+        }
+
+        /// <summary>
+        /// Sets the scales given (null keeps a label class's own) in the label classes of a row
+        /// and its descendants, each in a range of its own: the presented range of a parent is
+        /// one object for all its children, and Applied stays each label class's.
+        /// </summary>
+        private static void SetScaleRanges(TreeGridNode node, double? minScale, double? maxScale)
+        {
+            IGridPresentableLabelingItem item = LabelingTreeGridCellHandler.GetUsableTagObject(node);
+            if (item.Type == GridPresentableItemType.LabelClass)
+            {
+                ScaleRange range = new ScaleRange();
+                range.CopyFrom(item.LabelInScaleRangePresentedValue);
+                range.MinScale = minScale ?? range.MinScale;
+                range.MaxScale = maxScale ?? range.MaxScale;
+                item.LabelInScaleRangePresentedValue = range;
+            }
+            foreach (TreeGridNode child in node.Nodes)
+            {
+                SetScaleRanges(child, minScale, maxScale);
+            }
+        }
+
+        /// <summary>
+        /// Opens the Scale Range dialog on the minimum and maximum scale of the row's label
+        /// classes, undefined where they differ; on OK the scales go into each of them.
+        /// </summary>
+        private void btnScaleRange_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            if (node == null)
+            {
+                return;
+            }
+            List<ScaleRange> ranges = new List<ScaleRange>();
+            AddScaleRanges(node, ranges);
+            ScaleRange first = ranges.Count > 0 ? ranges[0] : LabelingTreeGridCellHandler.GetUsableTagObject(node).LabelInScaleRangePresentedValue;
+            double? minScale = first.MinScale;
+            double? maxScale = first.MaxScale;
+            foreach (ScaleRange range in ranges)
+            {
+                minScale = range.MinScale == minScale ? minScale : null;
+                maxScale = range.MaxScale == maxScale ? maxScale : null;
+            }
+            ScaleRangeDialog dlg = new ScaleRangeDialog(minScale, maxScale);
+            if (dlg.ShowDialog(this) == DialogResult.OK)
+            {
+                SaveSetup();
+                SetScaleRanges(node, dlg.MinScale, dlg.MaxScale);
+                ReloadSetup(node.Tag);
+            }
+        }
+
+        /// <summary>
+        /// Fills the grid anew from the setup (the grid's values were saved into it before it
+        /// changed) and selects the row of an item.
+        /// </summary>
+        private void ReloadSetup(object item)
+        {
+            LoadSetup(m_currentSetup);
+            TreeGridNode node = FindNode(tgvSetup.Nodes, item);
+            if (node == null)
+            {
+                return;
+            }
+            for (TreeGridNode parent = node.Parent; parent.Level > 0; parent = parent.Parent)
+            {
+                parent.Expand();
+            }
+            tgvSetup.CurrentCell = node.Cells[CN_NAME];
+        }
+
+        private static TreeGridNode FindNode(TreeGridNodeCollection nodes, object item)
+        {
+            foreach (TreeGridNode node in nodes)
+            {
+                TreeGridNode found = node.Tag == item ? node : FindNode(node.Nodes, item);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         private void btnHelp_Click(object sender, EventArgs e)

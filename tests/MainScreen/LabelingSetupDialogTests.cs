@@ -14,7 +14,7 @@ namespace Program.Tests.MainScreen
 {
     // The main labeling screen (005 LabelingSetupDialog) as a host opens it through LabelingSetup.
     // Modal dialogs are driven by steps that a timer runs inside their message loops.
-    public class LabelingSetupDialogTests : IDisposable
+    public partial class LabelingSetupDialogTests : IDisposable
     {
         static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
         readonly string m_builderConfig = Path.GetTempFileName();
