@@ -45,6 +45,10 @@ namespace SeldeVik.LabelingSetupGui
             this.btnRule = new System.Windows.Forms.Button();
             this.btnStyle = new System.Windows.Forms.Button();
             this.btnScaleRange = new System.Windows.Forms.Button();
+            this.pnlLabelClasses = new System.Windows.Forms.Panel();
+            this.btnAddLabelClass = new System.Windows.Forms.Button();
+            this.btnDeleteLabelClass = new System.Windows.Forms.Button();
+            this.btnRenameLabelClass = new System.Windows.Forms.Button();
             this.btnHelp = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
@@ -52,6 +56,7 @@ namespace SeldeVik.LabelingSetupGui
             this.pnlMap.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.tgvSetup)).BeginInit();
             this.pnlBottom.SuspendLayout();
+            this.pnlLabelClasses.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlMap
@@ -186,6 +191,7 @@ namespace SeldeVik.LabelingSetupGui
             this.pnlBottom.Controls.Add(this.btnRule);
             this.pnlBottom.Controls.Add(this.btnStyle);
             this.pnlBottom.Controls.Add(this.btnScaleRange);
+            this.pnlBottom.Controls.Add(this.pnlLabelClasses);
             this.pnlBottom.Controls.Add(this.btnHelp);
             this.pnlBottom.Controls.Add(this.btnOK);
             this.pnlBottom.Controls.Add(this.btnCancel);
@@ -230,6 +236,49 @@ namespace SeldeVik.LabelingSetupGui
             this.toolTip.SetToolTip(this.btnScaleRange, "Edit the minimum and maximum scale of the selected row");
             this.btnScaleRange.UseVisualStyleBackColor = true;
             this.btnScaleRange.Click += new System.EventHandler(this.btnScaleRange_Click);
+            // 
+            // pnlLabelClasses
+            // 
+            this.pnlLabelClasses.Controls.Add(this.btnAddLabelClass);
+            this.pnlLabelClasses.Controls.Add(this.btnDeleteLabelClass);
+            this.pnlLabelClasses.Controls.Add(this.btnRenameLabelClass);
+            this.pnlLabelClasses.Location = new System.Drawing.Point(266, 8);
+            this.pnlLabelClasses.Name = "pnlLabelClasses";
+            this.pnlLabelClasses.Size = new System.Drawing.Size(243, 23);
+            this.pnlLabelClasses.TabIndex = 6;
+            // 
+            // btnAddLabelClass
+            // 
+            this.btnAddLabelClass.Location = new System.Drawing.Point(0, 0);
+            this.btnAddLabelClass.Name = "btnAddLabelClass";
+            this.btnAddLabelClass.Size = new System.Drawing.Size(75, 23);
+            this.btnAddLabelClass.TabIndex = 0;
+            this.btnAddLabelClass.Text = "Add &Class...";
+            this.toolTip.SetToolTip(this.btnAddLabelClass, "Add a label class to the selected layer or feature class");
+            this.btnAddLabelClass.UseVisualStyleBackColor = true;
+            this.btnAddLabelClass.Click += new System.EventHandler(this.btnAddLabelClass_Click);
+            // 
+            // btnDeleteLabelClass
+            // 
+            this.btnDeleteLabelClass.Location = new System.Drawing.Point(81, 0);
+            this.btnDeleteLabelClass.Name = "btnDeleteLabelClass";
+            this.btnDeleteLabelClass.Size = new System.Drawing.Size(75, 23);
+            this.btnDeleteLabelClass.TabIndex = 1;
+            this.btnDeleteLabelClass.Text = "&Delete Class";
+            this.toolTip.SetToolTip(this.btnDeleteLabelClass, "Delete the selected label class");
+            this.btnDeleteLabelClass.UseVisualStyleBackColor = true;
+            this.btnDeleteLabelClass.Click += new System.EventHandler(this.btnDeleteLabelClass_Click);
+            // 
+            // btnRenameLabelClass
+            // 
+            this.btnRenameLabelClass.Location = new System.Drawing.Point(162, 0);
+            this.btnRenameLabelClass.Name = "btnRenameLabelClass";
+            this.btnRenameLabelClass.Size = new System.Drawing.Size(81, 23);
+            this.btnRenameLabelClass.TabIndex = 2;
+            this.btnRenameLabelClass.Text = "Re&name Class...";
+            this.toolTip.SetToolTip(this.btnRenameLabelClass, "Rename the selected label class");
+            this.btnRenameLabelClass.UseVisualStyleBackColor = true;
+            this.btnRenameLabelClass.Click += new System.EventHandler(this.btnRenameLabelClass_Click);
             // 
             // btnHelp
             // 
@@ -283,6 +332,7 @@ namespace SeldeVik.LabelingSetupGui
             this.pnlMap.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.tgvSetup)).EndInit();
             this.pnlBottom.ResumeLayout(false);
+            this.pnlLabelClasses.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }
@@ -305,6 +355,10 @@ namespace SeldeVik.LabelingSetupGui
         private System.Windows.Forms.Button btnRule;
         private System.Windows.Forms.Button btnStyle;
         private System.Windows.Forms.Button btnScaleRange;
+        private System.Windows.Forms.Panel pnlLabelClasses;
+        private System.Windows.Forms.Button btnAddLabelClass;
+        private System.Windows.Forms.Button btnDeleteLabelClass;
+        private System.Windows.Forms.Button btnRenameLabelClass;
         private System.Windows.Forms.Button btnHelp;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;

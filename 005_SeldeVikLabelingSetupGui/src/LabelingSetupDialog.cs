@@ -181,6 +181,7 @@ namespace SeldeVik.LabelingSetupGui
 
             pnlMap.Visible = m_maps != null && config.MainScreenPropertiesConfig.MultipleMapPropertiesConfig.ShowControlGroup;
             btnScaleRange.Visible = config.MainScreenPropertiesConfig.ScaleRangePropertiesConfig.ShowControlGroup;
+            pnlLabelClasses.Visible = config.MainScreenPropertiesConfig.MultipleLabelClassPropertiesConfig.ShowControlGroup;
         }
 
         private void FillMapSelector()
@@ -766,6 +767,45 @@ namespace SeldeVik.LabelingSetupGui
             }
         }
 
+        private void ShowWarning(string text)
+        {
+            MessageBox.Show(this, text, Resources.WarningTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// The feature class whose label classes are the children of a row: a feature class's
+        /// own, or a layer's default feature class.
+        /// </summary>
+        private static IFeatureClass GetLabelClassOwner(TreeGridNode node)
+        {
+            ILayer layer = node.Tag as ILayer;
+            return layer != null ? layer.DefaultFeatureClass : node.Tag as IFeatureClass;
+        }
+
+        /// <summary>
+        /// Asks for the name of a label class (the one renamed, or null for a new one) of a
+        /// feature class: null when the prompt is cancelled or another label class of the
+        /// feature class has the name.
+        /// </summary>
+        private string AskLabelClassName(string title, IFeatureClass featureClass, ILabelClass labelClass)
+        {
+            LabelClassNameDialog dlg = new LabelClassNameDialog(title, labelClass == null ? "" : labelClass.Name);
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+            {
+                return null;
+            }
+            for (int i = 0; i < featureClass.LabelClasses.Count; i++)
+            {
+                ILabelClass sibling = featureClass.LabelClasses.GetByIndex(i);
+                if (sibling != labelClass && sibling.Name == dlg.LabelClassName)
+                {
+                    ShowWarning(Resources.AddLabelClass_DuplicateName);
+                    return null;
+                }
+            }
+            return dlg.LabelClassName;
+        }
+
         /// <summary>
         /// Fills the grid anew from the setup (the grid's values were saved into it before it
         /// changed) and selects the row of an item.
@@ -796,6 +836,91 @@ namespace SeldeVik.LabelingSetupGui
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Adds a label class, with a name that no other label class of its feature class has,
+        /// under the selected feature class or layer without feature classes.
+        /// </summary>
+        private void btnAddLabelClass_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            ILayer layer = node == null ? null : node.Tag as ILayer;
+            if (node == null || (layer != null && layer.FeatureClasses.Count > 0))
+            {
+                ShowWarning(Resources.AddLabelClass_To_OneFeatureClass);
+                return;
+            }
+            if (layer == null && !(node.Tag is IFeatureClass))
+            {
+                ShowWarning(Resources.AddLabelClass_ParentNotLayerOrFeatureClass);
+                return;
+            }
+            if (layer == null && !(node.Parent.Tag is ILayer))
+            {
+                ShowWarning(Resources.AddLabelClass_FeatureClassParentNotLayer);
+                return;
+            }
+            IFeatureClass featureClass = GetLabelClassOwner(node);
+            string name = AskLabelClassName("Add Label Class", featureClass, null);
+            if (name == null)
+            {
+                return;
+            }
+            SaveSetup();
+            ILabelClass labelClass = featureClass.LabelClasses.Add(name);
+            labelClass.FeatureType = (FeatureType)node[CN_FEATURE_TYPE].Value;
+            ReloadSetup(labelClass);
+        }
+
+        private void btnDeleteLabelClass_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            if (node == null)
+            {
+                ShowWarning(Resources.DeleteLabelClass_SelectOne);
+                return;
+            }
+            ILabelClass labelClass = node.Tag as ILabelClass;
+            if (labelClass == null)
+            {
+                ShowWarning(Resources.DeleteLabelClass_SelectedRowNotLabelClass);
+                return;
+            }
+            ILabelClasses labelClasses = GetLabelClassOwner(node.Parent).LabelClasses;
+            SaveSetup();
+            for (int i = 0; i < labelClasses.Count; i++)
+            {
+                if (labelClasses.GetByIndex(i) == labelClass)
+                {
+                    labelClasses.RemoveAt(i);
+                    break;
+                }
+            }
+            ReloadSetup(node.Parent.Tag);
+        }
+
+        private void btnRenameLabelClass_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            if (node == null)
+            {
+                ShowWarning(Resources.RenameLabelClass_SelectOne);
+                return;
+            }
+            ILabelClass labelClass = node.Tag as ILabelClass;
+            if (labelClass == null)
+            {
+                ShowWarning(Resources.RenameLabelClass_SelectedRowNotLabelClass);
+                return;
+            }
+            string name = AskLabelClassName("Rename Label Class", GetLabelClassOwner(node.Parent), labelClass);
+            if (name == null)
+            {
+                return;
+            }
+            labelClass.Name = name;
+            m_handlers[CN_NAME].LoadValue(node);
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
@@ -1202,8 +1327,8 @@ namespace SeldeVik.LabelingSetupGui
 
         /// <summary>
         /// What the screen changes in a setup, noted when it opens: the rules (their list and
-        /// values) and, for every feature class, its obstacle flag and its label classes'
-        /// type, labelling, rule, priority, scale range and style.
+        /// values) and, for every feature class, its obstacle flag and its label classes, with
+        /// their name, type, labelling, rule, priority, scale range and style.
         /// </summary>
         private class SetupSnapshot
         {
@@ -1293,9 +1418,24 @@ namespace SeldeVik.LabelingSetupGui
             {
                 bool isObstacle = featureClass.IsObstacle;
                 m_restore.Add(delegate { featureClass.IsObstacle = isObstacle; });
+                List<ILabelClass> labelClasses = new List<ILabelClass>();
+                m_restore.Add(delegate
+                {
+                    LabelClasses list = (LabelClasses)featureClass.LabelClasses;
+                    while (list.Count > 0)
+                    {
+                        list.RemoveAt(list.Count - 1);
+                    }
+                    foreach (ILabelClass labelClass in labelClasses)
+                    {
+                        list.AddExisting(labelClass);
+                    }
+                });
                 for (int i = 0; i < featureClass.LabelClasses.Count; i++)
                 {
                     ILabelClass labelClass = featureClass.LabelClasses.GetByIndex(i);
+                    labelClasses.Add(labelClass);
+                    string name = labelClass.Name;
                     FeatureType featureType = labelClass.FeatureType;
                     bool shouldLabel = labelClass.ShouldLabel;
                     string ruleName = labelClass.LabelingRuleName;
@@ -1308,6 +1448,7 @@ namespace SeldeVik.LabelingSetupGui
                     style.CopyFrom(labelClass.LabelStyle);
                     m_restore.Add(delegate
                     {
+                        labelClass.Name = name;
                         labelClass.FeatureType = featureType;
                         labelClass.ShouldLabel = shouldLabel;
                         labelClass.LabelingRuleName = ruleName;
