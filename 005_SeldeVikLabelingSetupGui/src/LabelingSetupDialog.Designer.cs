@@ -260,9 +260,9 @@ namespace SeldeVik.LabelingSetupGui
             // 
             // btnDeleteLabelClass
             // 
-            this.btnDeleteLabelClass.Location = new System.Drawing.Point(81, 0);
+            this.btnDeleteLabelClass.Location = new System.Drawing.Point(79, 0);
             this.btnDeleteLabelClass.Name = "btnDeleteLabelClass";
-            this.btnDeleteLabelClass.Size = new System.Drawing.Size(75, 23);
+            this.btnDeleteLabelClass.Size = new System.Drawing.Size(82, 23);
             this.btnDeleteLabelClass.TabIndex = 1;
             this.btnDeleteLabelClass.Text = "&Delete Class";
             this.toolTip.SetToolTip(this.btnDeleteLabelClass, "Delete the selected label class");
@@ -271,11 +271,11 @@ namespace SeldeVik.LabelingSetupGui
             // 
             // btnRenameLabelClass
             // 
-            this.btnRenameLabelClass.Location = new System.Drawing.Point(162, 0);
+            this.btnRenameLabelClass.Location = new System.Drawing.Point(165, 0);
             this.btnRenameLabelClass.Name = "btnRenameLabelClass";
-            this.btnRenameLabelClass.Size = new System.Drawing.Size(81, 23);
+            this.btnRenameLabelClass.Size = new System.Drawing.Size(78, 23);
             this.btnRenameLabelClass.TabIndex = 2;
-            this.btnRenameLabelClass.Text = "Re&name Class...";
+            this.btnRenameLabelClass.Text = "Re&name...";
             this.toolTip.SetToolTip(this.btnRenameLabelClass, "Rename the selected label class");
             this.btnRenameLabelClass.UseVisualStyleBackColor = true;
             this.btnRenameLabelClass.Click += new System.EventHandler(this.btnRenameLabelClass_Click);

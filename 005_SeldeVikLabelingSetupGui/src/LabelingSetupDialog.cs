@@ -808,11 +808,21 @@ namespace SeldeVik.LabelingSetupGui
 
         /// <summary>
         /// Fills the grid anew from the setup (the grid's values were saved into it before it
-        /// changed) and selects the row of an item.
+        /// changed), with the rows expanded as they were, and selects the row of an item.
         /// </summary>
         private void ReloadSetup(object item)
         {
+            List<object> expanded = new List<object>();
+            NoteExpanded(tgvSetup.Nodes, expanded);
             LoadSetup(m_currentSetup);
+            foreach (object tag in expanded)
+            {
+                TreeGridNode row = FindNode(tgvSetup.Nodes, tag);
+                if (row != null)
+                {
+                    row.Expand();
+                }
+            }
             TreeGridNode node = FindNode(tgvSetup.Nodes, item);
             if (node == null)
             {
@@ -823,6 +833,18 @@ namespace SeldeVik.LabelingSetupGui
                 parent.Expand();
             }
             tgvSetup.CurrentCell = node.Cells[CN_NAME];
+        }
+
+        private static void NoteExpanded(TreeGridNodeCollection nodes, List<object> expanded)
+        {
+            foreach (TreeGridNode node in nodes)
+            {
+                if (node.IsExpanded && node.Nodes.Count > 0)
+                {
+                    expanded.Add(node.Tag);
+                }
+                NoteExpanded(node.Nodes, expanded);
+            }
         }
 
         private static TreeGridNode FindNode(TreeGridNodeCollection nodes, object item)

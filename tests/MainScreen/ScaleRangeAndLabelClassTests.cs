@@ -113,6 +113,7 @@ namespace Program.Tests.MainScreen
                     Press(d, "btnCancel")();
                 }));
             Assert.Equal(before, setup.Serialize());
+            Assert.Equal(0, setup.Layers.GetByIndex(0).FeatureClasses.GetByIndex(0).LabelClasses.GetByIndex(0).LabelInScaleRange.MinScale);
         }
 
         [Fact]
