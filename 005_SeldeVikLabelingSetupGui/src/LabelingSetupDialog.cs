@@ -180,6 +180,8 @@ namespace SeldeVik.LabelingSetupGui
             RuleProperties.LinePropertiesConfig = help.LineRulePropertiesHelpConfig;
 
             pnlMap.Visible = m_maps != null && config.MainScreenPropertiesConfig.MultipleMapPropertiesConfig.ShowControlGroup;
+            btnScaleRange.Visible = config.MainScreenPropertiesConfig.ScaleRangePropertiesConfig.ShowControlGroup;
+            pnlLabelClasses.Visible = config.MainScreenPropertiesConfig.MultipleLabelClassPropertiesConfig.ShowControlGroup;
         }
 
         private void FillMapSelector()
@@ -435,24 +437,27 @@ namespace SeldeVik.LabelingSetupGui
         #region Buttons
 
         /// <summary>
-        /// Enables the Rule and Style buttons when every handler allows them for the selected
-        /// row.
+        /// Enables the Rule, Style and Scale Range buttons when every handler allows them for the
+        /// selected row.
         /// </summary>
         public void AdjustRowButtons()
         {
             TreeGridNode node = CurrentNode;
             bool ruleEnabled = node != null && m_handlers != null;
             bool styleEnabled = ruleEnabled;
+            bool scaleRangeEnabled = ruleEnabled;
             if (ruleEnabled)
             {
                 foreach (ILabelingTreeGridCellHandler handler in m_handlers)
                 {
                     ruleEnabled &= handler.RuleButtonEnabled(node);
                     styleEnabled &= handler.StyleButtonEnabled(node);
+                    scaleRangeEnabled &= handler.LabelScaleRangeButtonEnabled(node);
                 }
             }
             btnRule.Enabled = ruleEnabled;
             btnStyle.Enabled = styleEnabled;
+            btnScaleRange.Enabled = scaleRangeEnabled;
         }
 
         /// <summary>
@@ -697,6 +702,252 @@ namespace SeldeVik.LabelingSetupGui
                     m_updating = false;
                 }
             }
+        }
+
+        /// <summary>
+        /// The scale ranges of the label classes of a row and its descendants.
+        /// </summary>
+        private static void AddScaleRanges(TreeGridNode node, List<ScaleRange> ranges)
+        {
+            IGridPresentableLabelingItem item = LabelingTreeGridCellHandler.GetUsableTagObject(node);
+            if (item.Type == GridPresentableItemType.LabelClass)
+            {
+                ranges.Add(item.LabelInScaleRangePresentedValue);
+            }
+            foreach (TreeGridNode child in node.Nodes)
+            {
+                AddScaleRanges(child, ranges);
+            }
+        }
+
+        /// <summary>
+        /// Sets the scales given (null keeps a label class's own) in the label classes of a row
+        /// and its descendants, each in a range of its own: the presented range of a parent is
+        /// one object for all its children, and Applied stays each label class's.
+        /// </summary>
+        private static void SetScaleRanges(TreeGridNode node, double? minScale, double? maxScale)
+        {
+            IGridPresentableLabelingItem item = LabelingTreeGridCellHandler.GetUsableTagObject(node);
+            if (item.Type == GridPresentableItemType.LabelClass)
+            {
+                ScaleRange range = new ScaleRange();
+                range.CopyFrom(item.LabelInScaleRangePresentedValue);
+                range.MinScale = minScale ?? range.MinScale;
+                range.MaxScale = maxScale ?? range.MaxScale;
+                item.LabelInScaleRangePresentedValue = range;
+            }
+            foreach (TreeGridNode child in node.Nodes)
+            {
+                SetScaleRanges(child, minScale, maxScale);
+            }
+        }
+
+        /// <summary>
+        /// Opens the Scale Range dialog on the minimum and maximum scale of the row's label
+        /// classes, undefined where they differ; on OK the scales go into each of them.
+        /// </summary>
+        private void btnScaleRange_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            if (node == null)
+            {
+                return;
+            }
+            List<ScaleRange> ranges = new List<ScaleRange>();
+            AddScaleRanges(node, ranges);
+            ScaleRange first = ranges.Count > 0 ? ranges[0] : LabelingTreeGridCellHandler.GetUsableTagObject(node).LabelInScaleRangePresentedValue;
+            double? minScale = first.MinScale;
+            double? maxScale = first.MaxScale;
+            foreach (ScaleRange range in ranges)
+            {
+                minScale = range.MinScale == minScale ? minScale : null;
+                maxScale = range.MaxScale == maxScale ? maxScale : null;
+            }
+            ScaleRangeDialog dlg = new ScaleRangeDialog(minScale, maxScale);
+            if (dlg.ShowDialog(this) == DialogResult.OK)
+            {
+                SaveSetup();
+                SetScaleRanges(node, dlg.MinScale, dlg.MaxScale);
+                ReloadSetup(node.Tag);
+            }
+        }
+
+        private void ShowWarning(string text)
+        {
+            MessageBox.Show(this, text, Resources.WarningTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// The feature class whose label classes are the children of a row: a feature class's
+        /// own, or a layer's default feature class.
+        /// </summary>
+        private static IFeatureClass GetLabelClassOwner(TreeGridNode node)
+        {
+            ILayer layer = node.Tag as ILayer;
+            return layer != null ? layer.DefaultFeatureClass : node.Tag as IFeatureClass;
+        }
+
+        /// <summary>
+        /// Asks for the name of a label class (the one renamed, or null for a new one) of a
+        /// feature class: null when the prompt is cancelled or another label class of the
+        /// feature class has the name.
+        /// </summary>
+        private string AskLabelClassName(string title, IFeatureClass featureClass, ILabelClass labelClass)
+        {
+            LabelClassNameDialog dlg = new LabelClassNameDialog(title, labelClass == null ? "" : labelClass.Name);
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+            {
+                return null;
+            }
+            for (int i = 0; i < featureClass.LabelClasses.Count; i++)
+            {
+                ILabelClass sibling = featureClass.LabelClasses.GetByIndex(i);
+                if (sibling != labelClass && sibling.Name == dlg.LabelClassName)
+                {
+                    ShowWarning(Resources.AddLabelClass_DuplicateName);
+                    return null;
+                }
+            }
+            return dlg.LabelClassName;
+        }
+
+        /// <summary>
+        /// Fills the grid anew from the setup (the grid's values were saved into it before it
+        /// changed), with the rows expanded as they were, and selects the row of an item.
+        /// </summary>
+        private void ReloadSetup(object item)
+        {
+            List<object> expanded = new List<object>();
+            NoteExpanded(tgvSetup.Nodes, expanded);
+            LoadSetup(m_currentSetup);
+            foreach (object tag in expanded)
+            {
+                TreeGridNode row = FindNode(tgvSetup.Nodes, tag);
+                if (row != null)
+                {
+                    row.Expand();
+                }
+            }
+            TreeGridNode node = FindNode(tgvSetup.Nodes, item);
+            if (node == null)
+            {
+                return;
+            }
+            for (TreeGridNode parent = node.Parent; parent.Level > 0; parent = parent.Parent)
+            {
+                parent.Expand();
+            }
+            tgvSetup.CurrentCell = node.Cells[CN_NAME];
+        }
+
+        private static void NoteExpanded(TreeGridNodeCollection nodes, List<object> expanded)
+        {
+            foreach (TreeGridNode node in nodes)
+            {
+                if (node.IsExpanded && node.Nodes.Count > 0)
+                {
+                    expanded.Add(node.Tag);
+                }
+                NoteExpanded(node.Nodes, expanded);
+            }
+        }
+
+        private static TreeGridNode FindNode(TreeGridNodeCollection nodes, object item)
+        {
+            foreach (TreeGridNode node in nodes)
+            {
+                TreeGridNode found = node.Tag == item ? node : FindNode(node.Nodes, item);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Adds a label class, with a name that no other label class of its feature class has,
+        /// under the selected feature class or layer without feature classes.
+        /// </summary>
+        private void btnAddLabelClass_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            ILayer layer = node == null ? null : node.Tag as ILayer;
+            if (node == null || (layer != null && layer.FeatureClasses.Count > 0))
+            {
+                ShowWarning(Resources.AddLabelClass_To_OneFeatureClass);
+                return;
+            }
+            if (layer == null && !(node.Tag is IFeatureClass))
+            {
+                ShowWarning(Resources.AddLabelClass_ParentNotLayerOrFeatureClass);
+                return;
+            }
+            if (layer == null && !(node.Parent.Tag is ILayer))
+            {
+                ShowWarning(Resources.AddLabelClass_FeatureClassParentNotLayer);
+                return;
+            }
+            IFeatureClass featureClass = GetLabelClassOwner(node);
+            string name = AskLabelClassName("Add Label Class", featureClass, null);
+            if (name == null)
+            {
+                return;
+            }
+            SaveSetup();
+            ILabelClass labelClass = featureClass.LabelClasses.Add(name);
+            labelClass.FeatureType = (FeatureType)node[CN_FEATURE_TYPE].Value;
+            ReloadSetup(labelClass);
+        }
+
+        private void btnDeleteLabelClass_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            if (node == null)
+            {
+                ShowWarning(Resources.DeleteLabelClass_SelectOne);
+                return;
+            }
+            ILabelClass labelClass = node.Tag as ILabelClass;
+            if (labelClass == null)
+            {
+                ShowWarning(Resources.DeleteLabelClass_SelectedRowNotLabelClass);
+                return;
+            }
+            ILabelClasses labelClasses = GetLabelClassOwner(node.Parent).LabelClasses;
+            SaveSetup();
+            for (int i = 0; i < labelClasses.Count; i++)
+            {
+                if (labelClasses.GetByIndex(i) == labelClass)
+                {
+                    labelClasses.RemoveAt(i);
+                    break;
+                }
+            }
+            ReloadSetup(node.Parent.Tag);
+        }
+
+        private void btnRenameLabelClass_Click(object sender, EventArgs e)
+        {
+            TreeGridNode node = CurrentNode;
+            if (node == null)
+            {
+                ShowWarning(Resources.RenameLabelClass_SelectOne);
+                return;
+            }
+            ILabelClass labelClass = node.Tag as ILabelClass;
+            if (labelClass == null)
+            {
+                ShowWarning(Resources.RenameLabelClass_SelectedRowNotLabelClass);
+                return;
+            }
+            string name = AskLabelClassName("Rename Label Class", GetLabelClassOwner(node.Parent), labelClass);
+            if (name == null)
+            {
+                return;
+            }
+            labelClass.Name = name;
+            m_handlers[CN_NAME].LoadValue(node);
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
@@ -1103,8 +1354,8 @@ namespace SeldeVik.LabelingSetupGui
 
         /// <summary>
         /// What the screen changes in a setup, noted when it opens: the rules (their list and
-        /// values) and, for every feature class, its obstacle flag and its label classes'
-        /// type, labelling, rule, priority, scale range and style.
+        /// values) and, for every feature class, its obstacle flag and its label classes, with
+        /// their name, type, labelling, rule, priority, scale range and style.
         /// </summary>
         private class SetupSnapshot
         {
@@ -1194,9 +1445,24 @@ namespace SeldeVik.LabelingSetupGui
             {
                 bool isObstacle = featureClass.IsObstacle;
                 m_restore.Add(delegate { featureClass.IsObstacle = isObstacle; });
+                List<ILabelClass> labelClasses = new List<ILabelClass>();
+                m_restore.Add(delegate
+                {
+                    LabelClasses list = (LabelClasses)featureClass.LabelClasses;
+                    while (list.Count > 0)
+                    {
+                        list.RemoveAt(list.Count - 1);
+                    }
+                    foreach (ILabelClass labelClass in labelClasses)
+                    {
+                        list.AddExisting(labelClass);
+                    }
+                });
                 for (int i = 0; i < featureClass.LabelClasses.Count; i++)
                 {
                     ILabelClass labelClass = featureClass.LabelClasses.GetByIndex(i);
+                    labelClasses.Add(labelClass);
+                    string name = labelClass.Name;
                     FeatureType featureType = labelClass.FeatureType;
                     bool shouldLabel = labelClass.ShouldLabel;
                     string ruleName = labelClass.LabelingRuleName;
@@ -1209,6 +1475,7 @@ namespace SeldeVik.LabelingSetupGui
                     style.CopyFrom(labelClass.LabelStyle);
                     m_restore.Add(delegate
                     {
+                        labelClass.Name = name;
                         labelClass.FeatureType = featureType;
                         labelClass.ShouldLabel = shouldLabel;
                         labelClass.LabelingRuleName = ruleName;
