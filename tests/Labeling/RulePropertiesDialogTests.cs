@@ -243,6 +243,19 @@ namespace Program.Tests.Labeling
             Assert.Equal("Big lakes", rule.Name);
         }
 
+        [Fact]
+        public void DefaultReloadsPanelsFromDefaultRule()
+        {
+            RuleProperties dialog = Open(FeatureType.Area, null);
+            Tick(Panel<Leadering>(dialog), "cbAllowLeadering", true);
+            Program.Tests.Components.Ui.AnswerMessageBox("OK");
+            ((Button)Ctl(dialog, "btnDefault")).PerformClick();
+            Assert.True(dialog.Visible);
+            Ok(dialog);
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.False(dialog.PlacementRule.LeaderLabel);
+        }
+
         private static string NameError(RuleProperties dialog)
         {
             ErrorProvider errors = (ErrorProvider)typeof(RuleProperties).GetField("errors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);

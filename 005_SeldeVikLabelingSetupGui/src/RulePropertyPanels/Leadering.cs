@@ -126,7 +126,9 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
                 e.DrawFocusRectangle();
 
             // Each item is an Image added in the constructor. It is drawn at its own size from the
-            // item's top-left corner.
+            // item's top-left corner. Index -1 (nothing selected yet) draws no image.
+            if (e.Index < 0)
+                return;
             Image image = (Image)cbxArrowType.Items[e.Index];
             e.Graphics.DrawImageUnscaled(image, e.Bounds.Location);
         }
