@@ -256,6 +256,16 @@ namespace Program.Tests.Labeling
             Assert.False(dialog.PlacementRule.LeaderLabel);
         }
 
+        [Fact]
+        public void TypedMaxLinesIsStored()
+        {
+            RuleProperties dialog = Open(FeatureType.Point, null);
+            Tick(Panel<AllowStacking>(dialog), "cbxAllowStacking", true);
+            Ctl(Panel<AllowStacking>(dialog), "nudLines").Text = "2";
+            Ok(dialog);
+            Assert.Equal(2, dialog.PlacementRule.NumberOfStackedLines);
+        }
+
         private static string NameError(RuleProperties dialog)
         {
             ErrorProvider errors = (ErrorProvider)typeof(RuleProperties).GetField("errors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);

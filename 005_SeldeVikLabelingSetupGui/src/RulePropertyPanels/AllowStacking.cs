@@ -28,7 +28,8 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             nudLines.Maximum = asConfig.MaxLines;
             nudLines.Minimum = asConfig.MinLines;
             nudLines.Increment = 1;
-            nudLines.DecimalPlaces = 0;
+            // DecimalPlaces stays the designer's 0: setting it rewrites the same text, after which
+            // Mono takes the next typed text for the program's own and never parses it.
             // The line count spinner and its label are shown only when the config allows the count
             // to be chosen.
             nudLines.Visible = lblNumberOfLines.Visible = asConfig.NumberOfStepsConfigurable;
