@@ -243,6 +243,29 @@ namespace Program.Tests.Labeling
             Assert.Equal("Big lakes", rule.Name);
         }
 
+        [Fact]
+        public void DefaultReloadsPanelsFromDefaultRule()
+        {
+            RuleProperties dialog = Open(FeatureType.Area, null);
+            Tick(Panel<Leadering>(dialog), "cbAllowLeadering", true);
+            Program.Tests.Components.Ui.AnswerMessageBox("OK");
+            ((Button)Ctl(dialog, "btnDefault")).PerformClick();
+            Assert.True(dialog.Visible);
+            Ok(dialog);
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.False(dialog.PlacementRule.LeaderLabel);
+        }
+
+        [Fact]
+        public void TypedMaxLinesIsStored()
+        {
+            RuleProperties dialog = Open(FeatureType.Point, null);
+            Tick(Panel<AllowStacking>(dialog), "cbxAllowStacking", true);
+            Ctl(Panel<AllowStacking>(dialog), "nudLines").Text = "2";
+            Ok(dialog);
+            Assert.Equal(2, dialog.PlacementRule.NumberOfStackedLines);
+        }
+
         private static string NameError(RuleProperties dialog)
         {
             ErrorProvider errors = (ErrorProvider)typeof(RuleProperties).GetField("errors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
