@@ -71,6 +71,17 @@ namespace Program.Tests.Geodesy
             Assert.Equal(dec, result, 9);
         }
 
+        [Theory]
+        [InlineData(-0.5125)]
+        [InlineData(-46.51)]
+        public void NegativeAnglesRoundTripThroughDegreesMinutesAndSeconds(double dec)
+        {
+            double deg = 0, min = 0, sec = 0, result = 0;
+            CGPSref.DecToSexAngle(dec, ref deg, ref min, ref sec);
+            CGPSref.SexToDecAngle(deg, min, sec, ref result);
+            Assert.Equal(dec, result, 9);
+        }
+
         [Fact]
         public void RegionChecks()
         {

@@ -609,7 +609,7 @@ namespace dortavel.geodesy.gpsref
 		public static void DecToSexAngle(double dec, ref double deg, ref double min, ref double sec)
 		{
 			// The sign is split off so that floor and minutes work on the absolute value. The sign
-			// is reapplied only to the degrees.
+			// is reapplied to degrees, minutes and seconds, so SexToDecAngle sums them back.
 			int ang_sig = Math.Sign(dec);
 			dec = Math.Abs(dec);
 
@@ -618,8 +618,10 @@ namespace dortavel.geodesy.gpsref
 			// example, 46.51 gives 46 deg, 30 min, about 36 sec.
 			min = (int)Math.Floor((dec - deg) * 60.0);
 			sec = ((dec - deg) * 60.0 - min) * 60.0;
-			// For an input of zero the sign is 0, but deg is also 0, so the result stays 0.
+			// For example, -46.51 gives -46 deg, -30 min, about -36 sec.
 			deg = deg * ang_sig;
+			min = min * ang_sig;
+			sec = sec * ang_sig;
 		}
 
 		/// <summary>
