@@ -9,8 +9,9 @@ using Xunit;
 namespace Program.Tests.Geodesy
 {
     /// <summary>
-    /// LV03 &lt;-&gt; LV95 through the shipped made-up network around Bern: LV95 = LV03 + 2000000 /
-    /// 1000000 + a shift that is 0.30 / -0.20 m at 600000 / 200000 and changes linearly.
+    /// LV03 &lt;-&gt; LV95 through the shipped made-up network around Bern and out to the corners of
+    /// CFineltra's LV03 frame: LV95 = LV03 + 2000000 / 1000000 + a shift that is 0.30 / -0.20 m at
+    /// 600000 / 200000 and changes linearly.
     /// </summary>
     [Collection("Geodesy datasets")]
     public class FineltraTests
@@ -36,9 +37,9 @@ namespace Program.Tests.Geodesy
         [Fact]
         public void OutsideTheNetworkOnlyTheFalseOriginIsApplied()
         {
-            double east = 650000, north = 250000;
+            double east = 900000, north = 250000;
             Assert.False(new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV03toLV95));
-            Assert.Equal(2650000, east);
+            Assert.Equal(2900000, east);
             Assert.Equal(1250000, north);
         }
 
@@ -47,7 +48,7 @@ namespace Program.Tests.Geodesy
         {
             object[] summary = null;
             CFineltraExt.LoadDataset("CHENyx06", ref summary);
-            Assert.Equal(new object[] { 590000.0, 190000.0, 610000.0, 210000.0, 8, new DateTime(2007, 3, 29) }, summary);
+            Assert.Equal(new object[] { 460000.0, 42000.0, 868000.0, 322000.0, 20, new DateTime(2007, 3, 29) }, summary);
 
             double east = 605000, north = 195500;
             new CFineltraExt().computeFineltra(ref east, ref north, true);
@@ -58,7 +59,7 @@ namespace Program.Tests.Geodesy
             Assert.Equal(195500, north, 6);
 
             // Outside the network an offset would be needed, and none has been set.
-            east = 650000;
+            east = 900000;
             Assert.Throws<ArgumentException>(() => new CFineltraExt().computeFineltra(ref east, ref north, true));
         }
 
@@ -142,7 +143,7 @@ namespace Program.Tests.Geodesy
             {
                 object[] summary = null;
                 CFineltraExt.LoadDataset("CHENyx06", ref summary);
-                Assert.Equal(8, summary[4]);
+                Assert.Equal(20, summary[4]);
             }
             finally
             {
