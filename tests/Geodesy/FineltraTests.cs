@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using dortavel.geodesy.chgeo.v04r;
 using dortavel.geodesy.fineltra;
 using dortavel.geodesy.reframe;
 using Xunit;
@@ -150,6 +151,45 @@ namespace Program.Tests.Geodesy
                 File.Delete(xml);
                 GeodesyData.UseShippedDatasets();
                 Directory.Delete(empty);
+            }
+        }
+
+        [Fact]
+        public void WithDatasetsXmlAndNoDatasetsFolderTheEmbeddedDataServeEveryJob()
+        {
+            // A copy of the assemblies with DATASETS.XML beside them and no datasets folder, run in
+            // its own AppDomain so that the loaded datasets of the other tests stay as they are.
+            string dir = GeodesyData.TempDir();
+            foreach (string name in new[] { "dortavel.geodesy.dll", "dortavel.geodesy.resources.dll", "Program.Tests.dll" })
+                File.Copy(Path.Combine(GeodesyData.Dir, name), Path.Combine(dir, name));
+            File.WriteAllText(Path.Combine(dir, Reframe.DatasetsFile), "<datasets />");
+            AppDomain domain = AppDomain.CreateDomain("embedded datasets", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                domain.DoCallBack(ConvertOnEmbeddedDatasets);
+                Assert.Equal<object>(new[] { 2605000.3275, 1195499.775, 2605000.3275, 1195499.775, 2.5 }, domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static void ConvertOnEmbeddedDatasets()
+        {
+            double east = 605000, north = 195500, extEast = 605000, extNorth = 195500, height = 550;
+            try
+            {
+                new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV03toLV95);
+                new CFineltraExt().computeFineltra(ref extEast, ref extNorth, true);
+                double undulation = new CGeoid().computeGeoid(ref height, 2600000.3, 1199999.8, CGeoid.HeightTransformation.ComputeQuoteOnly);
+                AppDomain.CurrentDomain.SetData("result", Array.ConvertAll(new[] { east, north, extEast, extNorth, undulation }, v => Math.Round(v, 4)));
+            }
+            catch (Exception ex)
+            {
+                // Handed back as text: an exception leaving the domain makes Mono abort when it is unloaded.
+                AppDomain.CurrentDomain.SetData("result", ex.GetType().Name + ": " + ex.Message);
             }
         }
     }
