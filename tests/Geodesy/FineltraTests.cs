@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using dortavel.geodesy.chgeo.v04r;
 using dortavel.geodesy.fineltra;
 using dortavel.geodesy.reframe;
 using Xunit;
@@ -9,8 +10,9 @@ using Xunit;
 namespace Program.Tests.Geodesy
 {
     /// <summary>
-    /// LV03 &lt;-&gt; LV95 through the shipped made-up network around Bern: LV95 = LV03 + 2000000 /
-    /// 1000000 + a shift that is 0.30 / -0.20 m at 600000 / 200000 and changes linearly.
+    /// LV03 &lt;-&gt; LV95 through the shipped made-up network around Bern and out to the corners of
+    /// CFineltra's LV03 frame: LV95 = LV03 + 2000000 / 1000000 + a shift that is 0.30 / -0.20 m at
+    /// 600000 / 200000 and changes linearly.
     /// </summary>
     [Collection("Geodesy datasets")]
     public class FineltraTests
@@ -36,9 +38,9 @@ namespace Program.Tests.Geodesy
         [Fact]
         public void OutsideTheNetworkOnlyTheFalseOriginIsApplied()
         {
-            double east = 650000, north = 250000;
+            double east = 900000, north = 250000;
             Assert.False(new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV03toLV95));
-            Assert.Equal(2650000, east);
+            Assert.Equal(2900000, east);
             Assert.Equal(1250000, north);
         }
 
@@ -47,7 +49,7 @@ namespace Program.Tests.Geodesy
         {
             object[] summary = null;
             CFineltraExt.LoadDataset("CHENyx06", ref summary);
-            Assert.Equal(new object[] { 590000.0, 190000.0, 610000.0, 210000.0, 8, new DateTime(2007, 3, 29) }, summary);
+            Assert.Equal(new object[] { 460000.0, 42000.0, 868000.0, 322000.0, 20, new DateTime(2007, 3, 29) }, summary);
 
             double east = 605000, north = 195500;
             new CFineltraExt().computeFineltra(ref east, ref north, true);
@@ -58,7 +60,7 @@ namespace Program.Tests.Geodesy
             Assert.Equal(195500, north, 6);
 
             // Outside the network an offset would be needed, and none has been set.
-            east = 650000;
+            east = 900000;
             Assert.Throws<ArgumentException>(() => new CFineltraExt().computeFineltra(ref east, ref north, true));
         }
 
@@ -142,13 +144,52 @@ namespace Program.Tests.Geodesy
             {
                 object[] summary = null;
                 CFineltraExt.LoadDataset("CHENyx06", ref summary);
-                Assert.Equal(8, summary[4]);
+                Assert.Equal(20, summary[4]);
             }
             finally
             {
                 File.Delete(xml);
                 GeodesyData.UseShippedDatasets();
                 Directory.Delete(empty);
+            }
+        }
+
+        [Fact]
+        public void WithDatasetsXmlAndNoDatasetsFolderTheEmbeddedDataServeEveryJob()
+        {
+            // A copy of the assemblies with DATASETS.XML beside them and no datasets folder, run in
+            // its own AppDomain so that the loaded datasets of the other tests stay as they are.
+            string dir = GeodesyData.TempDir();
+            foreach (string name in new[] { "dortavel.geodesy.dll", "dortavel.geodesy.resources.dll", "Program.Tests.dll" })
+                File.Copy(Path.Combine(GeodesyData.Dir, name), Path.Combine(dir, name));
+            File.WriteAllText(Path.Combine(dir, Reframe.DatasetsFile), "<datasets />");
+            AppDomain domain = AppDomain.CreateDomain("embedded datasets", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                domain.DoCallBack(ConvertOnEmbeddedDatasets);
+                Assert.Equal<object>(new[] { 2605000.3275, 1195499.775, 2605000.3275, 1195499.775, 2.5 }, domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static void ConvertOnEmbeddedDatasets()
+        {
+            double east = 605000, north = 195500, extEast = 605000, extNorth = 195500, height = 550;
+            try
+            {
+                new CFineltra().computeFineltra(ref east, ref north, CFineltra.FineltraTransformation.LV03toLV95);
+                new CFineltraExt().computeFineltra(ref extEast, ref extNorth, true);
+                double undulation = new CGeoid().computeGeoid(ref height, 2600000.3, 1199999.8, CGeoid.HeightTransformation.ComputeQuoteOnly);
+                AppDomain.CurrentDomain.SetData("result", Array.ConvertAll(new[] { east, north, extEast, extNorth, undulation }, v => Math.Round(v, 4)));
+            }
+            catch (Exception ex)
+            {
+                // Handed back as text: an exception leaving the domain makes Mono abort when it is unloaded.
+                AppDomain.CurrentDomain.SetData("result", ex.GetType().Name + ": " + ex.Message);
             }
         }
     }
