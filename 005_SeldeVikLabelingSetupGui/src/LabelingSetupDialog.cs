@@ -947,7 +947,9 @@ namespace SeldeVik.LabelingSetupGui
                 return;
             }
             labelClass.Name = name;
+            m_loading = true;
             m_handlers[CN_NAME].LoadValue(node);
+            m_loading = false;
         }
 
         private void btnHelp_Click(object sender, EventArgs e)

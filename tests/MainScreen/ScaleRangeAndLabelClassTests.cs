@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using SeldeVik.Components.TreeGridView;
 using SeldeVik.LabelingSetupGui;
 using SeldeVik.LabelingSetupGui.Interfaces;
 using Xunit;
@@ -91,6 +92,19 @@ namespace Program.Tests.MainScreen
             Assert.Equal("Town label", Value(f, "Town label", LabelingSetupDialog.CN_NAME));
             Assert.Equal(0, roads.GetByIndex(0).LabelClasses.Count);
             Assert.Empty(Node(f, "Highways").Nodes);
+        }
+
+        [Fact]
+        public void RenameLeavesTheParentRowsNames()
+        {
+            LabelingSetupDialog f = Open(Setup());
+
+            TreeGridNode node = Node(f, "Highway name");
+            Select(f, "Highway name");
+            Modal(Press(f, "btnRenameLabelClass"), Type<LabelClassNameDialog>("tbName", "Highway title"));
+
+            Assert.Equal(new[] { "Highways", "Roads", "Transport" }, new[] { node.Parent, node.Parent.Parent, node.Parent.Parent.Parent }
+                .Select(n => n.Cells[LabelingSetupDialog.CN_NAME].Value));
         }
 
         [Fact]
