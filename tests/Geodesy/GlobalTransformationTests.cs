@@ -30,19 +30,23 @@ namespace Program.Tests.Geodesy
             Assert.Equal(lon, approxLon, 8);
         }
 
-        [Fact]
-        public void GeocentricAndGeographicWithTheDatumShiftReturnTheInput()
+        [Theory]
+        [InlineData(7.44)]
+        [InlineData(120)]
+        [InlineData(-150)]
+        public void GeocentricAndGeographicWithTheDatumShiftReturnTheInput(double longitude)
         {
             double x = 0, y = 0, z = 0, lat = 0, lon = 0, h = 0;
-            CGlobalTransformation.GeographicToGeocentric(46.95 * Rad, 7.44 * Rad, 550, "grs80", ref x, ref y, ref z);
+            CGlobalTransformation.GeographicToGeocentric(46.95 * Rad, longitude * Rad, 550, "grs80", ref x, ref y, ref z);
             CGlobalTransformation.ChtrfTo1903Plus(ref x, ref y, ref z);
             CGlobalTransformation.Plus1903ToChtrf(ref x, ref y, ref z);
             CGlobalTransformation.GeocentricToGeographic(x, y, z, "grs80", ref lat, ref lon, ref h);
             Assert.Equal(46.95, lat / Rad, 9);
-            Assert.Equal(7.44, lon / Rad, 9);
+            Assert.Equal(longitude, lon / Rad, 9);
             Assert.Equal(550, h, 4);
             CGlobalTransformation.GeocentricToGeographic_Gruenig(x, y, z, "grs80", ref lat, ref lon, ref h);
             Assert.Equal(46.95, lat / Rad, 9);
+            Assert.Equal(longitude, lon / Rad, 9);
             Assert.Equal(550, h, 4);
         }
     }

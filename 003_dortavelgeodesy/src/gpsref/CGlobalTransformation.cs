@@ -103,7 +103,7 @@ namespace dortavel.geodesy.gpsref
             }
             lat = flag;
             /* longitude*/
-            lon = Math.Atan(Y / X);
+            lon = Math.Atan2(Y, X);
             /* ellipsoidal height*/
             height = (Math.Sqrt(X * X + Y * Y)) / Math.Cos(flag) - Rn;
         }
@@ -145,7 +145,7 @@ namespace dortavel.geodesy.gpsref
                     }
                 }
                 lat = detX;
-                lon = Math.Atan(Y / X);
+                lon = Math.Atan2(Y, X);
             }
         }
         #endregion
