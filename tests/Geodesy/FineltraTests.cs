@@ -64,17 +64,19 @@ namespace Program.Tests.Geodesy
             Assert.Throws<ArgumentException>(() => new CFineltraExt().computeFineltra(ref east, ref north, true));
         }
 
-        [Fact]
-        public void ExtLoadsAUserDatNetworkIntoBinAndIndexFiles()
+        [Theory]
+        [InlineData("bern-local.dat", "bern-local.bin")]
+        [InlineData("bernlocal", "bernlocal.bin")]
+        public void ExtLoadsAUserDatNetworkIntoBinAndIndexFiles(string name, string bin)
         {
             string dir = GeodesyData.TempDir();
-            string dat = Path.Combine(dir, "bern-local.dat");
+            string dat = Path.Combine(dir, name);
             File.Copy(GeodesyData.Data("bern-local.dat"), dat);
             object[] summary = null;
             CFineltraExt.LoadDataset(dat, ref summary);
             Assert.Equal(new object[] { 596000.0, 196000.0, 604000.0, 204000.0, 2 }, new[] { summary[0], summary[1], summary[2], summary[3], summary[4] });
-            Assert.True(File.Exists(Path.Combine(dir, "bern-local.bin")));
-            Assert.True(File.Exists(Path.Combine(dir, "bern-local.bin.sidx")));
+            Assert.True(File.Exists(Path.Combine(dir, bin)));
+            Assert.True(File.Exists(Path.Combine(dir, bin + ".sidx")));
 
             // The middle of the square lies on the diagonal U1-U3: the mean of their LV95 points.
             double east = 600000, north = 200000;

@@ -678,10 +678,9 @@ namespace dortavel.geodesy.fineltra
                     //to save load time, convert danepack ASCII dataset to binary (copy(binary output).
                     if (System.IO.Path.GetExtension(datasetFile).ToLower() != ".bin")
                     {
-                        // The last four characters are replaced with ".bin", so this assumes a
-                        // three-letter extension. For example, "net.dat" becomes "net.bin" and the
-                        // index becomes "net.bin.sidx".
-                        dirName = datasetFile.Substring(0, datasetFile.Length - 4) + ".bin";
+                        // The extension, if any, is replaced with ".bin". For example, "net.dat"
+                        // and "net" become "net.bin" and the index becomes "net.bin.sidx".
+                        dirName = System.IO.Path.ChangeExtension(datasetFile, ".bin");
                         sidxFN = $"{dirName}.sidx";
                         if (File.Exists(dirName))
                         {
