@@ -62,6 +62,7 @@ namespace Program.Tests.Geodesy
         [Theory]
         [InlineData("EL", -46.51, -46.3036)]
         [InlineData("EM", -46.51, -46.306)]
+        [InlineData("EL", -46.5, -46.3)]
         public void NegativeAnglesArePackedAndUnpackedWithTheirSign(string format, double dec, double packed)
         {
             double result = 0;

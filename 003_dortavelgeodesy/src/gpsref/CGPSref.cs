@@ -584,10 +584,11 @@ namespace dortavel.geodesy.gpsref
 			{
 				ang_deg = Math.Floor(dms);
 				// For example, with 46.3036 the minutes are floor(0.3036 * 100) = 30 and the
-				// seconds are (30.36 - 30) * 100, about 36. Floating-point error can leave the
-				// seconds slightly below a whole number.
-				ang_min = Math.Floor((dms - ang_deg) * 100.0);
-				ang_sec = ((dms - ang_deg) * 100.0 - ang_min) * 100.0;
+				// seconds are (30.36 - 30) * 100, about 36. The product is rounded first: 46.30 - 46
+				// is 0.29999..., whose floor would give 29 minutes and 100 seconds.
+				double ang_mmss = Math.Round((dms - ang_deg) * 100.0, 9);
+				ang_min = Math.Floor(ang_mmss);
+				ang_sec = (ang_mmss - ang_min) * 100.0;
 			}
 			else if (format == "EM")
 			{
