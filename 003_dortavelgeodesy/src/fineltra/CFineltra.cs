@@ -506,6 +506,11 @@ namespace dortavel.geodesy.fineltra
             while (textReader.Peek() > 0)
             {
                 line = textReader.ReadLine().PadRight(44, ' ');
+                // A blank line, such as one at the end of the file, holds no point.
+                if (line.Trim() == "")
+                {
+                    continue;
+                }
                 bp.name = line.Substring(0, 14);
                 bp.e = Convert.ToDouble(line.Substring(15, 12), System.Globalization.CultureInfo.InvariantCulture);
                 bp.n = Convert.ToDouble(line.Substring(27, 12), System.Globalization.CultureInfo.InvariantCulture);
@@ -709,6 +714,10 @@ namespace dortavel.geodesy.fineltra
             }
             catch
             {
+                if (br != null)
+                {
+                    br.Close();
+                }
                 throw new System.IO.FileLoadException("Spatial index could not be loaded");
             }
             if (br != null)

@@ -994,6 +994,8 @@ namespace dortavel.geodesy.fineltra
             while (sr.Peek() > 0)
             {
                 buff = sr.ReadLine().PadRight(44);
+                // A blank line, such as one at the end of the file, holds no point.
+                if (buff.Trim() == "") continue;
                 outputPointTmp.name = buff.Substring(0, 14);
                 outputPointTmp.e = Convert.ToDouble(buff.Substring(15, 12), System.Globalization.CultureInfo.InvariantCulture);
                 outputPointTmp.n = Convert.ToDouble(buff.Substring(27, 12), System.Globalization.CultureInfo.InvariantCulture);

@@ -280,6 +280,12 @@ namespace dortavel.geodesy.grid
 
                     return step;
                 }
+                finally
+                {
+                    // Also closes the file on the early returns for a bad label or shift type.
+                    if (br != null) br.Close();
+                    if (fs != null) fs.Close();
+                }
             }
             else
             {
@@ -382,7 +388,10 @@ namespace dortavel.geodesy.grid
             }
             catch (Exception e)
             {
-
+                // The caller is told of a sub-grid index out of range or a write error.
+                sw.Close();
+                fs.Close();
+                throw;
             }
             sw.Close();
             fs.Close();
