@@ -147,7 +147,10 @@ namespace SeldeVik.LabelingSetupGui
                     XmlSerializer s = new XmlSerializer(typeof(ExpressionBuilderConfig));
                     // The config file is read the first time the builder is opened and cached
                     // after that. A missing path or a bad file throws here, on the click.
-                    m_expressionBuilder.Config = (ExpressionBuilderConfig)s.Deserialize(new StreamReader(ExpressionBulderConfigFile));
+                    using (StreamReader reader = new StreamReader(ExpressionBulderConfigFile))
+                    {
+                        m_expressionBuilder.Config = (ExpressionBuilderConfig)s.Deserialize(reader);
+                    }
                     // Without a layer, no field names or validation callback are given to the
                     // builder.
                     if (m_layer == null)
@@ -424,10 +427,11 @@ namespace SeldeVik.LabelingSetupGui
                             si3.Tag = true;
                             item.SubItems.Add(si3);
                         }
-                        // The row's Tag is the same Symbol object the style holds, not a copy.
-                        // Editing the row therefore changes that Symbol in place before OK is
-                        // pressed.
-                        item.Tag = symbol.Symbol;
+                        // The row's Tag is a copy of the style's Symbol, so editing the row
+                        // changes the style only on OK.
+                        Symbol rowSymbol = new Symbol();
+                        rowSymbol.CopyFrom(symbol.Symbol);
+                        item.Tag = rowSymbol;
                         lvExpressions.Items.Add(item);
                     }
                 }
@@ -438,9 +442,21 @@ namespace SeldeVik.LabelingSetupGui
                 else
                 {
                     rbtnFixedSize.Checked = true;
-                    // The size is assigned without clamping, so a stored fixed size outside
-                    // nudFixedSize's range makes this assignment throw.
-                    nudFixedSize.Value = (decimal)m_labelStyle.Symbology.Size;
+                    // The stored size is clamped into the spinner's range, as the text size is.
+                    if (m_labelStyle.Symbology.Size < (double)nudFixedSize.Minimum)
+                    {
+                        nudFixedSize.Value = nudFixedSize.Minimum;
+                        this.warnings.SetError(nudFixedSize, Resources.ValueResetToAllowedRange);
+                    }
+                    else if (m_labelStyle.Symbology.Size > (double)nudFixedSize.Maximum)
+                    {
+                        nudFixedSize.Value = nudFixedSize.Maximum;
+                        this.warnings.SetError(nudFixedSize, Resources.ValueResetToAllowedRange);
+                    }
+                    else
+                    {
+                        nudFixedSize.Value = (decimal)m_labelStyle.Symbology.Size;
+                    }
                 }
 
                 // halo settings
@@ -491,8 +507,11 @@ namespace SeldeVik.LabelingSetupGui
         {
             // This is a 32×16 swatch filled with the row's text colour for the colour column.
             Bitmap lBitmap = new Bitmap(32, 16);
-            Graphics g = Graphics.FromImage(lBitmap);
-            g.FillRectangle(new SolidBrush(color), 0, 0, lBitmap.Width, lBitmap.Height);
+            using (Graphics g = Graphics.FromImage(lBitmap))
+            using (SolidBrush brush = new SolidBrush(color))
+            {
+                g.FillRectangle(brush, 0, 0, lBitmap.Width, lBitmap.Height);
+            }
             return lBitmap;
         }
 
@@ -540,7 +559,13 @@ namespace SeldeVik.LabelingSetupGui
             if (fontSize > 0)
             {
                 Font previewFont = new Font(familyName, fontSize, fontStyle, GraphicsUnit.Point);
+                Font oldFont = lblSampleText.Font;
                 lblSampleText.Font = previewFont;
+                // The first preview replaces the font inherited from the group box, which stays.
+                if (oldFont != lblSampleText.Parent.Font)
+                {
+                    oldFont.Dispose();
+                }
                 lblSampleText.ForeColor = btnColor.BackColor;
             }
             else
@@ -771,9 +796,9 @@ namespace SeldeVik.LabelingSetupGui
             {
                 // A size is accepted only when it is a whole multiple of the granularity; e.g.
                 // with granularity 0.5, 12.5 gives 25 steps and passes, while 12.3 gives 24.6 and
-                // fails. The comparison is an exact floating-point one, so a decimal value that
-                // does not convert exactly to double can fail even when it looks like a multiple.
-                double steps = value / m_fontSizeGranularity;
+                // fails. The division is done in decimal, so 0.3 with granularity 0.1 gives
+                // exactly 3 steps.
+                decimal steps = (decimal)value / (decimal)m_fontSizeGranularity;
                 if (Math.Round(steps) != steps)
                 {
                     errors.SetError(validatedControl, Resources.StyleProperties_FontGranularityError + m_fontSizeGranularity.ToString());
@@ -1239,9 +1264,8 @@ namespace SeldeVik.LabelingSetupGui
         {
             if (e.Alt)
             {
-                Keys key = e.KeyData;
-                // KeyData includes the modifier bits, so while Alt is held it never equals Keys.L
-                // alone. This shortcut as written does not fire.
+                // KeyCode leaves out the modifier bits, which KeyData includes.
+                Keys key = e.KeyCode;
                 if (key == Keys.L)
                 {
                     e.Handled = true;

@@ -214,6 +214,31 @@ namespace Program.Tests.Labeling
         }
 
         [Fact]
+        public void EditedRowThenCancelLeavesTheStyle()
+        {
+            m_style.UseSymbology = true;
+            m_style.Symbology.Type = SymbologyType.ByExpression;
+            ISymbolByExpression s = m_style.Symbology.SymbolsByExpression.Add();
+            s.Expression = "CLASS = 1";
+            s.Symbol.FileName = Sample;
+            s.Symbol.SymbolNumber = 1;
+            Ctl<ListView>(Open(), "lvExpressions").Items[0].Selected = true;
+            AnswerSymbolExpression("CLASS = 3", 3);
+            Click(m_dialog, "btnEdit");
+            Click(m_dialog, "btnCancel");
+            Assert.Equal(1, m_style.Symbology.SymbolsByExpression.GetByIndex(0).Symbol.SymbolNumber);
+        }
+
+        // A stored fixed shield size below the granularity is shown at the spinner's minimum.
+        [Fact]
+        public void FixedSizeOutOfRangeIsClamped()
+        {
+            m_style.Symbology.Sizing = SymbologySizing.Fixed;
+            m_style.Symbology.Size = 0;
+            Assert.Equal(0.5m, Ctl<NumericUpDown>(Open(), "nudFixedSize").Value);
+        }
+
+        [Fact]
         public void MissingSymbolFileIsReported()
         {
             m_style.UseSymbology = true;
@@ -252,6 +277,7 @@ namespace Program.Tests.Labeling
         [InlineData(0.5, 12.5, true)]
         [InlineData(0.5, 12.3, false)]
         [InlineData(0.0, 12.3, true)]
+        [InlineData(0.1, 0.3, true)]
         public void FontSizeMustBeAMultipleOfTheGranularity(double granularity, double size, bool accepted)
         {
             NumericUpDown sizeBox = Ctl<NumericUpDown>(Open(granularity), "nudTextSize");
