@@ -194,8 +194,14 @@ namespace SeldeVik.LabelingSetupGui
         {
 
             // Clearing first lets a reset rebuild every panel from scratch instead of adding a
-            // second set.
+            // second set. The panels taken out are disposed.
+            Control[] oldPanels = new Control[this.pnlMain.Controls.Count];
+            this.pnlMain.Controls.CopyTo(oldPanels, 0);
             this.pnlMain.Controls.Clear();
+            foreach (Control oldPanel in oldPanels)
+            {
+                oldPanel.Dispose();
+            }
 
             // Built the panels.
             // The dialog grows once in height when the panels exceed 600
@@ -512,14 +518,12 @@ namespace SeldeVik.LabelingSetupGui
                 valid = valid && panel.StoreProperty();
             }
             valid &= ValidateName();
-            // Name, description and sharing are written to the rule even when validation fails.
-            // The caller's rule object therefore holds these values whichever way the dialog
-            // closes.
-            m_placementRule.Name = tbRuleName.Text;
-            m_placementRule.Description = tbRuleDescription.Text;
-            m_placementRule.Shared = chbxShared.Checked;
+            // Name, description and sharing are written to the rule only when validation passes.
             if (valid)
             {
+                m_placementRule.Name = tbRuleName.Text;
+                m_placementRule.Description = tbRuleDescription.Text;
+                m_placementRule.Shared = chbxShared.Checked;
                 this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
@@ -590,13 +594,13 @@ namespace SeldeVik.LabelingSetupGui
             if (m_inheritanceWarning == InheritanceWarningType.ChildFeatureClasses)
             {
                 tbInheritanceWarning.Text = "Your layer level edits will apply to all child feature classes."
-                                            + "The initial values were chosen from the first child feature class.";
+                                            + " The initial values were chosen from the first child feature class.";
                 tbInheritanceWarning.Visible = true;
             }
             else if (m_inheritanceWarning == InheritanceWarningType.ChildLabelClasses)
             {
                 tbInheritanceWarning.Text = "Your layer level edits will apply to all child label classes."
-                                            + "The initial values were chosen from the first child label class.";
+                                            + " The initial values were chosen from the first child label class.";
                 tbInheritanceWarning.Visible = true;
             }
         }
@@ -717,7 +721,7 @@ namespace SeldeVik.LabelingSetupGui
             this.chbxShared.Size = new System.Drawing.Size(60, 17);
             this.chbxShared.TabIndex = 0;
             this.chbxShared.Text = "&Shared";
-            this.toolTip.SetToolTip(this.chbxShared, "Resources.RuleProperties_SharedTooltip");
+            this.toolTip.SetToolTip(this.chbxShared, Resources.RuleProperties_SharedTooltip);
             this.chbxShared.UseVisualStyleBackColor = true;
             this.chbxShared.CheckedChanged += new System.EventHandler(this.chbxShared_CheckedChanged);
             // 

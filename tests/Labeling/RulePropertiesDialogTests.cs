@@ -266,6 +266,23 @@ namespace Program.Tests.Labeling
             Assert.Equal(2, dialog.PlacementRule.NumberOfStackedLines);
         }
 
+        // The name is found taken only on OK, where the validator is asked with the rule's own Guid.
+        [Fact]
+        public void CancelAfterAFailedOkLeavesTheRule()
+        {
+            IPlacementRule rule = PlacementRule.GetNewPlacementRule(FeatureType.Point);
+            rule.Name = "Towns";
+            rule.Description = "old";
+            RuleProperties dialog = Open(FeatureType.Point, rule);
+            Ctl(dialog, "tbRuleDescription").Text = "new";
+            Program.Tests.Components.Ui.AnswerMessageBox("OK");
+            Ok(dialog);
+            Assert.Equal("Name taken", NameError(dialog));
+            ((Button)Ctl(dialog, "btnCancel")).PerformClick();
+            Assert.Equal(DialogResult.Cancel, dialog.DialogResult);
+            Assert.Equal("old", rule.Description);
+        }
+
         private static string NameError(RuleProperties dialog)
         {
             ErrorProvider errors = (ErrorProvider)typeof(RuleProperties).GetField("errors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
