@@ -71,7 +71,8 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
         private void AllowOverline_Load(object sender, EventArgs e)
         {
-            // Start from "All"; "Selected" is checked only when the rule already lists classes.
+            // Start from "All"; "Selected" is checked only when the rule already lists classes
+            // and selection is allowed.
             radioButtonOverlineSelected.Checked = false;
             btnSelectFeatureClasses.Enabled = false;
 
@@ -93,7 +94,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
                 {
                     m_overlineFeatureClasses = new FeatureClassIdentifiers();
                 }
-                else if (m_overlineFeatureClasses.Count > 0)
+                else if (m_overlineFeatureClasses.Count > 0 && gbFeatureClassesToCross.Enabled)
                 {
                     radioButtonOverlineSelected.Checked = true;
                     btnSelectFeatureClasses.Enabled = true;
@@ -110,7 +111,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             glyphBox.Enabled = this.cbAllowOverline.Checked;
             radioButtonOverlineAll.Enabled = this.cbAllowOverline.Checked;
             radioButtonOverlineSelected.Enabled = this.cbAllowOverline.Checked;
-            btnSelectFeatureClasses.Enabled = radioButtonOverlineSelected.Checked;
+            btnSelectFeatureClasses.Enabled = this.cbAllowOverline.Checked && radioButtonOverlineSelected.Checked;
         }
 
         private void radioButtonOverlineSelected_CheckedChanged(object sender, EventArgs e)
@@ -137,6 +138,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
                 dlg.StartPosition = FormStartPosition.CenterParent;
                 dlg.ShowInTaskbar = false;
                 dlg.ShowDialog(this);
+                dlg.Dispose();
             }
             else if (m_linearLayerNodes != null)
             {
@@ -144,6 +146,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
                 dlg.StartPosition = FormStartPosition.CenterParent;
                 dlg.ShowInTaskbar = false;
                 dlg.ShowDialog(this);
+                dlg.Dispose();
             }
         }
      }

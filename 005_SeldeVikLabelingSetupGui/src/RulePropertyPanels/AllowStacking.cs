@@ -25,6 +25,8 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
         private void AllowStacking_Load(object sender, EventArgs e)
         {
+            // The range warnings set here must outlive the values assigned here.
+            nudLines.ValueChanged -= nudLines_ValueChanged;
             nudLines.Maximum = asConfig.MaxLines;
             nudLines.Minimum = asConfig.MinLines;
             nudLines.Increment = 1;
@@ -54,6 +56,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
                     nudLines.Value = (decimal)CheckValueRangeAndSetWarning(m_placementRule.NumberOfStackedLines, asConfig.MinLines, asConfig.MaxLines, nudLines);
                 }
             }
+            nudLines.ValueChanged += nudLines_ValueChanged;
         }
 
         /// <summary>

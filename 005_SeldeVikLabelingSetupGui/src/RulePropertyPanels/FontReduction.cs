@@ -71,6 +71,8 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
 		private void FontReduction_Load(object sender, EventArgs e)
 		{
+			// The range warnings set here must outlive the values assigned here.
+			this.nudSteps.ValueChanged -= this.nudSteps_ValueChanged;
 			// The range is set before any Value is assigned, because NumericUpDown throws for a
 			// Value outside Minimum and Maximum.
 			this.nudSteps.Maximum = this.frConfig.MaxSteps;
@@ -93,6 +95,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 				else                                                                                                                // If not allowed, use default number of steps field.
 					this.nudSteps.Value = (decimal)this.CheckValueRangeAndSetWarning(this.frConfig.DefaultSteps, this.frConfig.MinSteps, this.frConfig.MaxSteps, this.nudSteps);
 			}
+			this.nudSteps.ValueChanged += this.nudSteps_ValueChanged;
 
 			// Add tool tip
 			if (this.m_toolTip != null)
@@ -102,7 +105,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 		}
 
 		/// <summary>
-		/// Fires for values set in code as well as by the user.
+		/// Fires for values set in code as well as by the user, but not while Load sets them.
 		/// </summary>
 		private void nudSteps_ValueChanged(object sender, EventArgs e)
 		{

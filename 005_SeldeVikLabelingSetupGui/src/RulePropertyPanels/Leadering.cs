@@ -52,6 +52,8 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
         private void Leadering_Load(object sender, EventArgs e)
         {
+            // The range warnings set here must outlive the values assigned here.
+            nudLeaderWidth.ValueChanged -= nudLeaderWidth_ValueChanged;
             if (m_loadDefaults)
             {
                 // Only apply the defaults
@@ -76,6 +78,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
                     cbxArrowType.SelectedIndex = (int)CheckValueRangeAndSetWarning(leaderingConfig.DefaultStyle, 0, cbxArrowType.Items.Count - 1, cbxArrowType);
                 }
             }
+            nudLeaderWidth.ValueChanged += nudLeaderWidth_ValueChanged;
 
             // Runs after all values are set, so the sibling placement panels validate against the
             // final leadering state.
@@ -122,7 +125,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             e.DrawBackground();
 
             // Draw a focus rectangle if required.
-            if (e.State == DrawItemState.Selected)
+            if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
                 e.DrawFocusRectangle();
 
             // Each item is an Image added in the constructor. It is drawn at its own size from the
