@@ -510,6 +510,7 @@ namespace SeldeVik.LabelingSetupGui
             // This cast assumes pnlMain holds only RulePropertyPanel controls, which is all
             // LoadPanels adds.
             bool valid = ValidateChildren();
+            valid &= ValidateName();
             foreach (Control ctrl in this.pnlMain.Controls)
             {
                 RulePropertyPanel panel = (RulePropertyPanel)ctrl;
@@ -517,7 +518,6 @@ namespace SeldeVik.LabelingSetupGui
                 // is not called, so their edits are not written to the rule.
                 valid = valid && panel.StoreProperty();
             }
-            valid &= ValidateName();
             // Name, description and sharing are written to the rule only when validation passes.
             if (valid)
             {

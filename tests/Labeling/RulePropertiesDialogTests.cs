@@ -275,12 +275,14 @@ namespace Program.Tests.Labeling
             rule.Description = "old";
             RuleProperties dialog = Open(FeatureType.Point, rule);
             Ctl(dialog, "tbRuleDescription").Text = "new";
+            Tick(Panel<Leadering>(dialog), "cbAllowLeadering", true);
             Program.Tests.Components.Ui.AnswerMessageBox("OK");
             Ok(dialog);
             Assert.Equal("Name taken", NameError(dialog));
             ((Button)Ctl(dialog, "btnCancel")).PerformClick();
             Assert.Equal(DialogResult.Cancel, dialog.DialogResult);
             Assert.Equal("old", rule.Description);
+            Assert.False(rule.LeaderLabel);
         }
 
         private static string NameError(RuleProperties dialog)
