@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace SeldeVik.Components
@@ -6,7 +7,7 @@ namespace SeldeVik.Components
 	/// When you change a cursor for something, forget to change it back. Your users hate that!
 	/// Use this class to automatically set the cursor back when it goes out of scope.
 	/// </summary>
-	public class SmartCursor
+	public class SmartCursor : IDisposable
 	{
 		private Cursor m_oldCursor;
 		private Control m_owner;
@@ -25,10 +26,9 @@ namespace SeldeVik.Components
 		}
 
 		/// <summary>
-		/// The cursor is restored only when the garbage collector finalizes this object, not when
-		/// the object goes out of scope, and that happens on the finalizer thread.
+		/// Restores the saved cursor; a using block calls it when the object goes out of scope.
 		/// </summary>
-		~SmartCursor()
+		public void Dispose()
 		{
 			// Set the cursor back
 			m_owner.Cursor = m_oldCursor;

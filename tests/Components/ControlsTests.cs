@@ -106,6 +106,30 @@ namespace Program.Tests.Components
         }
 
         [Fact]
+        public void RowsTakeTheDisableCheckBoxColumnsTemplateAsSet()
+        {
+            using (TreeGridView grid = new TreeGridView())
+            {
+                grid.Columns.Add("name", "Name");
+                grid.Columns.Add(new DataGridViewDisableCheckBoxColumn { CellTemplate = new DataGridViewDisableCheckBoxCell { Enabled = false }, ThreeState = true });
+                TreeGridNode node = grid.Nodes.Add("n", false);
+                Assert.False(((DataGridViewDisableCheckBoxCell)node[1]).Enabled);
+                Assert.True(((DataGridViewCheckBoxCell)node[1]).ThreeState);
+            }
+        }
+
+        [Fact]
+        public void SmartCursorPutsTheCursorBackAtTheEndOfItsBlock()
+        {
+            using (Control control = new Control())
+            {
+                using (new SmartCursor(control, Cursors.WaitCursor))
+                    Assert.Same(Cursors.WaitCursor, control.Cursor);
+                Assert.Same(Cursors.Default, control.Cursor);
+            }
+        }
+
+        [Fact]
         public void DimmedImageIsDrawnGreyWhileDisabled()
         {
             using (Form form = new Form())

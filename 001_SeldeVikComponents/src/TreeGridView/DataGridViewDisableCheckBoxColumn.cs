@@ -8,12 +8,16 @@ namespace SeldeVik.Components.TreeGridView
 	/// </summary>
 	public class DataGridViewDisableCheckBoxColumn : DataGridViewCheckBoxColumn
 	{
+		public DataGridViewDisableCheckBoxColumn()
+		{
+			CellTemplate = new DataGridViewDisableCheckBoxCell();
+		}
+
 		public override DataGridViewCell CellTemplate
 		{
 			get
 			{
-				// The getter returns a new cell on every read rather than the stored template.
-				return new DataGridViewDisableCheckBoxCell();
+				return base.CellTemplate;
 			}
 			set
 			{
