@@ -43,7 +43,9 @@ namespace SeldeVik.Components
 			{
 				try
 				{
+					Bitmap blankImage = retImage;
 					retImage = (Bitmap) Bitmap.FromFile ( m_symbol.bitmapFilename ); 
+					blankImage.Dispose();
 				}
 				catch ( System.IO.FileNotFoundException )
 				{

@@ -296,7 +296,8 @@ namespace SeldeVik.Components
 
             // Uses the character set of the menu font, so styles are listed for the system's own
             // character set.
-            lf.lfCharSet = (FontCharSet)SystemInformation.MenuFont.GdiCharSet;
+            using (Font menuFont = SystemInformation.MenuFont)
+                lf.lfCharSet = (FontCharSet)menuFont.GdiCharSet;
 
             lf.lfPitchAndFamily = FontPitchAndFamily.DEFAULT_PITCH;
 

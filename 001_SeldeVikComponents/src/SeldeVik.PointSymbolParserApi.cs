@@ -90,10 +90,9 @@ namespace SeldeVik.Components
 
 			// This call will marshal the first part of the data struct that lives in the PointSymbolParser dll into managed code
 			Marshal.PtrToStructure(errorBuffer,oSymbolLibrary);
-			// Nothing is freed on this path, because FreeSymbols is only called after the copy
-			// loop below.
 			if ( oSymbolLibrary.numSymbols == 0 )
 			{
+				s_FreeSymbols (errorBuffer);
 				return null;
 			}
 
@@ -104,14 +103,19 @@ namespace SeldeVik.Components
 
 			// symbolDefinitions is an array of pointers, so entry i is read at an offset of i
 			// times the pointer size. On a 64-bit process entry 2 sits at byte 16.
-			for(int i = 0; i < oSymbolLibrary.numSymbols; i++)
+			try
 			{
-				Marshal.PtrToStructure(Marshal.ReadIntPtr(oSymbolLibrary.symbolDefinitions,i * Marshal.SizeOf(typeof(IntPtr))),oTempSymbolDef);
-				outputArray[i] = new SymbolDefinition(oTempSymbolDef);
+				for(int i = 0; i < oSymbolLibrary.numSymbols; i++)
+				{
+					Marshal.PtrToStructure(Marshal.ReadIntPtr(oSymbolLibrary.symbolDefinitions,i * Marshal.SizeOf(typeof(IntPtr))),oTempSymbolDef);
+					outputArray[i] = new SymbolDefinition(oTempSymbolDef);
+				}
 			}
-
-			// Dispose of the native code structures
-			s_FreeSymbols (errorBuffer);
+			finally
+			{
+				// Dispose of the native code structures
+				s_FreeSymbols (errorBuffer);
+			}
 
 			return outputArray;
 		}

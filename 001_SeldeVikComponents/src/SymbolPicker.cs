@@ -189,7 +189,11 @@ namespace SeldeVik.Components
 			// Any exception thrown here leaves the control cleared and LibraryFunctional false.
 			LoadSymbolDefs ( m_symbolFileName );
 
-			// We need to create a new image list everytime we re-bind
+			// We need to create a new image list everytime we re-bind, and the old one is disposed
+			if ( LargeImageList != null )
+			{
+				LargeImageList.Dispose();
+			}
 			LargeImageList = new ImageList();
 
 			// Set the image size to the preview size
@@ -288,15 +292,17 @@ namespace SeldeVik.Components
 				e.Graphics.DrawImage(img, e.Bounds.Left, e.Bounds.Top, img.Width, img.Height);
 				if ( e.Item.Selected )
 				{
-					e.Graphics.DrawRectangle(new Pen(new SolidBrush(Color.Navy),1), e.Bounds.Left, e.Bounds.Top, img.Width, img.Height);
-					e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(100,Color.Navy)), e.Bounds.Left, e.Bounds.Top, img.Width, img.Height );
+					e.Graphics.DrawRectangle(Pens.Navy, e.Bounds.Left, e.Bounds.Top, img.Width, img.Height);
+					using ( SolidBrush selection = new SolidBrush(Color.FromArgb(100,Color.Navy)) )
+						e.Graphics.FillRectangle(selection, e.Bounds.Left, e.Bounds.Top, img.Width, img.Height );
 				}
 			}
 			else
 			{
 				if ( e.Item.Selected )
 				{
-					e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(100,Color.Navy)), e.Bounds );
+					using ( SolidBrush selection = new SolidBrush(Color.FromArgb(100,Color.Navy)) )
+						e.Graphics.FillRectangle(selection, e.Bounds );
 				}
 			}
 		}
@@ -326,6 +332,10 @@ namespace SeldeVik.Components
 				{
 					// If it is get rid of it.
 					components.Dispose();
+				}
+				if ( LargeImageList != null )
+				{
+					LargeImageList.Dispose();
 				}
 			}
 			// Let the base object have a go

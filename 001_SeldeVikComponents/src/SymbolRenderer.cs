@@ -45,7 +45,8 @@ namespace SeldeVik.Components
 			Graphics g = Graphics.FromImage(bitmap);
 
 			// First clear the image
-			g.FillRectangle ( new SolidBrush (Color.LightGray), 0, 0, bitmap.Width, bitmap.Height );
+			using ( SolidBrush background = new SolidBrush (Color.LightGray) )
+				g.FillRectangle ( background, 0, 0, bitmap.Width, bitmap.Height );
 
 			// Set up some quality rendering options for our graphics object
 			g.SmoothingMode = SmoothingMode.HighQuality;
@@ -63,8 +64,12 @@ namespace SeldeVik.Components
 			RectangleF textBoundaries = new RectangleF(0,0,width,height);
 
 			// Draw the text using all the given parameters.
-			g.DrawString(text, textFont, new SolidBrush(color), textBoundaries, sF );
+			using ( SolidBrush textBrush = new SolidBrush(color) )
+				g.DrawString(text, textFont, textBrush, textBoundaries, sF );
 
+			sF.Dispose();
+			textFont.Dispose();
+			g.Dispose();
 		}
 
 		/// <summary>

@@ -37,15 +37,17 @@ namespace SeldeVik.Components
 			StringFormat stringFormat = new StringFormat();
 			stringFormat.Alignment = StringAlignment.Near;
 			stringFormat.FormatFlags = StringFormatFlags.NoFontFallback | StringFormatFlags.NoWrap;
+			Graphics g = null;
 
 			try
 			{
 				// Dangerous stuff ahead. Get on the graphics object you just created. This is pretty messy I think, but they did
 				// give us one way or another or doing this.
-				Graphics g = Graphics.FromImage(image);
+				g = Graphics.FromImage(image);
 
 				// First clear the image
-				g.FillRectangle ( new SolidBrush (Color.LightGray), 0, 0, imageSize, imageSize );
+				using ( SolidBrush background = new SolidBrush (Color.LightGray) )
+					g.FillRectangle ( background, 0, 0, imageSize, imageSize );
 
 				// Set up some quality rendering options for our graphics object
 				g.SmoothingMode = SmoothingMode.HighQuality;
@@ -148,7 +150,13 @@ namespace SeldeVik.Components
 
 					Point point = new Point ( 0, glyphBottom );
 
-					g.DrawString(glyphImages[j], font, new SolidBrush(colors[j]), point, stringFormat);
+					using ( SolidBrush brush = new SolidBrush(colors[j]) )
+						g.DrawString(glyphImages[j], font, brush, point, stringFormat);
+					if ( font != fonts[j] )
+					{
+						font.Dispose();
+					}
+					fonts[j].Dispose();
 				}
 
 			}
@@ -160,7 +168,14 @@ namespace SeldeVik.Components
 			{
 				SymbolRenderer.DrawText ( Resources.CouldNotRenderGlyph, image, Color.Red, imageSize, imageSize );
 			}
-
+			finally
+			{
+				if ( g != null )
+				{
+					g.Dispose();
+				}
+				stringFormat.Dispose();
+			}
 
 			return image;
 		}
