@@ -629,7 +629,7 @@ namespace SeldeVik.LabelingSetupGui
             {
                 if (editedRule != null)
                 {
-                    // The copy shares the rule's overline list, which the dialog edits in place.
+                    // The rule's overline list as it was before the dialog.
                     editedRule.OverlineFeatureClasses = oldOverline;
                 }
                 return;

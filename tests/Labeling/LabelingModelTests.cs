@@ -150,6 +150,37 @@ namespace Program.Tests.Labeling
         }
 
         [Fact]
+        public void AHaloSwitchedOffStaysOffAfterLoading()
+        {
+            LabelingSetup setup = BuildSetup();
+            setup.Layers.GetByIndex(0).FeatureClasses.GetByIndex(0).LabelClasses.GetByIndex(0).LabelStyle.UseHalo = false;
+            LabelingSetup loaded = new LabelingSetup();
+            loaded.Deserialize(setup.Serialize());
+            Assert.False(loaded.Layers.GetByIndex(0).FeatureClasses.GetByIndex(0).LabelClasses.GetByIndex(0).LabelStyle.UseHalo);
+        }
+
+        [Fact]
+        public void ACloneHasOverlineFeatureClassesOfItsOwn()
+        {
+            IPlacementRule roads = BuildSetup().PlacementRules.GetByName("Roads", false);
+            IPlacementRule copy = roads.Clone();
+            copy.OverlineFeatureClasses.Add("Roads", "Highway");
+            Assert.Equal(1, roads.OverlineFeatureClasses.Count);
+            copy.OverlineFeatureClasses = null;
+            Assert.Equal("Creek", roads.OverlineFeatureClasses.GetByIndex(0).FeatureClassName);
+            Assert.Equal(0, copy.OverlineFeatureClasses.Count);
+        }
+
+        [Fact]
+        public void ABucketWithoutLabelClassesHasNoSingularLabelClass()
+        {
+            Bucket bucket = (Bucket)new LabelingSetup().Buckets.Add("Empty");
+            Assert.Null(bucket.SingularLabelClass);
+            bucket.Layers.Add("Rail");
+            Assert.Null(bucket.SingularLabelClass);
+        }
+
+        [Fact]
         public void FmeSymbolPathsUnderTheHomeFolderAreStoredRelative()
         {
             string saved = BuildSetup().SerializeForFME(@"C:\FME");

@@ -423,7 +423,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 		{
 			get
 			{
-				if (m_buckets.Count + m_layers.Count > 1)
+				if (m_buckets.Count + m_layers.Count != 1)
 					return null;
 
 				if (m_buckets.Count == 1)

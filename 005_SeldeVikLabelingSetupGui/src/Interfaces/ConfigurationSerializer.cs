@@ -93,10 +93,10 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             int intFontStyle = ((int)labelClass.LabelStyle.FontDef.Style);
             AddElement(xmlLabelClass, "FontStyle", intFontStyle.ToString());
 
-            // The Halo element is written only when HaloSize is above 0. The reader sets UseHalo
-            // to true just because Halo is present, so a halo of size 0 reads back with UseHalo
-            // unchanged.
-            if (labelClass.LabelStyle.HaloSize > 0)
+            // The Halo element is written only when UseHalo is set and HaloSize is above 0. The
+            // reader sets UseHalo to true just because Halo is present, so a halo that is off or
+            // of size 0 reads back with UseHalo unchanged.
+            if (labelClass.LabelStyle.UseHalo && labelClass.LabelStyle.HaloSize > 0)
             {
                 XmlElement xmlHalo = AddElement(xmlLabelClass, "Halo");
                 AddElement(xmlHalo, "HaloSize", labelClass.LabelStyle.HaloSize.ToString());

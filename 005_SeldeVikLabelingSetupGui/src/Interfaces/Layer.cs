@@ -305,7 +305,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
                 if (this.FeatureClasses.Count > 0)
                     return null;
 
-                if (DefaultFeatureClass == null || DefaultFeatureClass.LabelClasses.Count > 1)
+                if (DefaultFeatureClass == null || DefaultFeatureClass.LabelClasses.Count != 1)
                     return null;
 
                 return DefaultFeatureClass.LabelClasses.GetByIndex(0);

@@ -227,9 +227,11 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 		/// <returns>A clone of the existing PlacementRule.</returns>
 		public virtual IPlacementRule Clone()
 		{
-			// MemberwiseClone is shallow: the clone shares m_overlineFeatureClasses and any
-			// NameFormatted subscribers with the source rule.
+			// MemberwiseClone is shallow: the clone shares any NameFormatted subscribers with the
+			// source rule, and gets an overline list of its own.
 			IPlacementRule pr = this.MemberwiseClone() as IPlacementRule;
+			((PlacementRule)pr).m_overlineFeatureClasses = new FeatureClassIdentifiers();
+			pr.OverlineFeatureClasses = m_overlineFeatureClasses;
 			// Only the GUID is new, so the clone can be told apart from the source when looked up
 			// by GUID.
 			pr.Guid = System.Guid.NewGuid().ToString();
