@@ -57,8 +57,9 @@ namespace SeldeVik.LabelingSetupGui
                 {
                     continue;
                 }
-                // The handler is added again on every repopulation, so one rule can end up with
-                // the same handler subscribed several times.
+                // The handler is removed before it is added, so each rule has it once however often
+                // the combo is repopulated.
+                rule.NameFormatted -= new PlacementRule.NameFormattedHandler(RuleNameFormatHandler);
                 rule.NameFormatted += new PlacementRule.NameFormattedHandler(RuleNameFormatHandler);
                 items.Add(rule);
             }
@@ -164,7 +165,8 @@ namespace SeldeVik.LabelingSetupGui
                 if (name != null && shared.HasValue)
                 {
                     tgn[HandledColumnIndex].ToolTipText = Resources.LabelingSetupDialog_RuleNotFound.Replace("{0}", name);
-                    tgn[HandledColumnIndex].Style.ForeColor = Color.Red;
+                    // A style of its own, as the cell's may be the grid's shared default style.
+                    tgn[HandledColumnIndex].Style = new DataGridViewCellStyle { ForeColor = Color.Red };
                     rulePlaceholderRequired = true;
                 }
 

@@ -71,8 +71,8 @@ namespace SeldeVik.LabelingSetupGui
 
         private void btnConfirmWarningNo_Click(object sender, EventArgs e)
         {
-            // Checking the box and then answering No still stores the suppression flag. Later
-            // prompts for this subkey then return Yes without asking.
+            // A No is not remembered: with the box checked the value is stored as 0, so later
+            // prompts for this subkey still ask.
             if (this.chbxStopPrompting.Checked == true)
             {
                 try
@@ -80,7 +80,7 @@ namespace SeldeVik.LabelingSetupGui
                     RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\SeldeVik LabelManager");
                     if (key != null)
                     {
-                        key.SetValue(m_registrySubKey, 1);
+                        key.SetValue(m_registrySubKey, 0);
                         key.Close();
                     }
                     else

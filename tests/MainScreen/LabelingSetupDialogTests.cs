@@ -375,6 +375,44 @@ namespace Program.Tests.MainScreen
         }
 
         [Fact]
+        public void NoWithDoNotPromptAgainIsAskedAgain()
+        {
+            LabelingSetupDialog f = Open(Setup());
+            try
+            {
+                Modal(() => Click(f, "Roads", LabelingSetupDialog.CN_IS_LABELED), On<WarningConfirmationForm>(w =>
+                {
+                    Find<CheckBox>(w, "chbxStopPrompting").Checked = true;
+                    Find<Button>(w, "btnConfirmWarningNo").PerformClick();
+                }));
+                Modal(() => Click(f, "Roads", LabelingSetupDialog.CN_IS_LABELED), Press("No"));
+                Assert.Equal(1, Value(f, "Street name", LabelingSetupDialog.CN_IS_LABELED));
+            }
+            finally
+            {
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\SeldeVik LabelManager", true))
+                    if (key != null)
+                        key.DeleteValue("SuppressInheritanceWarning", false);
+            }
+        }
+
+        [Fact]
+        public void ARuleNotFoundTurnsOnlyItsOwnCellRed()
+        {
+            LabelingSetup setup = Setup();
+            LabelingSetupDialog f = Open(setup);
+            Pick(f, "Street name", LabelingSetupDialog.CN_RULE, "Road names");
+            setup.Layers.GetByIndex(0).FeatureClasses.GetByIndex(1).LabelClasses.GetByIndex(0).LabelingRuleName = "Gone";
+
+            // The screen's rule column loads the row again, as when the screen opens.
+            var handlers = (ILabelingTreeGridCellHandler[])typeof(LabelingSetupDialog).GetField("m_handlers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+            handlers[LabelingSetupDialog.CN_RULE].LoadValue(Node(f, "Street name"));
+            Assert.Equal(Color.Red, Node(f, "Street name").Cells[LabelingSetupDialog.CN_RULE].InheritedStyle.ForeColor);
+            Assert.NotEqual(Color.Red, Node(f, "Highway name").Cells[LabelingSetupDialog.CN_RULE].InheritedStyle.ForeColor);
+            Assert.NotEqual(Color.Red, Grid(f).DefaultCellStyle.ForeColor);
+        }
+
+        [Fact]
         public void RuleAndPriorityArePicked()
         {
             LabelingSetup setup = Setup();
