@@ -36,11 +36,11 @@ namespace SeldeVik.LabelingSetupGui
         }
 
         /// <summary>
-        /// The hash comes from object identity, while Equals compares names.
+        /// The hash comes from the name, as Equals compares names.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return m_familyName == null ? 0 : m_familyName.GetHashCode();
         }
 
         /// <summary>

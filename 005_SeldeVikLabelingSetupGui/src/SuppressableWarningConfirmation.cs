@@ -78,7 +78,11 @@ namespace SeldeVik.LabelingSetupGui
             }
             catch (Exception ex)
             {
-                // A failure during the read is traced and leaves m_suppressed false.
+                // A failure during the read is traced and leaves m_suppressed false; the prompt
+                // still gets its message, caption and subkey.
+                m_message = message;
+                m_caption = caption;
+                m_registrySubKey = registrySubKey;
                 Trace.WriteLine("Exception on Registry.CurrentUser.OpenSubKey:");
                 Trace.WriteLine("     " + ex.Message);
                 Trace.WriteLine("     User Name: " + WindowsIdentity.GetCurrent().Name);

@@ -85,9 +85,9 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 
 					//Deserializes the expression builder config
 					XmlSerializer serializer = new XmlSerializer(typeof(SeldeVik.Components.ExpressionBuilderConfig));
-					// The stream opened here is never closed by this code.
-					SeldeVik.Components.ExpressionBuilderConfig expressionBuilderConfig
-						= (SeldeVik.Components.ExpressionBuilderConfig)serializer.Deserialize(new StreamReader(m_expressionBuilderConfigPath));
+					SeldeVik.Components.ExpressionBuilderConfig expressionBuilderConfig;
+					using (StreamReader reader = new StreamReader(m_expressionBuilderConfigPath))
+						expressionBuilderConfig = (SeldeVik.Components.ExpressionBuilderConfig)serializer.Deserialize(reader);
 
 					//Deserializes the labeling setup config
 					XmlReader xr = null;
@@ -105,7 +105,9 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
                     }
 					// If the serializer construction above failed, the expression builder
 					// serializer is still in use here.
-					LabelingSetupConfig labelingSetupConfig = (LabelingSetupConfig)serializer.Deserialize(xr);
+					LabelingSetupConfig labelingSetupConfig;
+					using (xr)
+						labelingSetupConfig = (LabelingSetupConfig)serializer.Deserialize(xr);
 
 					//Prepends Help folder before file name
 					labelingSetupConfig.HelpConfig.PrependHelpUrls(m_helpFolderPath);
