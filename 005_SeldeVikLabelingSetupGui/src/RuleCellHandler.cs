@@ -19,14 +19,15 @@ namespace SeldeVik.LabelingSetupGui
         /// <summary>
         /// Formats a rule's display name. A non-shared rule whose name matches any default rule
         /// name, compared case-insensitively through ToUpper, is shown under the generic default
-        /// label. Shared rules always get the shared suffix.
+        /// label (a feature type without a default rule matches none). Shared rules always get the
+        /// shared suffix.
         /// </summary>
         protected void RuleNameFormatHandler(IPlacementRule sender,
             PlacementRule.NameFormattedEventArgs args)
         {
-            string defaultLineRuleName = m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Line).ToUpper();
-            string defaultPointRuleName = m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Point).ToUpper();
-            string defaultAreaRuleName = m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Area).ToUpper();
+            string defaultLineRuleName = (m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Line) ?? "").ToUpper();
+            string defaultPointRuleName = (m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Point) ?? "").ToUpper();
+            string defaultAreaRuleName = (m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Area) ?? "").ToUpper();
             if (!sender.Shared && (defaultLineRuleName == sender.Name.ToUpper() ||
                 defaultPointRuleName == sender.Name.ToUpper() ||
                 defaultAreaRuleName == sender.Name.ToUpper()))

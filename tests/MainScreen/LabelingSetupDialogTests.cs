@@ -39,7 +39,7 @@ namespace Program.Tests.MainScreen
 
         // A bucket with a line layer of two feature classes, a point layer without feature classes
         // and a mixed layer whose paths have no type yet.
-        LabelingSetup Setup(ILabelingSetup setup = null, string prefix = "")
+        LabelingSetup Setup(ILabelingSetup setup = null, string prefix = "", bool areaDefault = true)
         {
             setup = setup ?? new LabelingSetup();
             setup.GuiConfigPath = Folder + "LabelingSetupGuiConfig.xml";
@@ -57,7 +57,8 @@ namespace Program.Tests.MainScreen
             ((ILinePlacementRule)setup.PlacementRules.Add("Road names", FeatureType.Line, false)).PlaceMiddle = true;
             setup.SetDefaultPlacementRuleName(FeatureType.Point, "Point default");
             setup.SetDefaultPlacementRuleName(FeatureType.Line, "Line default");
-            setup.SetDefaultPlacementRuleName(FeatureType.Area, "Area default");
+            if (areaDefault)
+                setup.SetDefaultPlacementRuleName(FeatureType.Area, "Area default");
 
             ILayer roads = setup.Layers.Add(prefix + "Roads");
             roads.DefaultFeatureType = FeatureType.Line;
@@ -410,6 +411,13 @@ namespace Program.Tests.MainScreen
             Assert.Equal(Color.Red, Node(f, "Street name").Cells[LabelingSetupDialog.CN_RULE].InheritedStyle.ForeColor);
             Assert.NotEqual(Color.Red, Node(f, "Highway name").Cells[LabelingSetupDialog.CN_RULE].InheritedStyle.ForeColor);
             Assert.NotEqual(Color.Red, Grid(f).DefaultCellStyle.ForeColor);
+        }
+
+        [Fact]
+        public void RulesShowWithoutADefaultRuleForEachType()
+        {
+            LabelingSetupDialog f = Open(Setup(areaDefault: false));
+            Assert.Equal("Road names", Node(f, "Highway name").Cells[LabelingSetupDialog.CN_RULE].FormattedValue);
         }
 
         [Fact]
