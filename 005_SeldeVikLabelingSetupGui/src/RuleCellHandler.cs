@@ -19,14 +19,15 @@ namespace SeldeVik.LabelingSetupGui
         /// <summary>
         /// Formats a rule's display name. A non-shared rule whose name matches any default rule
         /// name, compared case-insensitively through ToUpper, is shown under the generic default
-        /// label. Shared rules always get the shared suffix.
+        /// label (a feature type without a default rule matches none). Shared rules always get the
+        /// shared suffix.
         /// </summary>
         protected void RuleNameFormatHandler(IPlacementRule sender,
             PlacementRule.NameFormattedEventArgs args)
         {
-            string defaultLineRuleName = m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Line).ToUpper();
-            string defaultPointRuleName = m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Point).ToUpper();
-            string defaultAreaRuleName = m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Area).ToUpper();
+            string defaultLineRuleName = (m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Line) ?? "").ToUpper();
+            string defaultPointRuleName = (m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Point) ?? "").ToUpper();
+            string defaultAreaRuleName = (m_labelingSetup.GetDefaultPlacementRuleName(FeatureType.Area) ?? "").ToUpper();
             if (!sender.Shared && (defaultLineRuleName == sender.Name.ToUpper() ||
                 defaultPointRuleName == sender.Name.ToUpper() ||
                 defaultAreaRuleName == sender.Name.ToUpper()))
@@ -57,8 +58,9 @@ namespace SeldeVik.LabelingSetupGui
                 {
                     continue;
                 }
-                // The handler is added again on every repopulation, so one rule can end up with
-                // the same handler subscribed several times.
+                // The handler is removed before it is added, so each rule has it once however often
+                // the combo is repopulated.
+                rule.NameFormatted -= new PlacementRule.NameFormattedHandler(RuleNameFormatHandler);
                 rule.NameFormatted += new PlacementRule.NameFormattedHandler(RuleNameFormatHandler);
                 items.Add(rule);
             }
@@ -164,7 +166,8 @@ namespace SeldeVik.LabelingSetupGui
                 if (name != null && shared.HasValue)
                 {
                     tgn[HandledColumnIndex].ToolTipText = Resources.LabelingSetupDialog_RuleNotFound.Replace("{0}", name);
-                    tgn[HandledColumnIndex].Style.ForeColor = Color.Red;
+                    // A style of its own, as the cell's may be the grid's shared default style.
+                    tgn[HandledColumnIndex].Style = new DataGridViewCellStyle { ForeColor = Color.Red };
                     rulePlaceholderRequired = true;
                 }
 

@@ -39,7 +39,7 @@ namespace Program.Tests.MainScreen
 
         // A bucket with a line layer of two feature classes, a point layer without feature classes
         // and a mixed layer whose paths have no type yet.
-        LabelingSetup Setup(ILabelingSetup setup = null, string prefix = "")
+        LabelingSetup Setup(ILabelingSetup setup = null, string prefix = "", bool areaDefault = true)
         {
             setup = setup ?? new LabelingSetup();
             setup.GuiConfigPath = Folder + "LabelingSetupGuiConfig.xml";
@@ -57,7 +57,8 @@ namespace Program.Tests.MainScreen
             ((ILinePlacementRule)setup.PlacementRules.Add("Road names", FeatureType.Line, false)).PlaceMiddle = true;
             setup.SetDefaultPlacementRuleName(FeatureType.Point, "Point default");
             setup.SetDefaultPlacementRuleName(FeatureType.Line, "Line default");
-            setup.SetDefaultPlacementRuleName(FeatureType.Area, "Area default");
+            if (areaDefault)
+                setup.SetDefaultPlacementRuleName(FeatureType.Area, "Area default");
 
             ILayer roads = setup.Layers.Add(prefix + "Roads");
             roads.DefaultFeatureType = FeatureType.Line;
@@ -372,6 +373,51 @@ namespace Program.Tests.MainScreen
             Modal(() => Pick(f, "Path name", LabelingSetupDialog.CN_FEATURE_TYPE, "Line"), Press("Cancel"));
             Assert.Equal(FeatureType.Point, Value(f, "Path name", LabelingSetupDialog.CN_FEATURE_TYPE));
             Assert.Equal(setup.PlacementRules.GetByName("Point default", false).Guid, Value(f, "Path name", LabelingSetupDialog.CN_RULE));
+        }
+
+        [Fact]
+        public void NoWithDoNotPromptAgainIsAskedAgain()
+        {
+            LabelingSetupDialog f = Open(Setup());
+            try
+            {
+                Modal(() => Click(f, "Roads", LabelingSetupDialog.CN_IS_LABELED), On<WarningConfirmationForm>(w =>
+                {
+                    Find<CheckBox>(w, "chbxStopPrompting").Checked = true;
+                    Find<Button>(w, "btnConfirmWarningNo").PerformClick();
+                }));
+                Modal(() => Click(f, "Roads", LabelingSetupDialog.CN_IS_LABELED), Press("No"));
+                Assert.Equal(1, Value(f, "Street name", LabelingSetupDialog.CN_IS_LABELED));
+            }
+            finally
+            {
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\SeldeVik LabelManager", true))
+                    if (key != null)
+                        key.DeleteValue("SuppressInheritanceWarning", false);
+            }
+        }
+
+        [Fact]
+        public void ARuleNotFoundTurnsOnlyItsOwnCellRed()
+        {
+            LabelingSetup setup = Setup();
+            LabelingSetupDialog f = Open(setup);
+            Pick(f, "Street name", LabelingSetupDialog.CN_RULE, "Road names");
+            setup.Layers.GetByIndex(0).FeatureClasses.GetByIndex(1).LabelClasses.GetByIndex(0).LabelingRuleName = "Gone";
+
+            // The screen's rule column loads the row again, as when the screen opens.
+            var handlers = (ILabelingTreeGridCellHandler[])typeof(LabelingSetupDialog).GetField("m_handlers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+            handlers[LabelingSetupDialog.CN_RULE].LoadValue(Node(f, "Street name"));
+            Assert.Equal(Color.Red, Node(f, "Street name").Cells[LabelingSetupDialog.CN_RULE].InheritedStyle.ForeColor);
+            Assert.NotEqual(Color.Red, Node(f, "Highway name").Cells[LabelingSetupDialog.CN_RULE].InheritedStyle.ForeColor);
+            Assert.NotEqual(Color.Red, Grid(f).DefaultCellStyle.ForeColor);
+        }
+
+        [Fact]
+        public void RulesShowWithoutADefaultRuleForEachType()
+        {
+            LabelingSetupDialog f = Open(Setup(areaDefault: false));
+            Assert.Equal("Road names", Node(f, "Highway name").Cells[LabelingSetupDialog.CN_RULE].FormattedValue);
         }
 
         [Fact]
