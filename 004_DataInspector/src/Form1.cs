@@ -174,10 +174,13 @@ namespace DataInspector
 			}
 
 
-            // The reader or writer thread is stopped before the dictionaries are disposed, so it
-            // cannot append to or read from freed feature vectors.
+            // The reader or writer thread is stopped, and waited for, before the dictionaries are
+            // disposed, so it cannot append to or read from freed feature vectors.
             if (m_workerThread != null)
+            {
                 m_workerThread.Abort();
+                m_workerThread.Join();
+            }
 
             // Stored features, vectors and rectangles were all created by the session, so they are
             // released before the log, dialog and session below.
@@ -982,8 +985,11 @@ namespace DataInspector
 				if (m_fmeDialog.SourcePrompt("", "", m_dataInfo, m_createDirectives) == true)
 				{
 					// Open and Save are disabled while the read thread runs, so a second reader
-					// cannot start on the same dictionaries.
+					// cannot start on the same dictionaries. The tabs are disabled and the selected
+					// rows dropped, so the old rows are neither browsed nor drawn from them.
 					enableOpenAndSave(false);
+					tabPanels.Enabled = false;
+					featureTypeView.SelectedItems.Clear();
 					// The tab is switched to Feature Types before the read begins, so the refresh
 					// at the end of the read fills that tab.
 					tabPanels.SelectedIndex = 0;
@@ -1002,6 +1008,7 @@ namespace DataInspector
 
 		private void executeRead()
 		{
+			IFMEOReader fmeReader = null;
 			try
 			{
 				// Runs on the worker thread. The previous dataset's features are disposed before
@@ -1011,7 +1018,7 @@ namespace DataInspector
 
 				this.Cursor = Cursors.WaitCursor;
 
-				IFMEOReader fmeReader = m_fmeSession.CreateReader(m_dataInfo.Format, false, m_createDirectives);
+				fmeReader = m_fmeSession.CreateReader(m_dataInfo.Format, false, m_createDirectives);
 				StringCollection parms = new StringCollection();
 				fmeReader.Open(m_dataInfo.Dataset, parms);
 				try
@@ -1066,9 +1073,17 @@ namespace DataInspector
 			}
 			catch (FMEOException ex)
 			{
+				MessageBox.Show("Unable to read source dataset.", Application.ProductName);
 				m_fmeLogFile.LogMessageString(ex.FmeErrorMessage, FMEOMessageLevel.FME_ERROR);
 				m_fmeLogFile.LogMessageString(ex.FmeStackTrace, FMEOMessageLevel.FME_ERROR);
 				m_fmeLogFile.LogMessageString(ex.FmeErrorNumber.ToString(), FMEOMessageLevel.FME_ERROR);
+				// A reader that could not be created or opened leaves nothing read: only Open is
+				// enabled again.
+				if (fmeReader != null)
+					fmeReader.Dispose();
+				openOption.Enabled = true;
+				updateStatusBar(null);
+				this.Cursor = Cursors.Default;
 			}
 		}
 
@@ -1402,6 +1417,8 @@ namespace DataInspector
 				// attribute names drive the Feature Attributes tab.
 				m_featTypeToAttributesDict.Add(key, pFeature);
 			}
+			else
+				pFeature.Dispose();
 		}
 
         private void insertIntoGeometryTypeDictionary(IFMEOFeature pFeature)
@@ -1879,7 +1896,7 @@ namespace DataInspector
                 // An attribute on the data feature that the schema does not declare is listed with
                 // an empty type.
                 string attrType = "";
-                if (schemaFeature.AttributeExists(attrName))
+                if (schemaFeature != null && schemaFeature.AttributeExists(attrName))
                 {
                     attrType = schemaFeature.GetStringAttribute(attrName);
                 }

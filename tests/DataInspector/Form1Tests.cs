@@ -246,10 +246,11 @@ namespace Program.Tests.DataInspector
 			Assert.True(m_form.IsDisposed);
 		}
 
-		[Fact]
-		public void MalformedDatasetReportsTheErrorAndEnablesOpenAgain()
+		private const string Malformed = "FEATURE a\nGEOM POINT (1 2)\nEND\nFEATURE b\nGEOM LINE (1 2, 3)\nEND\n";
+
+		// Opens the dataset and closes the message box the read shows.
+		private string[] OpenClosingTheBox(string path)
 		{
-			string bad = Write("bad.ftx", "FEATURE a\nGEOM POINT (1 2)\nEND\nFEATURE b\nGEOM LINE (1 2, 3)\nEND\n");
 			string[] shown = null;
 			Thread closer = new Thread(() =>
 			{
@@ -267,14 +268,53 @@ namespace Program.Tests.DataInspector
 				}
 			});
 			closer.Start();
-			Open(bad);
+			Open(path);
 			closer.Join();
+			return shown;
+		}
+
+		[Fact]
+		public void MalformedDatasetReportsTheErrorAndEnablesOpenAgain()
+		{
+			string[] shown = OpenClosingTheBox(Write("bad.ftx", Malformed));
 
 			Assert.Contains("Unable to read source dataset.", shown);
 			Assert.True(Get<MenuItem>("openOption").Enabled);
 			Assert.False(Get<MenuItem>("saveAsOption").Enabled);
 			Assert.False(Get<TabControl>("tabPanels").Enabled);
 			Assert.Equal(new[] { new[] { "a", "1" } }, Rows("featureTypeView"));	// what was read before the mistake
+		}
+
+		[Fact]
+		public void MissingDatasetReportsTheErrorAndEnablesOpenAgain()
+		{
+			Assert.Contains("Unable to read source dataset.", OpenClosingTheBox(Path.Combine(m_dir, "missing.ftx")));
+			Assert.True(Get<MenuItem>("openOption").Enabled);
+			Assert.False(Get<MenuItem>("saveAsOption").Enabled);
+			Assert.Equal(Cursors.Default, m_form.Cursor);
+			Assert.Equal("", Get<StatusBar>("statusBar").Text);
+
+			Open(Sample);
+			Assert.Equal("Total feature types: 6\tTotal features: 16", Get<StatusBar>("statusBar").Text);
+		}
+
+		[Fact]
+		public void TheFirstDatasetsRowsAreNeitherBrowsedNorDrawnWhileTheNextIsRead()
+		{
+			Open(Sample);
+			Get<ListView>("featureTypeView").Items[0].Selected = true;
+			string slow = Path.Combine(m_dir, "slow.ftx");	// a pipe: the read waits until the dataset comes
+			System.Diagnostics.Process.Start("mkfifo", slow).WaitForExit();
+			Environment.SetEnvironmentVariable("FMEO_STANDIN_SOURCE", slow);
+			Get<MenuItem>("openOption").PerformClick();
+			Thread.Sleep(500);
+			Assert.False(Get<TabControl>("tabPanels").Enabled);
+			Assert.Equal(0, DrawnPixels());
+
+			File.WriteAllText(slow, File.ReadAllText(Sample));
+			Get<Thread>("m_workerThread").Join();
+			Application.DoEvents();
+			Assert.Equal("Total feature types: 6\tTotal features: 16", Get<StatusBar>("statusBar").Text);
 		}
 
 		[Fact]
