@@ -47,6 +47,12 @@ namespace DataInspector
 		/// <param name="drawingColor">the drawing color to set</param>
 		public void SetDrawingColor (Color drawingColor)
 		{
+			// The brush and pen of an earlier colour are this visitor's own; the initial black ones are shared.
+			if (m_Pen != Pens.Black)
+			{
+				m_Brush.Dispose();
+				m_Pen.Dispose();
+			}
 			// Set brush for points and text
 			m_Brush = new SolidBrush (drawingColor);
 			// Set pen for all other geometries
@@ -479,13 +485,17 @@ namespace DataInspector
 
 		public bool VisitOrientedArc (IFMEOOrientedArc orientedArc)
 		{
-			orientedArc.GetAsLine().AcceptGeometryVisitor (this);
+			IFMEOLine fmeoLine = orientedArc.GetAsLine();
+			fmeoLine.AcceptGeometryVisitor (this);
+			fmeoLine.Dispose();
 			return true;
 		}
 
 		public bool VisitClothoid (IFMEOClothoid clothoid)
 		{
-			clothoid.GetAsLine().AcceptGeometryVisitor (this);
+			IFMEOLine fmeoLine = clothoid.GetAsLine();
+			fmeoLine.AcceptGeometryVisitor (this);
+			fmeoLine.Dispose();
 			return true;
 		}
 	}
