@@ -311,7 +311,7 @@ namespace Program.Tests.DataInspector
 			Assert.False(Get<TabControl>("tabPanels").Enabled);
 			Assert.Equal(0, DrawnPixels());
 
-			File.WriteAllText(slow, File.ReadAllText(Sample));
+			System.Diagnostics.Process.Start("cp", "\"" + Sample + "\" \"" + slow + "\"").WaitForExit();	// by another process: Mono refuses a second handle of its own on the pipe
 			Get<Thread>("m_workerThread").Join();
 			Application.DoEvents();
 			Assert.Equal("Total feature types: 6\tTotal features: 16", Get<StatusBar>("statusBar").Text);
