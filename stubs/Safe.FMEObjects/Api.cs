@@ -1,5 +1,5 @@
-// STAND-IN: this assembly is not the outside FME Objects engine. It replaces it so that 004 (DataInspector)
-// builds and runs here. It holds only the types and members 004 calls, written from those callers, and reads
+// STAND-IN: this assembly is not the outside FME Objects engine. It replaces it so that DataInspector
+// builds and runs here. It holds only the types and members DataInspector calls, written from those callers, and reads
 // and writes one plain text dataset format of its own (FEATTEXT, see TextFormat.cs).
 using System;
 using System.Collections.Specialized;

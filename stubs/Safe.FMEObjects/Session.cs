@@ -24,7 +24,7 @@ namespace Safe.FMEObjects
 				"FALSE_EASTING", "600000", "FALSE_NORTHING", "200000" },
 		};
 
-		// The only setting 004 passes, FME_USE_RICH_GEOMETRY, changes nothing here: the stand-in has one geometry model.
+		// The only setting DataInspector passes, FME_USE_RICH_GEOMETRY, changes nothing here: the stand-in has one geometry model.
 		public void Init(StringCollection nameValuePairs) { }
 
 		public IFMEOLogFile LogFile() { return new LogFile(); }

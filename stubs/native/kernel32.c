@@ -1,6 +1,6 @@
 /*
  * Stand-in for kernel32.dll on Linux (Mono): LoadLibraryExA and GetProcAddress, the two calls
- * PointSymbolParserApi (001) makes to load the native symbol parser, done with dlopen / dlsym.
+ * PointSymbolParserApi (SeldeVik.Components) makes to load the native symbol parser, done with dlopen / dlsym.
  * Mono sends them here through SeldeVik.Components.dll.config; a handle of 0 means failure,
  * as on Windows.
  */

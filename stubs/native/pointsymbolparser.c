@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native symbol parser SeldeVik.PointSymbolParser.dll on Linux. It is built as
- * an ELF shared library under that very name, so that PointSymbolParserApi (001) loads it with
+ * an ELF shared library under that very name, so that PointSymbolParserApi (SeldeVik.Components) loads it with
  * LoadLibraryEx from the parser folder (see kernel32.c), and it exports the two functions that
  * class binds: GetSymbolsFromFile and FreeSymbols, with the struct layouts it marshals.
  *

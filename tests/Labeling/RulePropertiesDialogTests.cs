@@ -10,7 +10,7 @@ using Xunit;
 namespace Program.Tests.Labeling
 {
     /// <summary>
-    /// The Rule Properties dialog driven in-process with the sample GUI config shipped with 005:
+    /// The Rule Properties dialog driven in-process with the sample GUI config shipped with SeldeVik.LabelingSetupGui:
     /// create and edit a rule of each feature type through every configured panel.
     /// </summary>
     public class RulePropertiesDialogTests

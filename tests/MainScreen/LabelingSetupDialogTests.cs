@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Program.Tests.MainScreen
 {
-    // The main labeling screen (005 LabelingSetupDialog) as a host opens it through LabelingSetup.
+    // The main labeling screen (LabelingSetupDialog) as a host opens it through LabelingSetup.
     // Modal dialogs are driven by steps that a timer runs inside their message loops.
     public partial class LabelingSetupDialogTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Program.Tests.Native
 {
-    // The font and symbol jobs of 001 under Mono, through the native stand-ins of stubs/native
+    // The font and symbol jobs of SeldeVik.Components under Mono, through the native stand-ins of stubs/native
     // (built and copied beside the test assembly with the sample symbol library).
     public class NativeStandInTests
     {
