@@ -19,11 +19,11 @@ namespace dortavel.geodesy.resources
 		}
 		
 		public static System.IO.Stream getEmbeddedResource(string resName) {
-			System.Reflection.Assembly thisExe = Assembly;
+			System.Reflection.Assembly thisAssembly = Assembly;
 			// Manifest names carry the assembly name as prefix, e.g. "data.txt" becomes
 			// "<AssemblyName>.data.txt".
-			resName = thisExe.GetName().Name + "." + resName;  // assume resource in main namespace
-			return thisExe.GetManifestResourceStream(resName);
+			resName = thisAssembly.GetName().Name + "." + resName;  // assume resource in main namespace
+			return thisAssembly.GetManifestResourceStream(resName);
 		}
 		
 		/// <summary>
