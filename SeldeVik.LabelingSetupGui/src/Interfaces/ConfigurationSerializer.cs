@@ -181,15 +181,15 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
                 {
                     ILayer layer = layers.GetByIndex(i);
 
-                    XmlElement xmlLayerDefition = AddElement(xmlLayers, "LayerDefinition");
+                    XmlElement xmlLayerDefinition = AddElement(xmlLayers, "LayerDefinition");
 
-                    AddElement(xmlLayerDefition, "Name", layer.Name);
+                    AddElement(xmlLayerDefinition, "Name", layer.Name);
 
                     // Fields is omitted when the collection is null. On reading, a missing Fields
                     // element and blank field names are both skipped.
                     if (layer.Fields != null)
                     {
-                        XmlElement xmlFields = AddElement(xmlLayerDefition, "Fields");
+                        XmlElement xmlFields = AddElement(xmlLayerDefinition, "Fields");
 
                         for (int j = 0; j < layer.Fields.Count; j++)
                         {
@@ -198,10 +198,10 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
                         }
                     }
 
-                    AddElement(xmlLayerDefition, "DefaultFeatureType", layer.DefaultFeatureType.ToString());
-                    AddElement(xmlLayerDefition, "MixedFeatureType", layer.MixedFeatureType.ToString());
+                    AddElement(xmlLayerDefinition, "DefaultFeatureType", layer.DefaultFeatureType.ToString());
+                    AddElement(xmlLayerDefinition, "MixedFeatureType", layer.MixedFeatureType.ToString());
 
-                    XmlElement xmlDefaultFeatureClass = AddElement(xmlLayerDefition, "DefaultFeatureClass");
+                    XmlElement xmlDefaultFeatureClass = AddElement(xmlLayerDefinition, "DefaultFeatureClass");
                     // DefaultFeatureClass is always written, even when it has no label classes.
                     // The reader fills the layer's existing default class instead of adding a new
                     // one.
@@ -211,7 +211,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
                     // element as "no classes".
                     if (layer.FeatureClasses.Count > 0)
                     {
-                        XmlElement xmlFeatureClasses = AddElement(xmlLayerDefition, "FeatureClasses");
+                        XmlElement xmlFeatureClasses = AddElement(xmlLayerDefinition, "FeatureClasses");
 
                         for (int j = 0; j < layer.FeatureClasses.Count; j++)
                         {
@@ -525,8 +525,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             string fontStyle = GetElement(xmlLabelClass, "FontStyle");
             if (fontStyle != null)
             {
-                FontStyle intFontStyle = (FontStyle)Convert.ToInt32(fontStyle);
-                labelClass.LabelStyle.FontDef.Style = intFontStyle;
+                labelClass.LabelStyle.FontDef.Style = (FontStyle)Convert.ToInt32(fontStyle);
             }
 
             // Start with halo
@@ -626,11 +625,9 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             if (defaultFeatureType != null)
                 layer.DefaultFeatureType = (FeatureType)Enum.Parse(typeof(FeatureType), defaultFeatureType);
 
-            // The same variable is reused here for the MixedFeatureType text, which is a Boolean
-            // and not a FeatureType.
-            defaultFeatureType = GetElement(xmlLayer, "MixedFeatureType");
-            if (defaultFeatureType != null)
-                layer.MixedFeatureType = Convert.ToBoolean(defaultFeatureType);
+            string mixedFeatureType = GetElement(xmlLayer, "MixedFeatureType");
+            if (mixedFeatureType != null)
+                layer.MixedFeatureType = Convert.ToBoolean(mixedFeatureType);
 
             XmlNode xmlFields = xmlLayer.SelectSingleNode("Fields");
 
@@ -750,11 +747,11 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
         {
             for (int i = 0; i < xmlPointRulesList.Count; i++)
             {
-                XmlNode xmlPointPlacementRuleList = xmlPointRulesList.Item(i);
+                XmlNode xmlPointPlacementRule = xmlPointRulesList.Item(i);
 
-                string ruleName = GetElement(xmlPointPlacementRuleList, "Name");
+                string ruleName = GetElement(xmlPointPlacementRule, "Name");
                 FeatureType featureType = (FeatureType)Enum.Parse(typeof(FeatureType),
-                        GetElement(xmlPointPlacementRuleList, "FeatureType"));
+                        GetElement(xmlPointPlacementRule, "FeatureType"));
 
                 // The rule type comes from the stored FeatureType, not from the PointRules group.
                 // The cast below only succeeds when Add returns a point rule for that value.
@@ -762,8 +759,8 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 
                 // The shared fields are set before the point-specific ones. Rules added before a
                 // failure stay in the collection.
-                DeserializePlacementRule(xmlPointPlacementRuleList, placementRule);
-                DeserializePointPlacementRule(xmlPointPlacementRuleList, (IPointPlacementRule)placementRule);
+                DeserializePlacementRule(xmlPointPlacementRule, placementRule);
+                DeserializePointPlacementRule(xmlPointPlacementRule, (IPointPlacementRule)placementRule);
             }
         }
 
@@ -791,17 +788,17 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
         {
             for (int i = 0; i < xmlLineRulesList.Count; i++)
             {
-                XmlNode xmlLinePlacementRuleList = xmlLineRulesList.Item(i);
+                XmlNode xmlLinePlacementRule = xmlLineRulesList.Item(i);
 
-                string ruleName = GetElement(xmlLinePlacementRuleList, "Name");
+                string ruleName = GetElement(xmlLinePlacementRule, "Name");
 
                 FeatureType featureType = (FeatureType)Enum.Parse(typeof(FeatureType),
-                    GetElement(xmlLinePlacementRuleList, "FeatureType"));
+                    GetElement(xmlLinePlacementRule, "FeatureType"));
 
                 IPlacementRule placementRule = placementRules.Add(ruleName, featureType, false);
 
-                DeserializePlacementRule(xmlLinePlacementRuleList, placementRule);
-                DeserializeLinePlacementRule(xmlLinePlacementRuleList, (ILinePlacementRule)placementRule);
+                DeserializePlacementRule(xmlLinePlacementRule, placementRule);
+                DeserializeLinePlacementRule(xmlLinePlacementRule, (ILinePlacementRule)placementRule);
             }
         }
 
@@ -818,16 +815,16 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
         {
             for (int i = 0; i < xmlAreaRulesList.Count; i++)
             {
-                XmlNode xmlAreaPlacementRuleList = xmlAreaRulesList.Item(i);
+                XmlNode xmlAreaPlacementRule = xmlAreaRulesList.Item(i);
 
-                string ruleName = GetElement(xmlAreaPlacementRuleList, "Name");
+                string ruleName = GetElement(xmlAreaPlacementRule, "Name");
                 FeatureType featureType = (FeatureType)Enum.Parse(typeof(FeatureType),
-                        GetElement(xmlAreaPlacementRuleList, "FeatureType"));
+                        GetElement(xmlAreaPlacementRule, "FeatureType"));
 
                 IPlacementRule placementRule = placementRules.Add(ruleName, featureType, false);
 
-                DeserializePlacementRule(xmlAreaPlacementRuleList, placementRule);
-                DeserializeAreaPlacementRule(xmlAreaPlacementRuleList, (IAreaPlacementRule)placementRule);
+                DeserializePlacementRule(xmlAreaPlacementRule, placementRule);
+                DeserializeAreaPlacementRule(xmlAreaPlacementRule, (IAreaPlacementRule)placementRule);
             }
         }
 

@@ -49,13 +49,13 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
     private string GetAbsolutePath(string relativePath, string absolutePathToFMEHome, string fmeHomeToken)
     {
       // Compared lower-cased, so token and path match regardless of case.
-      int ifmeReplaced = relativePath.ToLower().IndexOf(fmeHomeToken.ToLower());
+      int tokenIndex = relativePath.ToLower().IndexOf(fmeHomeToken.ToLower());
       //see if the token shows up at the beginning.
-      if (ifmeReplaced == 0) //if so, then replace it with the absolute path
+      if (tokenIndex == 0) //if so, then replace it with the absolute path
       {
         // +1 skips the separator after the token: "$(FME_HOME)\foo.sym" yields "foo.sym", appended
         // to the home path.
-        int indexSymbolName = ifmeReplaced + fmeHomeToken.Length + 1;
+        int indexSymbolName = tokenIndex + fmeHomeToken.Length + 1;
         if (indexSymbolName < relativePath.Length)
         {
           string symbolName = relativePath.Substring(indexSymbolName);
