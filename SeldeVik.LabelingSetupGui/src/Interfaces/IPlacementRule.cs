@@ -1,5 +1,3 @@
-using Justification = SeldeVik.LabelingSetupGui.Interfaces.Justification;
-
 namespace SeldeVik.LabelingSetupGui.Interfaces
 {
     /// <summary>

@@ -736,10 +736,9 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
             set
             {
                 // Null assigned here is pushed to every label class as its rule name.
-                string valueToSet = value;
                 for (int i = 0; i < this.LabelClasses.Count; i++)
                 {
-                    this.LabelClasses.GetByIndex(i).LabelingRuleName = valueToSet;
+                    this.LabelClasses.GetByIndex(i).LabelingRuleName = value;
                 }
             }
         }
@@ -859,9 +858,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
                 ScaleRange retScaleRange = this.LabelClasses.GetByIndex(0).LabelInScaleRange;
                 for (int i = 1; i < this.LabelClasses.Count; i++)
                 {
-                    // This comparison uses ScaleRange's != operator; unless that type overloads
-                    // it, this is reference identity, so ranges equal in value but held as
-                    // separate objects count as differing.
+                    // ScaleRange overloads != to compare MinScale, MaxScale and Applied by value.
                     if (retScaleRange != this.LabelClasses.GetByIndex(i).LabelInScaleRange)
                     {
                         // On disagreement the freshly built default range stands in as the shared
@@ -983,11 +980,11 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
         {
             // Names compare by exact ordinal match; with duplicates the first in list order wins,
             // and no match returns null.
-            foreach (FeatureClass map in m_list)
+            foreach (FeatureClass featureClass in m_list)
             {
-                if (name == map.Name)
+                if (name == featureClass.Name)
                 {
-                    return map;
+                    return featureClass;
                 }
             }
             return null;

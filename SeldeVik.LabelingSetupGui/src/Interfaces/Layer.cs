@@ -102,21 +102,21 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
         {
             get
             {
-                string s_presentedValue = null;
+                string presentedValue = null;
                 if (this.FeatureClasses.Count == 0)
-                    s_presentedValue = ((IGridPresentableLabelingItem)DefaultFeatureClass).LabelingRuleNamePresentedValue;
+                    presentedValue = ((IGridPresentableLabelingItem)DefaultFeatureClass).LabelingRuleNamePresentedValue;
                 else
                 {
                     for (int featureClassIter = 0; featureClassIter < this.FeatureClasses.Count; featureClassIter++)
                     {
                         if (featureClassIter == 0)
-                            s_presentedValue = ((IGridPresentableLabelingItem)FeatureClasses.GetByIndex(featureClassIter)).LabelingRuleNamePresentedValue;
-                        else if (s_presentedValue != ((IGridPresentableLabelingItem)FeatureClasses.GetByIndex(featureClassIter)).LabelingRuleNamePresentedValue)
+                            presentedValue = ((IGridPresentableLabelingItem)FeatureClasses.GetByIndex(featureClassIter)).LabelingRuleNamePresentedValue;
+                        else if (presentedValue != ((IGridPresentableLabelingItem)FeatureClasses.GetByIndex(featureClassIter)).LabelingRuleNamePresentedValue)
                             return null;
                     }
                 }
 
-                return s_presentedValue;
+                return presentedValue;
             }
             set
             {

@@ -64,8 +64,6 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 		/// </summary>
 		public bool PlaceVerticalSplit
 		{
-			// Per the summary, this yields two labels, one above and one below, so neither
-			// overlays the line.
 			get { return m_placeVerticalSplit; }
 			set { m_placeVerticalSplit = value; }
 		}
