@@ -686,7 +686,7 @@ namespace SeldeVik.LabelingSetupGui
             dlg.TextExpressionValidator = m_labelingSetup.TextExpressionValidator;
             dlg.SymbolExpressionValidator = m_labelingSetup.SymbolExpressionValidator;
             dlg.SymbolParserDllPath = m_symbolParserDllPath;
-            dlg.ExpressionBulderConfigFile = m_labelingSetup.ExpressionBuilderConfigPath;
+            dlg.ExpressionBuilderConfigFile = m_labelingSetup.ExpressionBuilderConfigPath;
             dlg.HelpConfig = help.StylePropertiesHelpConfig;
             dlg.SymbolExpressionHelpConfig = help.SymbolExpressionHelpConfig;
             dlg.ExpressionBuilderHelpConfig = help.ExpressionBuilderHelpConfig;

@@ -502,7 +502,7 @@ namespace SeldeVik.LabelingSetupGui
             this.pnlFixed.Controls.Add(this.button1);
             resources.ApplyResources(this.pnlFixed, "pnlFixed");
             this.pnlFixed.Name = "pnlFixed";
-            this.pnlFixed.Paint += new System.Windows.Forms.PaintEventHandler(this.panel2_Paint);
+            this.pnlFixed.Paint += new System.Windows.Forms.PaintEventHandler(this.pnlFixed_Paint);
             // 
             // symbolPickerError
             // 

@@ -25,7 +25,7 @@ namespace SeldeVik.LabelingSetupGui
         private double m_fontSizeGranularity;
         private IExpressionValidator m_textExpressionValidator;
         private IExpressionValidator m_symbolExpressionValidator;
-        private string m_expressionBulderConfigFile;
+        private string m_expressionBuilderConfigFile;
         private SymbolExpression m_symbolExpressionDialog;
         private ExpressionBuilder m_expressionBuilder;
         private DialogHelpConfig m_symbolExpressionHelpConfig;
@@ -109,10 +109,10 @@ namespace SeldeVik.LabelingSetupGui
         }
 
 
-        public String ExpressionBulderConfigFile
+        public String ExpressionBuilderConfigFile
         {
-            get { return m_expressionBulderConfigFile; }
-            set { m_expressionBulderConfigFile = value; }
+            get { return m_expressionBuilderConfigFile; }
+            set { m_expressionBuilderConfigFile = value; }
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace SeldeVik.LabelingSetupGui
                 if (m_symbolExpressionDialog == null)
                 {
                     m_symbolExpressionDialog = new SymbolExpression();
-                    m_symbolExpressionDialog.ExpressionBuilderConfigPath = ExpressionBulderConfigFile;
+                    m_symbolExpressionDialog.ExpressionBuilderConfigPath = ExpressionBuilderConfigFile;
                     m_symbolExpressionDialog.ExpressionValidator = SymbolExpressionValidator;
                     m_symbolExpressionDialog.Layer = Layer;
                     m_symbolExpressionDialog.ChosenSymbolFileName = m_defaultSymbolFilePath;
@@ -147,7 +147,7 @@ namespace SeldeVik.LabelingSetupGui
                     XmlSerializer s = new XmlSerializer(typeof(ExpressionBuilderConfig));
                     // The config file is read the first time the builder is opened and cached
                     // after that. A missing path or a bad file throws here, on the click.
-                    using (StreamReader reader = new StreamReader(ExpressionBulderConfigFile))
+                    using (StreamReader reader = new StreamReader(ExpressionBuilderConfigFile))
                     {
                         m_expressionBuilder.Config = (ExpressionBuilderConfig)s.Deserialize(reader);
                     }
@@ -235,7 +235,7 @@ namespace SeldeVik.LabelingSetupGui
             return families;
         }
 
-        private void InitializeFiledsList(ILayer layer)
+        private void InitializeFieldsList(ILayer layer)
         {
             if (layer == null)
             {
@@ -253,7 +253,7 @@ namespace SeldeVik.LabelingSetupGui
             InitializeFontList();
             if (m_layer != null)
             {
-                InitializeFiledsList(m_layer);
+                InitializeFieldsList(m_layer);
             }
 
             // fonts and other settings need to be populated and selected in the UI settings accordingly...
@@ -364,7 +364,7 @@ namespace SeldeVik.LabelingSetupGui
                     lvExpressions.Items.Clear();
                     for (int i = 0; i < m_labelStyle.Symbology.SymbolsByExpression.Count; ++i)
                     {
-                        ISymbolByExpression symbol = (ISymbolByExpression)(m_labelStyle.Symbology.SymbolsByExpression.GetByIndex(i));
+                        ISymbolByExpression symbol = m_labelStyle.Symbology.SymbolsByExpression.GetByIndex(i);
                         Image image = null;
                         bool symbolFileOk = true;
                         try
@@ -380,9 +380,8 @@ namespace SeldeVik.LabelingSetupGui
                                 si.SymbolParserDllPath = m_symbolParserDllPath;
                             }
                             errors.SetError(rbtnExpression, "");
-                            // 14 matches SMALL_GLYPH_SIZE, the glyph size requested when rows are
-                            // added through the Add dialog.
-                            image = si.GetSingleGlyph(symbol.Symbol.SymbolNumber, 14);
+                            // The same glyph size as for rows added through the Add dialog.
+                            image = si.GetSingleGlyph(symbol.Symbol.SymbolNumber, SMALL_GLYPH_SIZE);
                         }
                         catch (SymbolNotFoundException)
                         {
@@ -600,8 +599,8 @@ namespace SeldeVik.LabelingSetupGui
                 // This is the vertical gap between the bottom of groupBox1 and the top of
                 // gbSymbol, plus groupBox1's top offset. The form height is rebuilt from these
                 // pieces rather than by subtracting the panel height.
-                int unknownYet = groupBox1.Location.Y + (gbSymbol.Location.Y - groupBox1.Height - groupBox1.Location.Y);
-                this.Height = heightOfTitleBarAndMenu + groupBox1.Height + pnlBottom.Height + gbSymbol.Height + unknownYet;
+                int verticalGaps = groupBox1.Location.Y + (gbSymbol.Location.Y - groupBox1.Height - groupBox1.Location.Y);
+                this.Height = heightOfTitleBarAndMenu + groupBox1.Height + pnlBottom.Height + gbSymbol.Height + verticalGaps;
                 pnlBottom.Location = new Point(pnlBottom.Location.X,
                                                gbSymbol.Location.Y + gbSymbol.Height);
             }
@@ -1042,7 +1041,7 @@ namespace SeldeVik.LabelingSetupGui
             Cursor = Cursors.Default;
         }
 
-        private void panel2_Paint(object sender, PaintEventArgs e)
+        private void pnlFixed_Paint(object sender, PaintEventArgs e)
         {
 
         }
@@ -1204,10 +1203,9 @@ namespace SeldeVik.LabelingSetupGui
                     foreach (ListViewItem item in lvExpressions.Items)
                     {
                         ISymbolByExpression symbol = m_labelStyle.Symbology.SymbolsByExpression.Add();
-                        Symbol s = (Symbol)item.Tag;
                         symbol.Expression = item.Text;
                         // Each row's Symbol object is handed to the style as is.
-                        symbol.Symbol = s;
+                        symbol.Symbol = (Symbol)item.Tag;
                         symbol.TextColor = ToRgbWithTransparency((Color)item.SubItems[2].Tag);
                     }
                 }

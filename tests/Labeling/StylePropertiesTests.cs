@@ -51,7 +51,7 @@ namespace Program.Tests.Labeling
                 DefaultSymbolFilePath = Sample, SymbolParserDllPath = Folder,
                 TextExpressionValidator = new DummyExpressionValidator { MyResult = true },
                 SymbolExpressionValidator = new DummyExpressionValidator { MyResult = true },
-                ExpressionBulderConfigFile = Folder + "ExpressionBuilderConfig.xml",
+                ExpressionBuilderConfigFile = Folder + "ExpressionBuilderConfig.xml",
             };
             m_dialog.Show();
             Application.DoEvents();
