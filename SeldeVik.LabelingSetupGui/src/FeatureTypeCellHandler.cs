@@ -35,7 +35,7 @@ namespace SeldeVik.LabelingSetupGui
         public override void LoadValue(TreeGridNode tgn)
         {
             Interfaces.FeatureType value = GetUsableTagObject(tgn).FeatureTypePresentedValue;
-            Interfaces.Layer grandParentLayer = null;
+            Interfaces.Layer owningLayer = null;
             // Walks up from the node itself until a Layer tag is found. Level 0 is never
             // inspected.
             for (TreeGridNode j = tgn; j.Level > 0; j = j.Parent)
@@ -43,15 +43,15 @@ namespace SeldeVik.LabelingSetupGui
                 Interfaces.Layer layer = j.Tag as Interfaces.Layer;
                 if (layer != null)
                 {
-                    grandParentLayer = layer;
+                    owningLayer = layer;
                     break;
                 }
             }
-            if (grandParentLayer != null)
+            if (owningLayer != null)
             {
                 // Only rows under a Mixed layer may change their type. All other rows are fixed to
                 // their layer's type.
-                tgn.Cells[HandledColumnIndex].ReadOnly = ((Interfaces.IGridPresentableLabelingItem)grandParentLayer).FeatureTypePresentedValue != Interfaces.FeatureType.Mixed;
+                tgn.Cells[HandledColumnIndex].ReadOnly = owningLayer.FeatureTypePresentedValue != Interfaces.FeatureType.Mixed;
             }
             else
             {

@@ -23,7 +23,7 @@ namespace SeldeVik.LabelingSetupGui
         }
 
         /// <summary>
-        /// Load cell value from text expression data
+        /// Load cell value from the obstacle setting
         /// </summary>
         /// <param name="tgn">node</param>
         public override void LoadValue(TreeGridNode tgn)
@@ -46,7 +46,7 @@ namespace SeldeVik.LabelingSetupGui
 
         }
         /// <summary>
-        /// Save value to text expression data from cell value
+        /// Save value to the obstacle setting from cell value
         /// </summary>
         /// <param name="tgn">node</param>
         public override void SaveValue(TreeGridNode tgn)

@@ -181,8 +181,8 @@ namespace SeldeVik.LabelingSetupGui
                 SetValueForNodesBranch(newValue, tgn);
             }
 
-            // For checkbox columns, three-state display is turned off only while the parents are
-            // recomputed.
+            // For checkbox columns, three-state display is allowed while the parents are recomputed
+            // and suspended afterwards.
             CheckBoxLabelingTreeGridCellHandler chtgch = this as CheckBoxLabelingTreeGridCellHandler;
             if (chtgch != null)
             {

@@ -18,7 +18,7 @@ namespace SeldeVik.LabelingSetupGui
 		}
 
 		/// <summary>
-		/// Load String value in text expression property
+		/// Load the name of the item
 		/// </summary>
 		/// <param name="tgn">tree grid node</param>
         public override void LoadValue(TreeGridNode tgn)

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace SeldeVik.LabelingSetupGui
 {
 	/// <summary>
-	/// The handler for "Label Stype"(Style) column
+	/// The handler for "Label Style" column
 	/// </summary>
     public class StyleCellHandler : LabelingTreeGridCellHandler
 	{
@@ -40,7 +40,7 @@ namespace SeldeVik.LabelingSetupGui
 		}
 
 		/// <summary>
-		/// LoadVale does nothing for the Label Style column.
+		/// LoadValue does nothing for the Label Style column.
 		/// </summary>
 		/// <param name="tgn">The TreeGridNode object that represents the node of the grid</param>
         public override void LoadValue(TreeGridNode tgn)
@@ -48,7 +48,7 @@ namespace SeldeVik.LabelingSetupGui
 
         }
 		/// <summary>
-		/// SaveVale does nothing for the Label Style column.
+		/// SaveValue does nothing for the Label Style column.
 		/// </summary>
 		/// <param name="tgn">The TreeGridNode object that represents the node of the grid</param>
         public override void SaveValue(TreeGridNode tgn)
@@ -74,7 +74,7 @@ namespace SeldeVik.LabelingSetupGui
 		private void AdjustIsLabeledColumn(TreeGridNode tgn)
 		{
 			// The cast throws if the stored index does not point at a check box column.
-			DataGridViewCheckBoxCell isLabelColumn = (DataGridViewCheckBoxCell)tgn[m_isLabeledColumnIndex];
+			DataGridViewCheckBoxCell isLabeledCell = (DataGridViewCheckBoxCell)tgn[m_isLabeledColumnIndex];
             // A node with no text expression cannot be labelled, so its check box is forced to 0.
             if (!GetUsableTagObject(tgn).TextExpressionDefined)
 			{
