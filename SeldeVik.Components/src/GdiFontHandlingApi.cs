@@ -308,11 +308,11 @@ namespace SeldeVik.Components
             Marshal.StructureToPtr(lf, pLogFont, true);
 
             // Declare an instance of the EnumFontFamExProc delegate
-            EnumFontExDelegate callback = new EnumFontExDelegate(enumFontExDelegate);
+            EnumFontExDelegate callback = new EnumFontExDelegate(EnumFontExCallback);
 
             // The call returns only after every callback has run, so the table is complete by the
             // time it is read below. The callback delegate must stay referenced until then.
-            Graphics graphics = Graphics.FromHwnd((IntPtr)0);
+            Graphics graphics = Graphics.FromHwnd(IntPtr.Zero);
             IntPtr hdc = graphics.GetHdc();
             EnumFontFamiliesExW(
             hdc,
@@ -335,14 +335,14 @@ namespace SeldeVik.Components
             //Attach Style Information
             foreach (FontStyleHolder st in m_tempStyles.Values)
             {
-                collection[i] = (FontStyleHolder)st;
+                collection[i] = st;
                 i++;
             }
 
             return (collection);
         }
 
-        public int enumFontExDelegate(
+        public int EnumFontExCallback(
         IntPtr lpelfe, // Pointer to a buffer that contains an ENUMLOGFONTEX structure
         IntPtr lpntme, // Not used in TrueType fonts and plain old GDI fonts 0 also works
         int FontType, // The type of the font, for example, TRUETYPE_FONTTYPE
@@ -370,7 +370,7 @@ namespace SeldeVik.Components
             FontStyleHolder f = new FontStyleHolder(elf.elfStyle); // What style is this e.g: Bold Like
 
             // Any weight above normal, 400, counts as bold, so 500 and 600 also set the flag.
-            if (elf.elfLogFont.lfWeight > (FontWeight)400)  //is it in BOLD Face
+            if (elf.elfLogFont.lfWeight > FontWeight.FW_NORMAL)  //is it in BOLD Face
                 f.m_bold = true;
 
             if (elf.elfLogFont.lfItalic) ///is it Italic face

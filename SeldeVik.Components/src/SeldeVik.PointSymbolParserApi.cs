@@ -28,7 +28,7 @@ namespace SeldeVik.Components
 		public static SymbolDefinition[] GetSymbolsFromFile ( String fileName, String parserPath )
 		{
 			_SymbolFileType oSymbolLibrary = new _SymbolFileType();
-			IntPtr errorBuffer = new IntPtr();
+			IntPtr pSymbolLibrary = new IntPtr();
 			StringBuilder error = new StringBuilder (512);
 
 			// The parser folder is appended to PATH so that dlls the parser depends on can be
@@ -52,7 +52,7 @@ namespace SeldeVik.Components
 			if ( s_GetSymbolsFromFile == null )
 			{
 				string dllpath = null;
-				IntPtr moduleHandle = new IntPtr(0);
+				IntPtr moduleHandle = IntPtr.Zero;
 
 				// parserPath is joined to the file name without a separator, so it must end with a
 				// path separator. A null parserPath leaves just the bare file name.
@@ -62,7 +62,7 @@ namespace SeldeVik.Components
 				// folder.
 				moduleHandle = LoadLibraryEx(dllpath,new System.UIntPtr(),8);
 
-				if (moduleHandle == (IntPtr)0)
+				if (moduleHandle == IntPtr.Zero)
 				{	
 					throw new SymbolParseException("Unable to load symbol parser: " + dllpath);
 				}
@@ -82,17 +82,17 @@ namespace SeldeVik.Components
 			}
 
 			// This call will return a pointer to the symbol library
-			if ( s_GetSymbolsFromFile( fileName, ref errorBuffer, error ) < 0 )
+			if ( s_GetSymbolsFromFile( fileName, ref pSymbolLibrary, error ) < 0 )
 			{
 				// dll returns an error object that needs to be marshalled into the exception 
 				throw new SymbolParseException( error.ToString() );
 			}
 
 			// This call will marshal the first part of the data struct that lives in the PointSymbolParser dll into managed code
-			Marshal.PtrToStructure(errorBuffer,oSymbolLibrary);
+			Marshal.PtrToStructure(pSymbolLibrary,oSymbolLibrary);
 			if ( oSymbolLibrary.numSymbols == 0 )
 			{
-				s_FreeSymbols (errorBuffer);
+				s_FreeSymbols (pSymbolLibrary);
 				return null;
 			}
 
@@ -114,7 +114,7 @@ namespace SeldeVik.Components
 			finally
 			{
 				// Dispose of the native code structures
-				s_FreeSymbols (errorBuffer);
+				s_FreeSymbols (pSymbolLibrary);
 			}
 
 			return outputArray;
