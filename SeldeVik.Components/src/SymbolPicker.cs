@@ -134,12 +134,7 @@ namespace SeldeVik.Components
 				throw new SymbolNotFoundException ( Resources.SymbolPicker_SymbolNotFoundInTheLibrary );
 			}
 
-			RectangleF imageBoundaries = new RectangleF ( 0f, 0f, imageSize, imageSize );
-			StringFormat stringFormat = new StringFormat();
-			stringFormat.Alignment = StringAlignment.Near;
-			stringFormat.FormatFlags = StringFormatFlags.NoWrap;
-
-			return (Bitmap)SymbolRenderer.GetRendererForSymbol ( m_symbolDefs[glyphNumber-1] ).RenderImage(imageSize);
+			return SymbolRenderer.GetRendererForSymbol ( m_symbolDefs[glyphNumber-1] ).RenderImage(imageSize);
 		}
 
 		/// <summary>
@@ -178,8 +173,6 @@ namespace SeldeVik.Components
 		/// </summary>
 		public void Bind()
 		{
-			DateTime t1 = DateTime.Now;
-
 			// By default the library is not functional
 			m_libraryFunctional = false;
 
@@ -267,8 +260,6 @@ namespace SeldeVik.Components
 
 			// Make sure that the control is enabled if we have bound successfully.
 			this.Enabled = true;
-
-			TimeSpan s = DateTime.Now - t1;
 		}
 
 		/// <summary>

@@ -54,19 +54,19 @@ namespace SeldeVik.Components
 				g.TextRenderingHint = TextRenderingHint.AntiAlias;
 
 				// must convert logical dpi to physical dpi
-				float fontSize =  imageSize / (float) g.DpiY * (float) 72.0;
+				float fontSize =  imageSize / g.DpiY * 72.0f;
 
 				// Loop through the glyphs to determine the overall scaling of our images
-				string[] glyphImages = new string[m_symbol.glyphs.Length];
+				string[] glyphTexts = new string[m_symbol.glyphs.Length];
 				Font[] fonts = new Font[m_symbol.glyphs.Length];
 				Color[] colors = new Color[m_symbol.glyphs.Length];
 				float scaleFactor = 1.0f;
 				float overallFontDescent = 0.0f;
 				int j = 0;
-				foreach ( PointSymbolParserApi.GlyphType g1 in m_symbol.glyphs )
+				foreach ( PointSymbolParserApi.GlyphType glyph in m_symbol.glyphs )
 				{
 					// A glyph with no font of its own inherits the symbol's font.
-					String fontName = g1.trueTypeFilename;
+					String fontName = glyph.trueTypeFilename;
 					if ( fontName == null )
 					{
 						fontName = m_symbol.trueTypeFilename;
@@ -90,22 +90,22 @@ namespace SeldeVik.Components
 					}
 
 					byte[] character = new byte[1];
-					character[0] = g1.character;
+					character[0] = glyph.character;
 
 					// The character byte is decoded as Latin-1, which maps each byte to the code
 					// point with the same value.
-					glyphImages[j] = Encoding.GetEncoding("iso-8859-1").GetString(character);
+					glyphTexts[j] = Encoding.GetEncoding("iso-8859-1").GetString(character);
 
 					// Set up the colors
-					if ( g1.color.colormodel == PointSymbolParserApi.ColorModelType.RGB )
+					if ( glyph.color.colormodel == PointSymbolParserApi.ColorModelType.RGB )
 					{
-						colors[j] = Color.FromArgb((int) g1.color.color.rgbcolor.r, (int) g1.color.color.rgbcolor.g, (int) g1.color.color.rgbcolor.b);
+						colors[j] = Color.FromArgb(glyph.color.color.rgbcolor.r, glyph.color.color.rgbcolor.g, glyph.color.color.rgbcolor.b);
 					}
-					else if ( g1.color.colormodel == PointSymbolParserApi.ColorModelType.CMYK )
+					else if ( glyph.color.colormodel == PointSymbolParserApi.ColorModelType.CMYK )
 					{
-						int newr = (int) Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.c) * 255);
-						int newg = (int) Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.m) * 255);
-						int newb = (int) Math.Round((1 - g1.color.color.cmykcolor.k) * (1 - g1.color.color.cmykcolor.y) * 255);
+						int newr = (int) Math.Round((1 - glyph.color.color.cmykcolor.k) * (1 - glyph.color.color.cmykcolor.c) * 255);
+						int newg = (int) Math.Round((1 - glyph.color.color.cmykcolor.k) * (1 - glyph.color.color.cmykcolor.m) * 255);
+						int newb = (int) Math.Round((1 - glyph.color.color.cmykcolor.k) * (1 - glyph.color.color.cmykcolor.y) * 255);
 
 						colors[j] = Color.FromArgb ( newr, newg, newb );
 					}
@@ -115,7 +115,7 @@ namespace SeldeVik.Components
 					}
 
 					g.PageUnit = GraphicsUnit.Pixel;
-					SizeF glyphImageSize = g.MeasureString ( glyphImages[j], fonts[j], imageBoundaries.Location, stringFormat ) ;
+					SizeF glyphImageSize = g.MeasureString ( glyphTexts[j], fonts[j], imageBoundaries.Location, stringFormat ) ;
 					// Only glyphs wider than the image shrink the scale, and the narrowest
 					// resulting fit wins. A glyph 108 pixels wide in a 72-pixel image gives a
 					// factor of 0.667.
@@ -151,7 +151,7 @@ namespace SeldeVik.Components
 					Point point = new Point ( 0, glyphBottom );
 
 					using ( SolidBrush brush = new SolidBrush(colors[j]) )
-						g.DrawString(glyphImages[j], font, brush, point, stringFormat);
+						g.DrawString(glyphTexts[j], font, brush, point, stringFormat);
 					if ( font != fonts[j] )
 					{
 						font.Dispose();
