@@ -75,7 +75,7 @@ namespace SeldeVik.Components
             return cand;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnOK_Click(object sender, EventArgs e)
         {
             bool ok = true;
             // Every panel is checked in one pass so all bad entries get their error mark, rather
