@@ -36,22 +36,22 @@ namespace DataInspector
         private IFMEOSession m_fmeSession = null;
         private IFMEOLogFile m_fmeLogFile = null;
         private IFMEODialog m_fmeDialog = null;
-        private FMEOFormatInfo m_dataInfo = null;                // keeps track of the info about the dataset
-        private FMEOFormatInfo m_outputDataInfo = null;          // keeps track of the info about the dataset
+        private FMEOFormatInfo m_dataInfo = null;                // keeps track of the info about the source dataset
+        private FMEOFormatInfo m_outputDataInfo = null;          // keeps track of the info about the destination dataset
         private StringCollection m_createDirectives = null;      // dynamic schema directives
 
         private SortedList m_featTypeToSchemaDict = null;        // key is Feature Type, data is schema Feature
-        private SortedList m_featTypeToAttributesDict = null;    // key is Feature Type, data is random feature
-        private SortedList m_featTypeToFeatVectDict = null;      // key is Feature Type, data is random feature
+        private SortedList m_featTypeToAttributesDict = null;    // key is Feature Type, data is its first feature
+        private SortedList m_featTypeToFeatVectDict = null;      // key is Feature Type, data is Feature Vector
         private SortedList m_coordSysDict = null;                // key is Coordinate System, data is Coordinate System
         private ListDictionary m_featTypeToBoundingBoxDict = null;    // key is Feature Type, data is Rectangle
 
-        private SortedList m_geometryTypeToFeatVectDict = null;      // key is Geometry Type, data is random feature
+        private SortedList m_geometryTypeToFeatVectDict = null;      // key is Geometry Type, data is Feature Vector
         private ListDictionary m_geometryTypeToBoundingBoxDict = null;    // key is Geometry Type, data is Rectangle
 
         private Thread m_workerThread = null;                    // thread to read and write, irrelevant for preview
 
-        private const int m_kMaxFeatureOnDisk = 500;             // max number of features stored before writing to disk
+        private const int m_kMaxFeaturesInMemory = 500;             // max number of features stored before writing to disk
         private const int m_kUpdateInterval = 500;               // update the status bar every n features
         private System.Windows.Forms.ComboBox schemaFeatureDropBox;
         private System.Windows.Forms.ComboBox featureTypeDropBox;
@@ -337,7 +337,7 @@ namespace DataInspector
 			this.geometryTypeView.TabIndex = 4;
 			this.geometryTypeView.UseCompatibleStateImageBehavior = false;
 			this.geometryTypeView.View = System.Windows.Forms.View.Details;
-			this.geometryTypeView.SelectedIndexChanged += new System.EventHandler(this.fmeTypeView_SelectedIndexChanged);
+			this.geometryTypeView.SelectedIndexChanged += new System.EventHandler(this.geometryTypeView_SelectedIndexChanged);
 			this.geometryTypeView.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.columnClick);
 			// 
 			// columnHeader3
@@ -1101,17 +1101,17 @@ namespace DataInspector
 			{
 				// store as much resources as we can
 				m_fmeLogFile.LogFeature(fmeFeat);
-				IFMEOFeature fmeFeatTmp1	= m_fmeSession.CreateFeature();
-				IFMEOFeature fmeFeatTmp2	= m_fmeSession.CreateFeature();
+				IFMEOFeature fmeFeatGeomCopy	= m_fmeSession.CreateFeature();
+				IFMEOFeature fmeFeatAttrCopy	= m_fmeSession.CreateFeature();
 				// Each dictionary takes ownership of its own copy. The feature type dictionary
 				// keeps the original, the geometry dictionary keeps one clone, and the attribute
 				// dictionary keeps the other.
-				fmeFeat.Clone(fmeFeatTmp1);
-				fmeFeat.Clone(fmeFeatTmp2);
+				fmeFeat.Clone(fmeFeatGeomCopy);
+				fmeFeat.Clone(fmeFeatAttrCopy);
 
 				insertIntoFeatureTypeDictionary(fmeFeat);
-				insertIntoGeometryTypeDictionary(fmeFeatTmp1);
-				insertIntoFeatTypeAttrDictionary(fmeFeatTmp2);
+				insertIntoGeometryTypeDictionary(fmeFeatGeomCopy);
+				insertIntoFeatTypeAttrDictionary(fmeFeatAttrCopy);
 
 				// update the status bar
 				++countFeats;
@@ -1328,9 +1328,9 @@ namespace DataInspector
 			// if this Key does not exist, insert it
 			if(!m_featTypeToFeatVectDict.Contains(key))
 			{
-				// The vector keeps at most m_kMaxFeatureOnDisk features in memory before spilling
+				// The vector keeps at most m_kMaxFeaturesInMemory features in memory before spilling
 				// them to disk.
-				IFMEOFeatureVectorOnDisk fmeFeatVectDisk	= m_fmeSession.CreateFeatureVectorOnDisk(m_kMaxFeatureOnDisk);
+				IFMEOFeatureVectorOnDisk fmeFeatVectDisk	= m_fmeSession.CreateFeatureVectorOnDisk(m_kMaxFeaturesInMemory);
 
 				m_featTypeToFeatVectDict.Add(key, fmeFeatVectDisk);
 
@@ -1433,7 +1433,7 @@ namespace DataInspector
                 // if this Key does not exist, insert it
                 if(!m_geometryTypeToFeatVectDict.Contains(geomClass))
                 {
-                    IFMEOFeatureVectorOnDisk fmeFeatVectDisk	= m_fmeSession.CreateFeatureVectorOnDisk(m_kMaxFeatureOnDisk);
+                    IFMEOFeatureVectorOnDisk fmeFeatVectDisk	= m_fmeSession.CreateFeatureVectorOnDisk(m_kMaxFeaturesInMemory);
 
                     m_geometryTypeToFeatVectDict.Add(geomClass, fmeFeatVectDisk);
 
@@ -1565,7 +1565,7 @@ namespace DataInspector
 			previewPanel.Refresh();
 		}
 
-		private void fmeTypeView_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void geometryTypeView_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			previewPanel.Refresh();
 		}
