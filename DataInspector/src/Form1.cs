@@ -99,8 +99,7 @@ namespace DataInspector
             catch (FMEOException e)
             {
                 m_fmeSession = null;
-                String message = e.FmeErrorMessage;   
-                MessageBox.Show(this, message, "Dataset Analyzer Tool", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(this, e.FmeErrorMessage, "Dataset Analyzer Tool", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             // Everything below needs a live session. If session creation failed, Open and About
             // stay disabled as the designer left them, so no code path can reach the null session.
@@ -992,7 +991,7 @@ namespace DataInspector
 					featureTypeView.SelectedItems.Clear();
 					// The tab is switched to Feature Types before the read begins, so the refresh
 					// at the end of the read fills that tab.
-					tabPanels.SelectedIndex = 0;
+					tabPanels.SelectedIndex = (int)eTabPanels.FeatureTypeTab;
 					m_workerThread = new Thread(new ThreadStart(executeRead));
 					m_workerThread.Start();
 				}
@@ -1218,11 +1217,9 @@ namespace DataInspector
 
 		private void writeSchemaFeatures(IFMEOWriter fmeWriter, ref int schemaFeatureCount)
 		{
-			// counter for the status bar -- total number of schema features read
-			int countSchemaFeats = m_featTypeToSchemaDict.Count;
 			// The schema count is the dictionary size, because every stored schema feature is
 			// added.
-			schemaFeatureCount = countSchemaFeats;
+			schemaFeatureCount = m_featTypeToSchemaDict.Count;
 
 			IDictionaryEnumerator fvEnumerator = m_featTypeToSchemaDict.GetEnumerator();
 			while( fvEnumerator.MoveNext() )
@@ -1501,7 +1498,6 @@ namespace DataInspector
 			IDictionaryEnumerator fvEnumerator = m_featTypeToFeatVectDict.GetEnumerator();
 			while( fvEnumerator.MoveNext() )
 			{
-				string key						= (string)fvEnumerator.Key;
 				IFMEOFeatureVectorOnDisk value	= (IFMEOFeatureVectorOnDisk)fvEnumerator.Value;
 				// The vector is cleared of its features before the vector itself is disposed.
 				value.Clear();
@@ -1526,7 +1522,6 @@ namespace DataInspector
 			IDictionaryEnumerator fvEnumerator = m_geometryTypeToFeatVectDict.GetEnumerator();
 			while( fvEnumerator.MoveNext() )
 			{
-				FMEOGeometryClass key			= (FMEOGeometryClass)fvEnumerator.Key;
 				IFMEOFeatureVectorOnDisk value	= (IFMEOFeatureVectorOnDisk)fvEnumerator.Value;
 				value.Clear();
 				value.Dispose();
@@ -1617,8 +1612,7 @@ namespace DataInspector
 						}
 						else
 						{
-							// the function allows to combine dimensions with an unexisting dimesion
-							// for valid = false
+							// Union also accepts a box still in its inverted empty state.
 							combinedDims.Union(dims);
 						}
 						++firstRectCount;
@@ -1751,8 +1745,7 @@ namespace DataInspector
                                 }
                                 else
                                 {
-                                    // the function allows to combine dimensions with an unexisting dimesion
-                                    // for valid = false
+                                    // Union also accepts a box still in its inverted empty state.
                                     combinedDims.Union(dims);
                                 }
                                 ++firstRectCount;
