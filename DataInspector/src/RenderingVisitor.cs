@@ -82,10 +82,8 @@ namespace DataInspector
 		/// </summary>
 		public bool VisitPoint (IFMEOPoint point)
 		{
-			Double pointX = point.X;
-			Double pointY = point.Y;
-			int xScreen = m_viewPort.GroundToScreenX (pointX);
-			int yScreen = m_viewPort.GroundToScreenY (pointY);
+			int xScreen = m_viewPort.GroundToScreenX (point.X);
+			int yScreen = m_viewPort.GroundToScreenY (point.Y);
 			m_graphics.FillEllipse (m_Brush, xScreen, yScreen, 1, 1);
 			return true;
 		}
@@ -99,10 +97,8 @@ namespace DataInspector
 			if (sText.Length > 0)
 			{
 				IFMEOPoint ptGround = text.LocationAsPoint;
-				Double pointX = ptGround.X;
-				Double pointY = ptGround.Y;
-				int xScreen = m_viewPort.GroundToScreenX (pointX);
-				int yScreen = m_viewPort.GroundToScreenY (pointY);
+				int xScreen = m_viewPort.GroundToScreenX (ptGround.X);
+				int yScreen = m_viewPort.GroundToScreenY (ptGround.Y);
 				m_graphics.DrawString (sText, m_kFont, m_Brush, new Point (xScreen, yScreen));
 
 				ptGround.Dispose();

@@ -40,8 +40,8 @@ namespace DataInspector
 
 		private void CalculateScaleFactor ()
 		{
-			scaleFactorX_ = (double)screenWidth_ / (double)groundWidth_;
-			scaleFactorY_ = (double)screenHeight_ / (double)groundHeight_;
+			scaleFactorX_ = screenWidth_ / groundWidth_;
+			scaleFactorY_ = screenHeight_ / groundHeight_;
 		}
 
 		private void AdjustGroundDimensions ()
@@ -80,7 +80,7 @@ namespace DataInspector
 		public int GroundToScreenY (double groundY)
 		{
 			double yPos = (groundY - groundMinY_) * scaleFactorY_;
-			return (int)screenHeight_ - (int)yPos + offsetY;
+			return screenHeight_ - (int)yPos + offsetY;
 		}
 
 		public double MinGroundX
