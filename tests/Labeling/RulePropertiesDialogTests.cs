@@ -119,7 +119,7 @@ namespace Program.Tests.Labeling
             RuleProperties dialog = Open(FeatureType.Point, null);
             Assert.Equal("Create", Ctl(dialog, "btnOK").Text);
             PointPlacementPosition position = Panel<PointPlacementPosition>(dialog);
-            ((Button)Ctl(position, "button10")).PerformClick();
+            ((Button)Ctl(position, "btnClearAll")).PerformClick();
             ((Button)Ctl(position, "btn_4")).PerformClick();
             ((Button)Ctl(position, "btn_1")).PerformClick();
             Pick(position, "cbxPointOffsetUnits", 1);
@@ -318,7 +318,7 @@ namespace Program.Tests.Labeling
             switch (change)
             {
                 case "no position":
-                    ((Button)Ctl(Panel<PointPlacementPosition>(dialog), "button10")).PerformClick();
+                    ((Button)Ctl(Panel<PointPlacementPosition>(dialog), "btnClearAll")).PerformClick();
                     break;
                 case "offsets reversed":
                     Num(Panel<PointPlacementPosition>(dialog), "nudPointMaxOffset", 0.01m);

@@ -35,7 +35,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             this.cbxAllowStacking.TabIndex = 0;
             this.cbxAllowStacking.Text = "Allow Stacking";
             this.cbxAllowStacking.UseVisualStyleBackColor = true;
-            this.cbxAllowStacking.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.cbxAllowStacking.CheckedChanged += new System.EventHandler(this.cbxAllowStacking_CheckedChanged);
             // 
             // lblNumberOfLines
             // 

@@ -17,7 +17,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             InitializeComponent();
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void cbxAllowStacking_CheckedChanged(object sender, EventArgs e)
         {
             nudLines.Enabled = cbxAllowStacking.Checked;
             glyphBox.Enabled = cbxAllowStacking.Checked;

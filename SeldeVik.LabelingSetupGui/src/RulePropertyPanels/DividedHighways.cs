@@ -20,7 +20,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             InitializeComponent();
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void chbxDividedHighways_CheckedChanged(object sender, EventArgs e)
         {
             // The glyph is enabled only while highway handling is on, so it greys out when the box
             // is cleared.
@@ -35,7 +35,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             return true;
         }
 
-        private void FontReduction_Load(object sender, EventArgs e)
+        private void DividedHighways_Load(object sender, EventArgs e)
         {
             // Defaults come from the config; otherwise the rule's saved value is shown.
             if (m_loadDefaults)
@@ -74,13 +74,13 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             this.chbxDividedHighways.TabIndex = 0;
             this.chbxDividedHighways.Text = "Divided Highways";
             this.chbxDividedHighways.UseVisualStyleBackColor = true;
-            this.chbxDividedHighways.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.chbxDividedHighways.CheckedChanged += new System.EventHandler(this.chbxDividedHighways_CheckedChanged);
             // 
             // DividedHighways
             // 
             this.Controls.Add(this.chbxDividedHighways);
             this.Name = "DividedHighways";
-            this.Load += new System.EventHandler(this.FontReduction_Load);
+            this.Load += new System.EventHandler(this.DividedHighways_Load);
             this.Controls.SetChildIndex(this.chbxDividedHighways, 0);
             this.Controls.SetChildIndex(this.glyphBox, 0);
             ((System.ComponentModel.ISupportInitialize)(this.glyphBox)).EndInit();

@@ -43,7 +43,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 		/// Runs only when Checked changes. The designer starts the box checked, so both controls
 		/// stay enabled unless Load unchecks it.
 		/// </summary>
-		private void checkBox1_CheckedChanged(object sender, EventArgs e)
+		private void cbxAllowFontReduction_CheckedChanged(object sender, EventArgs e)
 		{
 			this.nudSteps.Enabled = this.cbxAllowFontReduction.Checked;
 			this.glyphBox.Enabled = this.cbxAllowFontReduction.Checked;
@@ -156,7 +156,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			this.cbxAllowFontReduction.TabIndex = 0;
 			this.cbxAllowFontReduction.Text = "Allow Font Reduction";
 			this.cbxAllowFontReduction.UseVisualStyleBackColor = true;
-			this.cbxAllowFontReduction.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+			this.cbxAllowFontReduction.CheckedChanged += new System.EventHandler(this.cbxAllowFontReduction_CheckedChanged);
 			// 
 			// label1
 			// 

@@ -48,7 +48,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             this.btn_1 = new System.Windows.Forms.Button();
             this.btn_2 = new System.Windows.Forms.Button();
             this.btnClearLast = new System.Windows.Forms.Button();
-            this.button10 = new System.Windows.Forms.Button();
+            this.btnClearAll = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.gbPointOffset = new System.Windows.Forms.GroupBox();
             this.nudPointMaxOffset = new System.Windows.Forms.NumericUpDown();
@@ -181,15 +181,15 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             this.btnClearLast.UseVisualStyleBackColor = true;
             this.btnClearLast.Click += new System.EventHandler(this.btnClearLast_Click);
             // 
-            // button10
+            // btnClearAll
             // 
-            this.button10.Location = new System.Drawing.Point(167, 37);
-            this.button10.Name = "button10";
-            this.button10.Size = new System.Drawing.Size(75, 23);
-            this.button10.TabIndex = 20;
-            this.button10.Text = "Clear All";
-            this.button10.UseVisualStyleBackColor = true;
-            this.button10.Click += new System.EventHandler(this.button10_Click);
+            this.btnClearAll.Location = new System.Drawing.Point(167, 37);
+            this.btnClearAll.Name = "btnClearAll";
+            this.btnClearAll.Size = new System.Drawing.Size(75, 23);
+            this.btnClearAll.TabIndex = 20;
+            this.btnClearAll.Text = "Clear All";
+            this.btnClearAll.UseVisualStyleBackColor = true;
+            this.btnClearAll.Click += new System.EventHandler(this.btnClearAll_Click);
             // 
             // label1
             // 
@@ -271,7 +271,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             // PointPlacementPosition
             // 
             this.Controls.Add(this.gbPointOffset);
-            this.Controls.Add(this.button10);
+            this.Controls.Add(this.btnClearAll);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.btnClearLast);
             this.Controls.Add(this.pnlPositions);
@@ -282,7 +282,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             this.Controls.SetChildIndex(this.pnlPositions, 0);
             this.Controls.SetChildIndex(this.btnClearLast, 0);
             this.Controls.SetChildIndex(this.label1, 0);
-            this.Controls.SetChildIndex(this.button10, 0);
+            this.Controls.SetChildIndex(this.btnClearAll, 0);
             this.Controls.SetChildIndex(this.gbPointOffset, 0);
             this.Controls.SetChildIndex(this.glyphBox, 0);
             ((System.ComponentModel.ISupportInitialize)(this.glyphBox)).EndInit();
@@ -307,7 +307,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
         private Button btn_1;
         private Button btn_2;
         private Button btnClearLast;
-        private Button button10;
+        private Button btnClearAll;
         private Label label1;
         private Button btn_8;
         private GroupBox gbPointOffset;

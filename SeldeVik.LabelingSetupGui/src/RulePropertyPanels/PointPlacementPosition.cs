@@ -166,7 +166,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             ValidatePositions();
         }
 
-        private void button10_Click(object sender, EventArgs e)
+        private void btnClearAll_Click(object sender, EventArgs e)
         {
             if (m_positions.Count > 0)
             {
