@@ -5,7 +5,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 {
     public partial class AllowLabelsOverlap : RulePropertyPanel
     {
-        AllowLabelsOverlapConfig allowLoConfig { get { return (AllowLabelsOverlapConfig)MyConfig; } }
+        AllowLabelsOverlapConfig allowOverlapConfig { get { return (AllowLabelsOverlapConfig)MyConfig; } }
 
         public AllowLabelsOverlap() : base()
         {
@@ -25,7 +25,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             if (m_loadDefaults)
             {
                 // Only apply the defaults
-                this.cbAllowOverlap.Checked = this.allowLoConfig.DefaultAllow;
+                this.cbAllowOverlap.Checked = this.allowOverlapConfig.DefaultAllow;
             }
             else
             {

@@ -11,7 +11,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
     /// <summary>
     /// Throws InvalidCastException unless MyConfig is a GenericSpacingConfig.
     /// </summary>
-    protected GenericSpacingConfig swConfig
+    protected GenericSpacingConfig spacingConfig
     {
       get { return (GenericSpacingConfig)MyConfig; }
     }
@@ -38,11 +38,11 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
     private void GenericSpacing_Load(object sender, EventArgs e)
     {
       // Set before any Value assignment, as NumericUpDown rejects values outside its range.
-      nudSpacing.Maximum = (Decimal)swConfig.MaxSpacing;
-      nudSpacing.Minimum = (Decimal)swConfig.MinSpacing;
+      nudSpacing.Maximum = (Decimal)spacingConfig.MaxSpacing;
+      nudSpacing.Minimum = (Decimal)spacingConfig.MinSpacing;
 
       // Units reads "name,factor;name,factor"; a factor converts a stored spacing into that unit.
-      String[] units = swConfig.Units.Split(UNITS_SEPARATOR);
+      String[] units = spacingConfig.Units.Split(UNITS_SEPARATOR);
 
       foreach (String s in units)
       {
@@ -73,7 +73,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
       {
         // Matches UnitWrapper.ToString; gives -1, selecting nothing, when DefaultUnits names no
         // listed unit.
-        cbxUnits.SelectedIndex = cbxUnits.FindStringExact(swConfig.DefaultUnits);
+        cbxUnits.SelectedIndex = cbxUnits.FindStringExact(spacingConfig.DefaultUnits);
       }
       else
       {
@@ -85,9 +85,9 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
       if (m_loadDefaults)
       {
-        chbxSpreadWords.Checked = swConfig.DefaultAllow;
+        chbxSpreadWords.Checked = spacingConfig.DefaultAllow;
         nudSpacing.Value = (Decimal)
-          CheckValueRangeAndSetWarning(swConfig.DefaultSpacing, swConfig.MinSpacing, swConfig.MaxSpacing, nudSpacing);
+          CheckValueRangeAndSetWarning(spacingConfig.DefaultSpacing, spacingConfig.MinSpacing, spacingConfig.MaxSpacing, nudSpacing);
       }
     }
     #endregion

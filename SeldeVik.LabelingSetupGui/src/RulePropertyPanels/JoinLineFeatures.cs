@@ -17,7 +17,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             InitializeComponent();
         }
  
-        private JoinLineFeaturesConfig m_lineConfig
+        private JoinLineFeaturesConfig joinConfig
         {
             get { return (JoinLineFeaturesConfig)m_config; }
         }
@@ -36,7 +36,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             {
                 // Exactly one button is set checked; the radio group clears the other, which
                 // raises the handler and syncs the images.
-                if (m_lineConfig.DefaultAllow)
+                if (joinConfig.DefaultAllow)
                     rbtnJoin.Checked = true;
                 else
                     rbtnJoinNot.Checked = true;

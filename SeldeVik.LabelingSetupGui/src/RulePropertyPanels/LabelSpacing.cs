@@ -32,12 +32,12 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
         UnitWrapper uw = (UnitWrapper)cbxUnits.SelectedItem;
         Double convertedValue = LineRule.SpaceBetweenLabelInstances * uw.m_conversionFactor;
         nudSpacing.Value = (Decimal)CheckValueRangeAndSetWarning
-          (convertedValue, swConfig.MinSpacing, swConfig.MaxSpacing, nudSpacing);
+          (convertedValue, spacingConfig.MinSpacing, spacingConfig.MaxSpacing, nudSpacing);
       }
       else
       {
         nudSpacing.Value = (Decimal)CheckValueRangeAndSetWarning
-        (swConfig.DefaultSpacing, swConfig.MinSpacing, swConfig.MaxSpacing, nudSpacing);
+        (spacingConfig.DefaultSpacing, spacingConfig.MinSpacing, spacingConfig.MaxSpacing, nudSpacing);
       }
     }
 

@@ -105,17 +105,17 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             // revalidated.
             foreach (Control c in this.Parent.Controls)
             {
-                AreaPlacementPosition narrow = c as AreaPlacementPosition;
-                if (narrow != null)
-                    narrow.ValidateChoice();
+                AreaPlacementPosition areaPosition = c as AreaPlacementPosition;
+                if (areaPosition != null)
+                    areaPosition.ValidateChoice();
 
-                LinePlacementPosition pos = c as LinePlacementPosition;
-                if (pos != null)
-                    pos.ValidatePositions();
+                LinePlacementPosition linePosition = c as LinePlacementPosition;
+                if (linePosition != null)
+                    linePosition.ValidatePositions();
 
-                PointPlacementPosition pos1 = c as PointPlacementPosition;
-                if (pos1 != null)
-                    pos1.ValidatePositions();
+                PointPlacementPosition pointPosition = c as PointPlacementPosition;
+                if (pointPosition != null)
+                    pointPosition.ValidatePositions();
             }
         }
 

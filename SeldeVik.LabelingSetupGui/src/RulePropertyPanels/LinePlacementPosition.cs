@@ -22,7 +22,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 		private CheckBox chbxAbove;
 		private CheckBox chbxBelow;
 		private CheckBox chbxVSplit;
-		private DimmedImage pbBellow;
+		private DimmedImage pbBelow;
 		private DimmedImage pbVSplit;
 		private DimmedImage pbCenter;
 		private Label lblLineMinOffset;
@@ -270,7 +270,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 				// (the gap between the Below and Vertical Split glyphs). With the designer layout,
 				// rbottom = 77, tvsplit = 79, ybelow = 2, rvsplit = 112, tcenter = 189, so yhide =
 				// 75. The Centerline button, its glyph and the panel height all move up by 75.
-				int rbottom = pbBellow.Location.Y + pbBellow.Height;	// rendering bottom of bellow glyph
+				int rbottom = pbBelow.Location.Y + pbBelow.Height;	// rendering bottom of below glyph
 				int tvsplit = pbVSplit.Location.Y;				// rendering top of vsplit glyph
 				int ybelow = tvsplit - rbottom;						// distance to remove
 				int rvsplit = pbVSplit.Location.Y + pbVSplit.Height;	// rendering bottom of split glyph
@@ -309,7 +309,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
 		private void chbxBelow_CheckedChanged( Object sender, EventArgs e )
 		{
-			pbBellow.Enabled = chbxBelow.Enabled && chbxBelow.Checked;
+			pbBelow.Enabled = chbxBelow.Enabled && chbxBelow.Checked;
 
 			RefreshStackingPanel();
 			ValidatePositions();
@@ -317,7 +317,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 
 		private void chbxBelow_EnabledChanged( Object sender, EventArgs e )
 		{
-			pbBellow.Enabled = chbxBelow.Enabled && chbxBelow.Checked;
+			pbBelow.Enabled = chbxBelow.Enabled && chbxBelow.Checked;
 		}
 
 		private void chbxVSplit_CheckedChanged( Object sender, EventArgs e )
@@ -432,7 +432,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			this.chbxAbove = new CheckBox();
 			this.chbxBelow = new CheckBox();
 			this.chbxVSplit = new CheckBox();
-			this.pbBellow = new DimmedImage();
+			this.pbBelow = new DimmedImage();
 			this.pbVSplit = new DimmedImage();
 			this.pbCenter = new DimmedImage();
 			this.lblLineMinOffset = new Label();
@@ -443,7 +443,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			this.gbLineOffset = new GroupBox();
 			( (ISupportInitialize)( this.glyphBox ) ).BeginInit();
 			( (ISupportInitialize)( this.pbAbove ) ).BeginInit();
-			( (ISupportInitialize)( this.pbBellow ) ).BeginInit();
+			( (ISupportInitialize)( this.pbBelow ) ).BeginInit();
 			( (ISupportInitialize)( this.pbVSplit ) ).BeginInit();
 			( (ISupportInitialize)( this.pbCenter ) ).BeginInit();
 			( (ISupportInitialize)( this.nudLineMinOffset ) ).BeginInit();
@@ -526,14 +526,14 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			this.chbxVSplit.CheckedChanged += new EventHandler( this.chbxVSplit_CheckedChanged );
 			this.chbxVSplit.EnabledChanged += new EventHandler( this.chbxVSplit_EnabledChanged );
 			// 
-			// pbBellow
+			// pbBelow
 			// 
-			this.pbBellow.Image = Resources.LineBelow;
-			this.pbBellow.Location = new Point( 145, 44 );
-			this.pbBellow.Name = "pbBellow";
-			this.pbBellow.Size = new Size( 100, 33 );
-			this.pbBellow.TabIndex = 10;
-			this.pbBellow.TabStop = false;
+			this.pbBelow.Image = Resources.LineBelow;
+			this.pbBelow.Location = new Point( 145, 44 );
+			this.pbBelow.Name = "pbBelow";
+			this.pbBelow.Size = new Size( 100, 33 );
+			this.pbBelow.TabIndex = 10;
+			this.pbBelow.TabStop = false;
 			// 
 			// pbVSplit
 			// 
@@ -620,7 +620,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			this.Controls.Add( this.gbLineOffset );
 			this.Controls.Add( this.pbCenter );
 			this.Controls.Add( this.pbVSplit );
-			this.Controls.Add( this.pbBellow );
+			this.Controls.Add( this.pbBelow );
 			this.Controls.Add( this.chbxVSplit );
 			this.Controls.Add( this.chbxBelow );
 			this.Controls.Add( this.chbxAbove );
@@ -637,14 +637,14 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			this.Controls.SetChildIndex( this.chbxAbove, 0 );
 			this.Controls.SetChildIndex( this.chbxBelow, 0 );
 			this.Controls.SetChildIndex( this.chbxVSplit, 0 );
-			this.Controls.SetChildIndex( this.pbBellow, 0 );
+			this.Controls.SetChildIndex( this.pbBelow, 0 );
 			this.Controls.SetChildIndex( this.pbVSplit, 0 );
 			this.Controls.SetChildIndex( this.pbCenter, 0 );
 			this.Controls.SetChildIndex( this.glyphBox, 0 );
 			this.Controls.SetChildIndex( this.gbLineOffset, 0 );
 			( (ISupportInitialize)( this.glyphBox ) ).EndInit();
 			( (ISupportInitialize)( this.pbAbove ) ).EndInit();
-			( (ISupportInitialize)( this.pbBellow ) ).EndInit();
+			( (ISupportInitialize)( this.pbBelow ) ).EndInit();
 			( (ISupportInitialize)( this.pbVSplit ) ).EndInit();
 			( (ISupportInitialize)( this.pbCenter ) ).EndInit();
 			( (ISupportInitialize)( this.nudLineMinOffset ) ).EndInit();

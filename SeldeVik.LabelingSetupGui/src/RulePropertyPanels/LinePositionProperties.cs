@@ -50,9 +50,9 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
 			// If load defaults required....
 			if (this.m_loadDefaults == true)
 			{
-				LinePositionPropertiesConfig.LinePositionType LP = this.lppConfig.DefaultPosition;
+				LinePositionPropertiesConfig.LinePositionType position = this.lppConfig.DefaultPosition;
 
-				switch (LP)
+				switch (position)
 				{
 					case LinePositionPropertiesConfig.LinePositionType.Start:
 						this.rbtnStart.Checked = true;

@@ -27,12 +27,12 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
         // Stored value times factor gives the shown value: 2 with factor 2.5 shows 5.
         Double convertedValue = LineRule.SpaceBetweenWords * uw.m_conversionFactor;
         nudSpacing.Value = (Decimal)CheckValueRangeAndSetWarning
-          (convertedValue, swConfig.MinSpacing, swConfig.MaxSpacing, nudSpacing);
+          (convertedValue, spacingConfig.MinSpacing, spacingConfig.MaxSpacing, nudSpacing);
       }
       else
       {
         nudSpacing.Value = (Decimal)CheckValueRangeAndSetWarning
-        (swConfig.DefaultSpacing, swConfig.MinSpacing, swConfig.MaxSpacing, nudSpacing);
+        (spacingConfig.DefaultSpacing, spacingConfig.MinSpacing, spacingConfig.MaxSpacing, nudSpacing);
       }
     }
 
