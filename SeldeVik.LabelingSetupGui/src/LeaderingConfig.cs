@@ -12,7 +12,7 @@ namespace SeldeVik.LabelingSetupGui
   {
     private bool m_defaultAllow = true;
     /// <summary>
-    /// Left at zero; the shown code gives no meaning to the style number.
+    /// Left at zero, the first arrow style (Arrow0) of the Leadering panel.
     /// </summary>
     private int m_defaultStyle;
     private double m_defaultWidth = 1.0d;

@@ -29,8 +29,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             }
             else
             {
-                bool forceLabel = m_placementRule.ForceLabel;
-                cbAllowOverlap.Checked = forceLabel;
+                cbAllowOverlap.Checked = m_placementRule.ForceLabel;
             }
         }
 

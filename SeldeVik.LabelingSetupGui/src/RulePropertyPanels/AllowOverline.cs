@@ -85,8 +85,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
             }
             else          
             {
-                bool bAllowed = m_placementRule.OverlineAllowed;
-                cbAllowOverline.Checked = bAllowed;
+                cbAllowOverline.Checked = m_placementRule.OverlineAllowed;
                 m_overlineFeatureClasses = m_placementRule.OverlineFeatureClasses;
                 // A missing list is replaced so that later Clear and Count calls always have an
                 // object.

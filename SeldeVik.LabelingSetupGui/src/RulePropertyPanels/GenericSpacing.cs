@@ -58,8 +58,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
           // Double.Parse read it under any culture.
           Double factor = Double.Parse(splitted[1].Replace(".",
             System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
-          UnitWrapper uw = new UnitWrapper(splitted[0], factor);
-          cbxUnits.Items.Add(uw);
+          cbxUnits.Items.Add(new UnitWrapper(splitted[0], factor));
         }
         catch (FormatException fe)
         {
@@ -78,8 +77,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
       else
       {
         // Factor 1.0 shows stored values unconverted.
-        UnitWrapper uw = new UnitWrapper("in", 1.0);
-        cbxUnits.Items.Add(uw);
+        cbxUnits.Items.Add(new UnitWrapper("in", 1.0));
         cbxUnits.SelectedIndex = 0;
       }
 
@@ -95,7 +93,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
     private void nudSpacing_ValueChanged(object sender, EventArgs e)
     {
       if (errors != null)
-        errors.SetError((Control)nudSpacing, "");
+        errors.SetError(nudSpacing, "");
     }
 
     protected class UnitWrapper

@@ -30,8 +30,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
         /// </summary>
         public void SetGlyph(String glyphResource)
         {
-            Image img = null;
-            img = (Image)new ResourceManager(typeof(Resources)).GetObject(glyphResource);
+            Image img = (Image)new ResourceManager(typeof(Resources)).GetObject(glyphResource);
             if (img != null)
             {
                 if (img.Width != glyphBox.Width)
