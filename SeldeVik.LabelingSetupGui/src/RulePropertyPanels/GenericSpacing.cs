@@ -11,7 +11,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
     /// <summary>
     /// Throws InvalidCastException unless MyConfig is a GenericSpacingConfig.
     /// </summary>
-    protected GenericSpacingConfig swConfig
+    protected GenericSpacingConfig spacingConfig
     {
       get { return (GenericSpacingConfig)MyConfig; }
     }
@@ -38,11 +38,11 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
     private void GenericSpacing_Load(object sender, EventArgs e)
     {
       // Set before any Value assignment, as NumericUpDown rejects values outside its range.
-      nudSpacing.Maximum = (Decimal)swConfig.MaxSpacing;
-      nudSpacing.Minimum = (Decimal)swConfig.MinSpacing;
+      nudSpacing.Maximum = (Decimal)spacingConfig.MaxSpacing;
+      nudSpacing.Minimum = (Decimal)spacingConfig.MinSpacing;
 
       // Units reads "name,factor;name,factor"; a factor converts a stored spacing into that unit.
-      String[] units = swConfig.Units.Split(UNITS_SEPARATOR);
+      String[] units = spacingConfig.Units.Split(UNITS_SEPARATOR);
 
       foreach (String s in units)
       {
@@ -58,8 +58,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
           // Double.Parse read it under any culture.
           Double factor = Double.Parse(splitted[1].Replace(".",
             System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
-          UnitWrapper uw = new UnitWrapper(splitted[0], factor);
-          cbxUnits.Items.Add(uw);
+          cbxUnits.Items.Add(new UnitWrapper(splitted[0], factor));
         }
         catch (FormatException fe)
         {
@@ -73,21 +72,20 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
       {
         // Matches UnitWrapper.ToString; gives -1, selecting nothing, when DefaultUnits names no
         // listed unit.
-        cbxUnits.SelectedIndex = cbxUnits.FindStringExact(swConfig.DefaultUnits);
+        cbxUnits.SelectedIndex = cbxUnits.FindStringExact(spacingConfig.DefaultUnits);
       }
       else
       {
         // Factor 1.0 shows stored values unconverted.
-        UnitWrapper uw = new UnitWrapper("in", 1.0);
-        cbxUnits.Items.Add(uw);
+        cbxUnits.Items.Add(new UnitWrapper("in", 1.0));
         cbxUnits.SelectedIndex = 0;
       }
 
       if (m_loadDefaults)
       {
-        chbxSpreadWords.Checked = swConfig.DefaultAllow;
+        chbxSpreadWords.Checked = spacingConfig.DefaultAllow;
         nudSpacing.Value = (Decimal)
-          CheckValueRangeAndSetWarning(swConfig.DefaultSpacing, swConfig.MinSpacing, swConfig.MaxSpacing, nudSpacing);
+          CheckValueRangeAndSetWarning(spacingConfig.DefaultSpacing, spacingConfig.MinSpacing, spacingConfig.MaxSpacing, nudSpacing);
       }
     }
     #endregion
@@ -95,7 +93,7 @@ namespace SeldeVik.LabelingSetupGui.RulePropertyPanels
     private void nudSpacing_ValueChanged(object sender, EventArgs e)
     {
       if (errors != null)
-        errors.SetError((Control)nudSpacing, "");
+        errors.SetError(nudSpacing, "");
     }
 
     protected class UnitWrapper
