@@ -78,12 +78,12 @@ namespace dortavel.geodesy.fineltra
                     if (CheckBorderLV95(east, nord))
                     {
                         //Find the position in the grid
-                        GridPosLV95(east, nord, out x, out y);
+                        GridPosLV95(east, nord, out y, out x);
 
                         try
                         {
                             //Execute the Approximate Search
-                            n = ApproximateSearchLV95(x, y, east, nord);
+                            n = ApproximateSearchLV95(y, x, east, nord);
                             //Fineltra transformation
                             PerformFineltraLV95toLV03(ref east, ref nord, m_alltriangle[n]);
                             return true;
@@ -108,12 +108,12 @@ namespace dortavel.geodesy.fineltra
                     if (CheckBorderLV03(east, nord))
                     {
                         //Find the position in the grid
-                        GridPosLV03(east, nord, out x, out y);
+                        GridPosLV03(east, nord, out y, out x);
 
                         try
                         {
                             //Execute the Approximate Search
-                            n = ApproximateSearchLV03(x, y, east, nord);
+                            n = ApproximateSearchLV03(y, x, east, nord);
                             //Fineltra transformation
                             PerformFineltraLV03toLV95(ref east, ref nord, m_alltriangle[n]);
                             return true;
@@ -150,13 +150,12 @@ namespace dortavel.geodesy.fineltra
             System.IO.Stream fs=null;
             try
             {
-                string libDir = Reframe.DatasetsFile;
-                string dir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), libDir);
+                string configFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Reframe.DatasetsFile);
 
                 // The embedded copy is tried only when the configured datasets file exists next to
                 // the assembly. Otherwise, or when the resource yields null, the file is read from
                 // the datasets directory.
-                if (File.Exists(dir))
+                if (File.Exists(configFilePath))
                 {
                     try
                     {
@@ -305,7 +304,7 @@ namespace dortavel.geodesy.fineltra
             FileStream fileStreamBin = null;
             StreamReader textReader = null;
             BinaryWriter binWriter = null;
-            UTF8Encoding utf1 = new UTF8Encoding(false);
+            UTF8Encoding utf8NoBom = new UTF8Encoding(false);
 
             #region Create ascii reader
             try
@@ -315,7 +314,7 @@ namespace dortavel.geodesy.fineltra
 
 
                 //Create text reader
-                textReader = new StreamReader(fileStreamAscii, utf1);
+                textReader = new StreamReader(fileStreamAscii, utf8NoBom);
 
             }
             catch (System.Exception)
@@ -333,7 +332,7 @@ namespace dortavel.geodesy.fineltra
                 fileStreamBin = new FileStream(binFile, FileMode.Create, FileAccess.ReadWrite);
 
                 //Create binary writer
-                binWriter = new BinaryWriter(fileStreamBin, utf1);
+                binWriter = new BinaryWriter(fileStreamBin, utf8NoBom);
             }
             catch (System.Exception)
             {
@@ -603,10 +602,9 @@ namespace dortavel.geodesy.fineltra
             System.IO.Stream fs = null;
             try
             {
-                string libDir = Reframe.DatasetsFile;
-                string dir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), libDir);
+                string configFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Reframe.DatasetsFile);
 
-                if (File.Exists(dir))
+                if (File.Exists(configFilePath))
                 {
                     try
                     {
@@ -623,8 +621,8 @@ namespace dortavel.geodesy.fineltra
                     {
                         datasetsPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "datasets");
                     }
-                    string locationTriangle = Path.Combine(datasetsPath, "CHENyx06_sidx.bin");
-                    fs = new FileStream(locationTriangle, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    string locationIndex = Path.Combine(datasetsPath, "CHENyx06_sidx.bin");
+                    fs = new FileStream(locationIndex, FileMode.Open, FileAccess.Read, FileShare.Read);
                 }
             }
             catch (FileNotFoundException)

@@ -158,8 +158,8 @@ namespace dortavel.geodesy.fineltra
             lock (_threadLock)
             {
                 int index;
-                double gridy = 0; // grid position along X (northing) of the point
-                double gridx = 0; // grid position along Y (easting) of the point
+                double gridx = 0; // grid position along X (northing) of the point
+                double gridy = 0; // grid position along Y (easting) of the point
                 m_rectangle = new Rectangle();
 
                 // The first call loads the bundled dataset. These steps must run in order:
@@ -182,16 +182,13 @@ namespace dortavel.geodesy.fineltra
                     east <= CFineltraExt.CoordExtents.LV03MaxY &&
                     north >= CFineltraExt.CoordExtents.LV03MinX && north <= CFineltraExt.CoordExtents.LV03MaxX)
                 {
-                    // GridPosLV03 fills its third argument from the easting, so gridx here holds
-                    // the easting cell position and gridy the northing. ApproximateSearchLV03
-                    // receives them in that same order.
-                    GridPosLV03(east, north, ref gridx, ref gridy);
+                    GridPosLV03(east, north, ref gridy, ref gridx);
 
                     try
                     {
                         // The search must run before the interpolation because it leaves the
                         // chosen triangle's weights in m_surf.
-                        index = ApproximateSearchLV03(gridx, gridy, east, north);
+                        index = ApproximateSearchLV03(gridy, gridx, east, north);
                         PerformFineltraLV03toLV95(ref east, ref north, m_alltriangle[index]);
                     }
                     catch (System.IndexOutOfRangeException)
@@ -209,11 +206,11 @@ namespace dortavel.geodesy.fineltra
                 {
                     // The LV95 grid position is measured from the LV95 minimum corner, not from
                     // the LV03 one.
-                    GridPosLV95(east, north, ref gridx, ref gridy);
+                    GridPosLV95(east, north, ref gridy, ref gridx);
 
                     try
                     {
-                        index = ApproximateSearchLV95(gridx, gridy, east, north);
+                        index = ApproximateSearchLV95(gridy, gridx, east, north);
                         PerformFineltraLV95toLV03(ref east, ref north, m_alltriangle[index]);
                     }
                     catch (System.IndexOutOfRangeException)
@@ -665,7 +662,7 @@ namespace dortavel.geodesy.fineltra
             // Forces a reload. If this method throws, the previous dataset stays marked as unread.
             m_FileAlreadyRead = false;
 
-            string dirName = datasetFile;
+            string binFile = datasetFile;
             string sidxFN = $"{datasetFile}.sidx";
             bool oldFileExists = false;
 
@@ -680,18 +677,18 @@ namespace dortavel.geodesy.fineltra
                     {
                         // The extension, if any, is replaced with ".bin". For example, "net.dat"
                         // and "net" become "net.bin" and the index becomes "net.bin.sidx".
-                        dirName = System.IO.Path.ChangeExtension(datasetFile, ".bin");
-                        sidxFN = $"{dirName}.sidx";
-                        if (File.Exists(dirName))
+                        binFile = System.IO.Path.ChangeExtension(datasetFile, ".bin");
+                        sidxFN = $"{binFile}.sidx";
+                        if (File.Exists(binFile))
                         {
-                            var dirNameWritetime = File.GetLastWriteTime(dirName);
+                            var binFileWritetime = File.GetLastWriteTime(binFile);
                             var datasetFileWritetime = File.GetLastWriteTime(datasetFile);
-                            var diff = dirNameWritetime.Subtract(datasetFileWritetime);
+                            var diff = binFileWritetime.Subtract(datasetFileWritetime);
                             // A negative difference means the .bin is older than the text dataset,
                             // so it is regenerated.
                             if (diff.TotalSeconds < 0) //need to overwrite if file seems too old. With error check.
                             {
-                                ConvertAsciiToBinaryBin(datasetFile, dirName);
+                                ConvertAsciiToBinaryBin(datasetFile, binFile);
 
                                 // A regenerated .bin makes any existing index invalid, so the
                                 // index is removed. Failing to remove it is fatal because it could
@@ -717,7 +714,7 @@ namespace dortavel.geodesy.fineltra
                         }
                         else //create .bin and delete .sidx and try..catch
                         {
-                            ConvertAsciiToBinaryBin(datasetFile, dirName);
+                            ConvertAsciiToBinaryBin(datasetFile, binFile);
 
                             if (File.Exists(sidxFN)) //if overwritten .bin file, then also need to delete/overwrite .sidx and try..catch
                             {
@@ -733,9 +730,9 @@ namespace dortavel.geodesy.fineltra
                         }
                     }
 
-                    // For a ".bin" input, dirName is the input path itself, and the index name is
+                    // For a ".bin" input, binFile is the input path itself, and the index name is
                     // "<input>.bin.sidx".
-                    System.IO.FileStream infs = new FileStream(dirName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    System.IO.FileStream infs = new FileStream(binFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     if (ReadInputFineltra(infs) >= 0)
                     {
                         GetCoordExtents();
@@ -750,11 +747,11 @@ namespace dortavel.geodesy.fineltra
                         {
                             try
                             {
-                                File.Delete(dirName);
+                                File.Delete(binFile);
                             }
                             catch (Exception ex)
                             {
-                                throw new AccessViolationException("FINELTRA binary (BIN) file could not be overwritten (" + System.IO.Path.GetFileName(dirName) + ")");
+                                throw new AccessViolationException("FINELTRA binary (BIN) file could not be overwritten (" + System.IO.Path.GetFileName(binFile) + ")");
                             }
                         }
                         else throw new System.IO.FileLoadException("Invalid FINELTRA binary (BIN) file");
@@ -770,11 +767,11 @@ namespace dortavel.geodesy.fineltra
             {
                 //check file integrity and if spatial index is up-to-date
                 System.DateTime sidxDate = File.GetLastWriteTime(sidxFN);
-                System.DateTime bondDate = File.GetLastWriteTime(dirName);
+                System.DateTime binDate = File.GetLastWriteTime(binFile);
 
                 // The index is reused only if it was written no earlier than the .bin. Otherwise
                 // it is rebuilt and overwritten.
-                if (sidxDate.Subtract(bondDate).TotalSeconds >= 0)
+                if (sidxDate.Subtract(binDate).TotalSeconds >= 0)
                 {
                     System.IO.FileStream fs = new FileStream(sidxFN, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     // ReadSpatialIndexFromFile rejects the file when its stored dimensions differ
@@ -835,12 +832,12 @@ namespace dortavel.geodesy.fineltra
             System.IO.BinaryWriter bw = null;
             // UTF-8 without a byte-order mark, so the binary output begins directly with the
             // "COMPILED FILE" marker.
-            System.Text.UTF8Encoding e = new UTF8Encoding(false);
+            System.Text.UTF8Encoding utf8NoBom = new UTF8Encoding(false);
 
             try
             {
                 finf = new System.IO.FileStream(asciiFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                sr = new System.IO.StreamReader(finf, e);
+                sr = new System.IO.StreamReader(finf, utf8NoBom);
             }
             catch (System.Exception ex)
             {
@@ -850,7 +847,7 @@ namespace dortavel.geodesy.fineltra
             try
             {
                 foutf = new System.IO.FileStream(binFile, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
-                bw = new System.IO.BinaryWriter(foutf, e);
+                bw = new System.IO.BinaryWriter(foutf, utf8NoBom);
             }
             catch (System.Exception ex)
             {
