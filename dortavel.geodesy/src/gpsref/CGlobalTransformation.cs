@@ -288,7 +288,7 @@ namespace dortavel.geodesy.gpsref
         {
             lock (_threadLock)
             {
-                double fi_st, flag, statusF, detLambda, detL90, detX, detLat, flag2, detL;
+                double fi_st, flag, dn, detLambda, detL90, detX, detLon, flag2, detL;
                 fi_st = 0.8194740686761219; // = 46.952405556 * pi / 180
                 E = Math.Sqrt(E2_BESSEL);
                 R = BIGSEMIAXE_BESSEL * Math.Sqrt(1 - E2_BESSEL) / (1 - E2_BESSEL * (Math.Pow(Math.Sin(fi_st), 2)));
@@ -296,15 +296,15 @@ namespace dortavel.geodesy.gpsref
                 b0 = Math.Asin(Math.Sin(fi_st) / alpha);
                 K = Math.Log(Math.Tan(Math.PI / 4 + b0 / 2)) - alpha * Math.Log(Math.Tan(Math.PI / 4 + fi_st / 2)) + Math.Log((1 + E * Math.Sin(fi_st)) / (1 - E * Math.Sin(fi_st))) * alpha * E / 2;
                 swissProjInitDone = true;
-                // The variable names are reused: flag starts as the easting offset and statusF is
-                // the northing offset.
+                // flag starts as the easting offset and is reused below for the latitude; dn is the
+                // northing offset.
                 flag = east - EASTFALSINGLV95;
-                statusF = north - NORTHFALSINGLV95;
+                dn = north - NORTHFALSINGLV95;
                 detLambda = flag / R;
-                detL90 = 2 * (Math.Atan(Math.Pow(Math.E, statusF / R)) - Math.PI / 4);
+                detL90 = 2 * (Math.Atan(Math.Pow(Math.E, dn / R)) - Math.PI / 4);
                 detX = Math.Asin(Math.Cos(b0) * Math.Sin(detL90) + Math.Sin(b0) * Math.Cos(detL90) * Math.Cos(detLambda));
-                detLat = Math.Atan(Math.Sin(detLambda) / (Math.Cos(b0) * Math.Cos(detLambda) - Math.Sin(b0) * Math.Tan(detL90)));
-                lon = 0.12984522414316146 + detLat / alpha; // 7°26'22.5" in radians
+                detLon = Math.Atan(Math.Sin(detLambda) / (Math.Cos(b0) * Math.Cos(detLambda) - Math.Sin(b0) * Math.Tan(detL90)));
+                lon = 0.12984522414316146 + detLon / alpha; // 7°26'22.5" in radians
                 flag = detX;
                 for (int i = 0; i < 100000; i++)
                 {

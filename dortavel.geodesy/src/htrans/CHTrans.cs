@@ -101,7 +101,7 @@ namespace dortavel.geodesy.htrans
             double Xpos = 0.0;
             lock (_threadLock)
             {
-                int tmp;
+                int sign;
                 double Delta = 0.0;
                 double B = 0.0;
                 double Korr = 0.0;
@@ -129,17 +129,17 @@ namespace dortavel.geodesy.htrans
 
                         if (transformation == HeightTransformation.LHN95toLN02)
                         {
-                            tmp = -1;
+                            sign = -1;
                         }
                         else
                         {
-                            tmp = 1;
+                            sign = 1;
                         }
                         // The correction is applied as delta minus Korr minus B times the current
                         // height over SCHWERE; the reverse uses the same terms with the opposite
                         // sign. Example: Delta 0.1, Korr 0.02, B 9.8, height 1000 gives 1000 +
                         // (0.1 - 0.02 - 0.01) = 1000.07.
-                        height = height + tmp * (Delta - Korr - B * height / SCHWERE);
+                        height = height + sign * (Delta - Korr - B * height / SCHWERE);
                     }
                     catch (Exception)
                     {
@@ -190,16 +190,16 @@ namespace dortavel.geodesy.htrans
                 // beside this assembly, unless a directory has been set programmatically.
                 if (datfile == null)
                 {
-                    string nmnaPath = Reframe.DatasetsDir;
-                    if (nmnaPath == null)
+                    string datasetPath = Reframe.DatasetsDir;
+                    if (datasetPath == null)
                     {
-                        nmnaPath = System.IO.Path.Combine(
+                        datasetPath = System.IO.Path.Combine(
                             System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             "datasets");
                     }
 
-                    nmnaPath = System.IO.Path.Combine(nmnaPath, filename);
-                    datfile = new FileStream(nmnaPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    datasetPath = System.IO.Path.Combine(datasetPath, filename);
+                    datfile = new FileStream(datasetPath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 }
 
                 // Same binary layout as the geoid grid: header, then rows of DIMX singles.

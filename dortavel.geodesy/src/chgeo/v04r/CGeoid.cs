@@ -107,7 +107,7 @@ namespace dortavel.geodesy.chgeo.v04r
             double Xpos = 0.0;
 
             lock (_threadLock) { 
-                int tmp;             // Temporary
+                int sign;            // Sign of the correction
                 double Delta = 0.0;  // Value from grid
                 double DeltaH = 0.0; // Height geoid delta
 
@@ -137,17 +137,17 @@ namespace dortavel.geodesy.chgeo.v04r
                         // applied to the height only for LHN95toEllipsoid.
                         if (transformation == HeightTransformation.EllipsoidtoLHN95)
                         {
-                            tmp = -1;
+                            sign = -1;
                         }
                         else
                         {
-                            tmp = 1;
+                            sign = 1;
                         }
                         if (transformation != (HeightTransformation.ComputeQuoteOnly))
                         {
                             // Example: with Delta 50.0, 400.0 becomes 450.0 for LHN95toEllipsoid
                             // and 350.0 for EllipsoidtoLHN95.
-                            height = height + tmp * Delta;
+                            height = height + sign * Delta;
                         }
                         return DeltaH;
                     }
@@ -204,18 +204,18 @@ namespace dortavel.geodesy.chgeo.v04r
                 // beside this assembly, unless a directory has been set programmatically.
                 if (datfile == null)
                 {
-                    string nmnaPath = Reframe.DatasetsDir;
-                    if (nmnaPath == null)
+                    string datasetPath = Reframe.DatasetsDir;
+                    if (datasetPath == null)
                     {
-                        nmnaPath = System.IO.Path.Combine(
+                        datasetPath = System.IO.Path.Combine(
                             System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             "datasets");
                     }
 
-                    nmnaPath = System.IO.Path.Combine(nmnaPath, filename);
+                    datasetPath = System.IO.Path.Combine(datasetPath, filename);
                     // A missing file raises FileNotFoundException here, which is rethrown below;
                     // any other read or parse failure becomes FileLoadException.
-                    datfile = new FileStream(nmnaPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    datfile = new FileStream(datasetPath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 }
 
                 // Header layout: six doubles, two Int32 dimensions, one unit byte, then DIMX*DIMY
