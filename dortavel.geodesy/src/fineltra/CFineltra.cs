@@ -138,7 +138,7 @@ namespace dortavel.geodesy.fineltra
 
         private static System.IO.Stream getEmbeddedResource(string filename)
         {
-            return resources.binaries.getEmbeddedResource(filename) as System.IO.Stream;
+            return resources.binaries.getEmbeddedResource(filename);
 
         }
 
@@ -428,7 +428,7 @@ namespace dortavel.geodesy.fineltra
                     binWriter.Write(Convert.ToInt32(strVDP1));
                 } else 
                 {
-                    binWriter.Write(Convert.ToInt32((string) null));
+                    binWriter.Write(Convert.ToInt32(null));
                 }
                 if (strVDP2 != "")
                 {
@@ -436,7 +436,7 @@ namespace dortavel.geodesy.fineltra
                 }
                 else
                 {
-                    binWriter.Write(Convert.ToInt32((string) null));
+                    binWriter.Write(Convert.ToInt32(null));
                 }
             }
 

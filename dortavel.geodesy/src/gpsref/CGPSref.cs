@@ -203,10 +203,9 @@ namespace dortavel.geodesy.gpsref
 						// rad.
 						double DAngleE = DegToRadAngle(east);
 						double DAngleN = DegToRadAngle(north);
-						double dH = height;
 
 						// Transformation from geographic ETRS89(ETRF93) to geocentric ETRS89(ETRF93)
-						CGlobalTransformation.GeographicToGeocentric(DAngleN, DAngleE, dH,
+						CGlobalTransformation.GeographicToGeocentric(DAngleN, DAngleE, height,
 							"grs80", ref laX, ref laY, ref laZ);
 
 						// Transformation from geocentric to local ETRS89/WGS84 to Bessel 1841
@@ -255,10 +254,9 @@ namespace dortavel.geodesy.gpsref
 					case ProjectionChange.ETRF93GeographicGon_to_LV95:
 						double DGGE = GonToRadAngle(east);
 						double DGGN = GonToRadAngle(north);
-						double DGGH = height;
 
 						// Transformation from geographic ETRS89(ETRF93) to geocentric ETRS89(ETRF93)
-						CGlobalTransformation.GeographicToGeocentric(DGGN, DGGE, DGGH,
+						CGlobalTransformation.GeographicToGeocentric(DGGN, DGGE, height,
 							"grs80", ref laX, ref laY, ref laZ);
 
 						// Transformation from geocentric to local ETRS89/WGS84 to Bessel 1841
@@ -305,10 +303,9 @@ namespace dortavel.geodesy.gpsref
 					case ProjectionChange.WGS84GeographicDeg_to_LV95:
 						double dAngleE = DegToRadAngle(east);
 						double dAngleN = DegToRadAngle(north);
-						double dWH = height;
 
 						// Transformation from geographic WGS84 (G1150) to geocentric WGS84 (G1150)
-						CGlobalTransformation.GeographicToGeocentric(dAngleN, dAngleE, dWH,
+						CGlobalTransformation.GeographicToGeocentric(dAngleN, dAngleE, height,
 							"wgs84", ref laX, ref laY, ref laZ);
 
 						// Transformation from geocentric to local WGS84 to Bessel 1841
@@ -330,10 +327,9 @@ namespace dortavel.geodesy.gpsref
 					case ProjectionChange.WGS84GeographicGon_to_LV95:
 						double DGWE = GonToRadAngle(east);
 						double DGWN = GonToRadAngle(north);
-						double DGWH = height;
 
 						// Transformation from geographic WGS84 (G1150) to geocentric WGS84 (G1150)
-						CGlobalTransformation.GeographicToGeocentric(DGWN, DGWE, DGWH,
+						CGlobalTransformation.GeographicToGeocentric(DGWN, DGWE, height,
 							"wgs84", ref laX, ref laY, ref laZ);
 
 						// Transformation from geocentric to local WGS84 to Bessel 1841
@@ -658,7 +654,7 @@ namespace dortavel.geodesy.gpsref
 				double ang_sec = ((dec - ang_deg) * 60.0 - ang_min) * 60.0;
 				// Packs the angle as DD.MMSSsss. For example, 46.51 gives 46 + 30/100 + 36/10000 =
 				// 46.3036; the sign applies to the whole packed value.
-				dms = ang_sig * (ang_deg + ((double)ang_min) / 100.0 + ang_sec / 10000.0);
+				dms = ang_sig * (ang_deg + ang_min / 100.0 + ang_sec / 10000.0);
 			}
 			else if (format == "EM")
 			{
@@ -675,9 +671,7 @@ namespace dortavel.geodesy.gpsref
 		/// <returns>Value of the angle {@code a} in double decimal.</returns>
 		static private double RadToDegAngle(double rad)
 		{
-			double deg;
-			deg = rad * 180.0 / Math.PI;
-			return deg;
+			return rad * 180.0 / Math.PI;
 		}
 
 		/// <summary>Convert degrees to radians</summary>
@@ -685,9 +679,7 @@ namespace dortavel.geodesy.gpsref
 		/// <returns>Value of the angle {@code a} in radians</returns>
 		static private double DegToRadAngle(double deg)
 		{
-			double rad;
-			rad = deg * Math.PI / 180.0;
-			return rad;
+			return deg * Math.PI / 180.0;
 		}
 
 		/// <summary>Convert radians to gons (<b>gon</b>)</summary>
@@ -695,9 +687,7 @@ namespace dortavel.geodesy.gpsref
 		/// <returns>Value of the angle {@code a} in gon</returns>
 		static private double RadToGonAngle(double rad)
 		{
-			double gon;
-			gon = rad * 200.0 / Math.PI;
-			return gon;
+			return rad * 200.0 / Math.PI;
 		}
 
 		/// <summary>Convert gons (<b>gon</b> into radians</summary>
@@ -705,9 +695,7 @@ namespace dortavel.geodesy.gpsref
 		/// <returns>Value of the angle {@code a} in radians</returns>
 		static private double GonToRadAngle(double gon)
 		{
-			double rad;
-			rad = gon * Math.PI / 200.0;
-			return rad;
+			return gon * Math.PI / 200.0;
 		}
 
 		/// <summary>Border check that accepts no coordinates</summary>

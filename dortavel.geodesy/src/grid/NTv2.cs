@@ -491,10 +491,8 @@ namespace dortavel.geodesy.grid
             double lat_n = lat_s + sub_grids[subGridId].lat_inc;
             double long_e = sub_grids[subGridId].e_long + ((grid_col) * sub_grids[subGridId].long_inc);
             double long_w = long_e + sub_grids[subGridId].long_inc;
-            // long_a is only a copy of long_w, giving the cell width as one long_inc.
-            double long_a = long_w;
             double fx = (lat_p - lat_s) / (lat_n - lat_s);
-            double fy = (lon_p - long_e) / (long_a - long_e);
+            double fy = (lon_p - long_e) / (long_w - long_e);
             lon_corr = nodeVal_lo.GetLonShift() + ((nodeVal_lu.GetLonShift() - nodeVal_lo.GetLonShift()) * fx)
                 + ((nodeVal_ro.GetLonShift() - nodeVal_lo.GetLonShift()) * fy)
                 + ((nodeVal_lo.GetLonShift() - nodeVal_lu.GetLonShift() + nodeVal_ru.GetLonShift() - nodeVal_ro.GetLonShift()) * fx * fy);

@@ -319,7 +319,6 @@ namespace dortavel.geodesy.htrans
             double U, V;
             double[] Z = new double[9];
             double[] G = new double[9];
-            double Value = 0;
 
             // Edge nodes are moved one step inward so all nine stencil reads stay inside the
             // array.
@@ -356,9 +355,8 @@ namespace dortavel.geodesy.htrans
             G[6] = (Z[1] - Z[5]) / 2 + (Z[4] - Z[2] - Z[8] + Z[6]) / 4;
             G[7] = (Z[7] - Z[3]) / 2 + (Z[2] + Z[4] - Z[6] - Z[8]) / 4;
             G[8] = Z[0] - (Z[1] + Z[3] + Z[5] + Z[7]) / 2 + (Z[2] + Z[4] + Z[6] + Z[8]) / 4;
-            Value = G[0] + G[1] * U + G[2] * V + G[3] * U * V + G[4] * U * U + G[5] * V * V + G[6] * U * V * V +
+            return G[0] + G[1] * U + G[2] * V + G[3] * U * V + G[4] * U * U + G[5] * V * V + G[6] * U * V * V +
                     G[7] * U * U * V + G[8] * U * U * V * V;
-            return Value;
         }
     }
     #endregion

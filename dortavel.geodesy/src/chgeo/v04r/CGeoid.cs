@@ -109,10 +109,8 @@ namespace dortavel.geodesy.chgeo.v04r
             lock (_threadLock) { 
                 int sign;            // Sign of the correction
                 double Delta = 0.0;  // Value from grid
-                double DeltaH = 0.0; // Height geoid delta
 
                 Delta = 0.0;
-                DeltaH = 0.0;
 
                 //First time, we need to read the CHGeo empb files text files
                 if (!m_FileAlreadyRead)
@@ -132,7 +130,6 @@ namespace dortavel.geodesy.chgeo.v04r
                         // the grid's own frame.
                         GridPos(east, north, ref Ypos, ref Xpos);   // X,Y to grid position
                         Delta = BiQuadratic(m_Geoid, Ypos, Xpos);   // compute undulation
-                        DeltaH = Delta;
                         // ComputeQuoteOnly and LHN95toEllipsoid both give +1, but the delta is
                         // applied to the height only for LHN95toEllipsoid.
                         if (transformation == HeightTransformation.EllipsoidtoLHN95)
@@ -149,7 +146,7 @@ namespace dortavel.geodesy.chgeo.v04r
                             // and 350.0 for EllipsoidtoLHN95.
                             height = height + sign * Delta;
                         }
-                        return DeltaH;
+                        return Delta;
                     }
                     catch(Exception)
                     {                                    
@@ -337,7 +334,6 @@ namespace dortavel.geodesy.chgeo.v04r
             double U, V;
             double[] Z = new double[9];
             double[] G = new double[9];
-            double Value = 0;
 
             // The stencil centre is the nearest node; edge nodes are moved one step inward so the
             // 3x3 neighbourhood stays inside the array, which leaves U or V up to about 1.5 at the
@@ -381,9 +377,8 @@ namespace dortavel.geodesy.chgeo.v04r
                 G[8] = Z[0] - (Z[1] + Z[3] + Z[5] + Z[7]) / 2 + (Z[2] + Z[4] + Z[6] + Z[8]) / 4;
                 // The nine coefficients reproduce all nine stencil values exactly: with U=V=0 the
                 // result is Z[0], and with U=1, V=0 it is Z[5].
-                Value = G[0] + G[1] * U + G[2] * V + G[3] * U * V + G[4] * U * U + G[5] * V * V + G[6] * U * V * V +
+                return G[0] + G[1] * U + G[2] * V + G[3] * U * V + G[4] * U * U + G[5] * V * V + G[6] * U * V * V +
                         G[7] * U * U * V + G[8] * U * U * V * V;
-                return Value;
             }
             catch (Exception)
             {

@@ -105,7 +105,6 @@ namespace dortavel.geodesy.chgeo.v98r
 		{
 			double Ygrd, Xgrd, Geo;
 			int HoeVz;
-			double val, returnVal;
 
 			// The lock guards both the lazy grid load and the static header. Without it, two first
 			// callers could read the file at the same time.
@@ -113,7 +112,6 @@ namespace dortavel.geodesy.chgeo.v98r
 			{ // force thread safety - prevent re-entrancy
 				Ygrd = 0.0;
 				Xgrd = 0.0;
-				val = 0.0;
 
 				// Read file only if not already initialized ones
 				if (!(m_FileAlreadyRead))
@@ -135,7 +133,6 @@ namespace dortavel.geodesy.chgeo.v98r
 
 					// The undulation N is returned in every mode. In the two conversion modes,
 					// height is also adjusted in place.
-					val = Geo;
 
 					// EllipsoidtoCHGeo98 computes HN = h - N; CHGeo98toEllipsoid computes h = HN +
 					// N.
@@ -146,7 +143,6 @@ namespace dortavel.geodesy.chgeo.v98r
 
 					if (transformation != HeightTransformation.ComputeQuoteOnly)
 						height = height + HoeVz * Geo;
-					returnVal = val;
 				}
 				else
 				{
@@ -156,12 +152,12 @@ namespace dortavel.geodesy.chgeo.v98r
 				}
 
 			} // end lock
-			return returnVal;
+			return Geo;
 		}
 
 		private static Stream getEmbeddedResource(string filename)
 		{
-			return resources.binaries.getEmbeddedResource(filename) as Stream;
+			return resources.binaries.getEmbeddedResource(filename);
 		}
 
 		/// <summary> Read NTv2 file into data</summary>
@@ -371,7 +367,6 @@ namespace dortavel.geodesy.chgeo.v98r
 			double dX, dY;
 			double[] a = new double[9];
 			double[] c = new double[9];
-			double val = 0;
 
 			// Calculate internal rounding
 			CX = (int)System.Math.Round(Xpos);
@@ -419,11 +414,9 @@ namespace dortavel.geodesy.chgeo.v98r
 			c[8] = a[0] - (a[1] + a[3] + a[5] + a[7]) / 2.0 + (a[2] + a[4] + a[6] + a[8]) / 4.0;
 
 			// compute quadratic element to get value
-			val = c[0] + c[1] * dX + c[2] * dY + c[3] * dX * dY + c[4] * dX * dX
+			return c[0] + c[1] * dX + c[2] * dY + c[3] * dX * dY + c[4] * dX * dX
 				+ c[5] * dY * dY + c[6] * dX * dY * dY + c[7] * dX * dX * dY
 				+ c[8] * dX * dX * dY * dY;
-
-			return val;
 		}
 
 	}
