@@ -10,7 +10,7 @@ using dortavel.geodesy.htrans;
 namespace GeodesyExample
 {
     /// <summary>
-    /// Calls the geodesy library as a caller would, one verb per job family, on numbers typed on
+    /// Calls the geodesy library as a caller would, one verb per part of the library, on numbers typed on
     /// the command line, and prints the result. The datasets come from the "datasets" folder beside
     /// the library (or, with DATASETS.XML beside it, from the resources assembly).
     /// </summary>

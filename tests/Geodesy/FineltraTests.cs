@@ -157,7 +157,7 @@ namespace Program.Tests.Geodesy
         }
 
         [Fact]
-        public void WithDatasetsXmlAndNoDatasetsFolderTheEmbeddedDataServeEveryJob()
+        public void WithDatasetsXmlAndNoDatasetsFolderTheEmbeddedDataServeTheTransformations()
         {
             // A copy of the assemblies with DATASETS.XML beside them and no datasets folder, run in
             // its own AppDomain so that the loaded datasets of the other tests stay as they are.

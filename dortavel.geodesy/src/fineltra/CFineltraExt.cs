@@ -866,7 +866,7 @@ namespace dortavel.geodesy.fineltra
             bw.Write(barr);
             // Copies the first three text lines as 80-char records. The third must begin with the
             // triangle-definition keyword, case-insensitively.
-            for (int i = 0; i < 3; i++) //Copy the hearder
+            for (int i = 0; i < 3; i++) //Copy the header
             {
                 // Each line is padded and cut to exactly 80 characters. Longer lines lose their
                 // tail.

@@ -394,9 +394,8 @@ namespace dortavel.geodesy.gpsref
 						// Transformation from geocentric local ETRS89/WGS84 to geographic ETRS89(ETRF93)
 						CGlobalTransformation.GeocentricToGeographic(laX, laY, laZ,
 							"grs80", ref laL1, ref laP1, ref laH);
-						// GeocentricToGeographic fills laL1 and laP1 in the opposite order from
-						// the argument order used by GeographicToGeocentric, so these two are
-						// swapped when written back to east and north.
+						// laL1 holds the latitude and laP1 the longitude, so laP1 is written back to
+						// east and laL1 to north.
 						laP1 = RadToDegAngle(laP1);
 						laL1 = RadToDegAngle(laL1);
 						east = laP1;
@@ -789,7 +788,7 @@ namespace dortavel.geodesy.gpsref
 		}
 
 		/// <summary>
-		///Check if entered ETRF93(ETRS89) coordinates are in the boundary of Switzerland in Maritime angle system
+		///Check if entered ETRF93(ETRS89) coordinates are in the boundary of Switzerland in gon
 		/// </summary>
 		/// <param name="east">Input coordinate east</param>
 		/// <param name="north">Input coordinate north</param>

@@ -325,8 +325,8 @@ namespace dortavel.geodesy.chgeo.v04r
         /// Bi-Quadratic interpolation
         /// </summary>
         /// <param name="grid">Grid</param>
-        /// <param name="Ypos">North</param>
-        /// <param name="Xpos">East</param>
+        /// <param name="Ypos">East</param>
+        /// <param name="Xpos">North</param>
         /// <returns>Value</returns>
         private static double BiQuadratic(float[,] grid, double Ypos, double Xpos)
         {

@@ -53,17 +53,17 @@ namespace dortavel.geodesy.chgeo.v98r
 		private struct Header
 		{
 
-			/// <summary>Y minimum in arcsec</summary>
+			/// <summary>Y minimum in metres</summary>
 			public double MINY;
-			/// <summary>Y maximum in arcsec</summary>
+			/// <summary>Y maximum in metres</summary>
 			public double MAXY;
-			/// <summary>X minimum in arcsec</summary>
+			/// <summary>X minimum in metres</summary>
 			public double MINX;
-			/// <summary>X maximium in arcsec</summary>
+			/// <summary>X maximum in metres</summary>
 			public double MAXX;
-			/// <summary>Resolution of grid in y in arcsec</summary>
+			/// <summary>Resolution of grid in y in metres</summary>
 			public double MESY;
-			/// <summary>Resolution of grid in x in arcsec</summary>
+			/// <summary>Resolution of grid in x in metres</summary>
 			public double MESX;
 			/// <summary>Matrix dimension in y</summary>
 			public Int32 DIMY;
@@ -125,7 +125,7 @@ namespace dortavel.geodesy.chgeo.v98r
 				// check coordinates if in border and fix them if allowed
 				if (CheckBorder(ref east, ref north))
 				{
-					// consir the grid zero position
+					// consider the grid zero position
 					GridPos(east, north, ref Ygrd, ref Xgrd);
 
 					// Do the interpolation in 8 directions
@@ -160,7 +160,7 @@ namespace dortavel.geodesy.chgeo.v98r
 			return resources.binaries.getEmbeddedResource(filename);
 		}
 
-		/// <summary> Read NTv2 file into data</summary>
+		/// <summary> Read the grid file into data</summary>
 		///
 		/// <param name="data">Return the raw data float array</param>
 		/// <param name="filename">Filename as string if not in current module directory</param>
