@@ -353,8 +353,8 @@ namespace dortavel.geodesy.fineltra
         //PARAMETERS: <b>
         //              y0 (double) : Easting of the western border of the spatial index grid
         //              x0 (double) : Northing of the southern border of the spatial index grid
-        //              dimy (int)  : Number of rows in the spatial index grid
-        //              dimx (int)  : Number of columns in the spatial index grid
+        //              dimy (int)  : Number of columns (easting cells) in the spatial index grid
+        //              dimx (int)  : Number of rows (northing cells) in the spatial index grid
         //              cellsize(double) : The width of a spatial index cell in meters</b>
         //
         //RETURNS: <b>
@@ -1322,8 +1322,8 @@ namespace dortavel.geodesy.fineltra
         //PARAMETERS: <b>
         //              Y Easting,
         //              X Northing,
-        //              Ygrd Row number, by Ref
-        //              Xgrd Column number, by Ref</b>
+        //              Ygrd Column number, by Ref
+        //              Xgrd Row number, by Ref</b>
         //
         //RETURNS: <b>
         //              Ygrd, Xgrd are set in row column grid notation</b>
@@ -1345,8 +1345,8 @@ namespace dortavel.geodesy.fineltra
         //PARAMETERS: <b>
         //              Y Easting,
         //              X Northing,
-        //              Ygrd Row number, by Ref
-        //              Xgrd Column number, by Ref</b>
+        //              Ygrd Column number, by Ref
+        //              Xgrd Row number, by Ref</b>
         //
         //RETURNS: <b>
         //              Ygrd, Xgrd are set in row column grid notation</b>
