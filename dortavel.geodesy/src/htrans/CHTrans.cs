@@ -101,7 +101,7 @@ namespace dortavel.geodesy.htrans
             double Xpos = 0.0;
             lock (_threadLock)
             {
-                int tmp;
+                int sign;
                 double Delta = 0.0;
                 double B = 0.0;
                 double Korr = 0.0;
@@ -129,17 +129,17 @@ namespace dortavel.geodesy.htrans
 
                         if (transformation == HeightTransformation.LHN95toLN02)
                         {
-                            tmp = -1;
+                            sign = -1;
                         }
                         else
                         {
-                            tmp = 1;
+                            sign = 1;
                         }
                         // The correction is applied as delta minus Korr minus B times the current
                         // height over SCHWERE; the reverse uses the same terms with the opposite
                         // sign. Example: Delta 0.1, Korr 0.02, B 9.8, height 1000 gives 1000 +
                         // (0.1 - 0.02 - 0.01) = 1000.07.
-                        height = height + tmp * (Delta - Korr - B * height / SCHWERE);
+                        height = height + sign * (Delta - Korr - B * height / SCHWERE);
                     }
                     catch (Exception)
                     {
@@ -190,16 +190,16 @@ namespace dortavel.geodesy.htrans
                 // beside this assembly, unless a directory has been set programmatically.
                 if (datfile == null)
                 {
-                    string nmnaPath = Reframe.DatasetsDir;
-                    if (nmnaPath == null)
+                    string datasetPath = Reframe.DatasetsDir;
+                    if (datasetPath == null)
                     {
-                        nmnaPath = System.IO.Path.Combine(
+                        datasetPath = System.IO.Path.Combine(
                             System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             "datasets");
                     }
 
-                    nmnaPath = System.IO.Path.Combine(nmnaPath, filename);
-                    datfile = new FileStream(nmnaPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    datasetPath = System.IO.Path.Combine(datasetPath, filename);
+                    datfile = new FileStream(datasetPath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 }
 
                 // Same binary layout as the geoid grid: header, then rows of DIMX singles.
@@ -310,8 +310,8 @@ namespace dortavel.geodesy.htrans
         /// Bi-Quadratic interpolation
         /// </summary>
         /// <param name="grid">Grid</param>
-        /// <param name="Ypos">North</param>
-        /// <param name="Xpos">East</param>
+        /// <param name="Ypos">East</param>
+        /// <param name="Xpos">North</param>
         /// <returns>Value</returns>
         private static double BiQuadratic(float[,] grid, double Ypos, double Xpos)
         {
@@ -319,7 +319,6 @@ namespace dortavel.geodesy.htrans
             double U, V;
             double[] Z = new double[9];
             double[] G = new double[9];
-            double Value = 0;
 
             // Edge nodes are moved one step inward so all nine stencil reads stay inside the
             // array.
@@ -356,9 +355,8 @@ namespace dortavel.geodesy.htrans
             G[6] = (Z[1] - Z[5]) / 2 + (Z[4] - Z[2] - Z[8] + Z[6]) / 4;
             G[7] = (Z[7] - Z[3]) / 2 + (Z[2] + Z[4] - Z[6] - Z[8]) / 4;
             G[8] = Z[0] - (Z[1] + Z[3] + Z[5] + Z[7]) / 2 + (Z[2] + Z[4] + Z[6] + Z[8]) / 4;
-            Value = G[0] + G[1] * U + G[2] * V + G[3] * U * V + G[4] * U * U + G[5] * V * V + G[6] * U * V * V +
+            return G[0] + G[1] * U + G[2] * V + G[3] * U * V + G[4] * U * U + G[5] * V * V + G[6] * U * V * V +
                     G[7] * U * U * V + G[8] * U * U * V * V;
-            return Value;
         }
     }
     #endregion

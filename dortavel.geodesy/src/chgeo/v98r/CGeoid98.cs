@@ -53,17 +53,17 @@ namespace dortavel.geodesy.chgeo.v98r
 		private struct Header
 		{
 
-			/// <summary>Y minimum in arcsec</summary>
+			/// <summary>Y minimum in metres</summary>
 			public double MINY;
-			/// <summary>Y maximum in arcsec</summary>
+			/// <summary>Y maximum in metres</summary>
 			public double MAXY;
-			/// <summary>X minimum in arcsec</summary>
+			/// <summary>X minimum in metres</summary>
 			public double MINX;
-			/// <summary>X maximium in arcsec</summary>
+			/// <summary>X maximum in metres</summary>
 			public double MAXX;
-			/// <summary>Resolution of grid in y in arcsec</summary>
+			/// <summary>Resolution of grid in y in metres</summary>
 			public double MESY;
-			/// <summary>Resolution of grid in x in arcsec</summary>
+			/// <summary>Resolution of grid in x in metres</summary>
 			public double MESX;
 			/// <summary>Matrix dimension in y</summary>
 			public Int32 DIMY;
@@ -105,7 +105,6 @@ namespace dortavel.geodesy.chgeo.v98r
 		{
 			double Ygrd, Xgrd, Geo;
 			int HoeVz;
-			double val, returnVal;
 
 			// The lock guards both the lazy grid load and the static header. Without it, two first
 			// callers could read the file at the same time.
@@ -113,7 +112,6 @@ namespace dortavel.geodesy.chgeo.v98r
 			{ // force thread safety - prevent re-entrancy
 				Ygrd = 0.0;
 				Xgrd = 0.0;
-				val = 0.0;
 
 				// Read file only if not already initialized ones
 				if (!(m_FileAlreadyRead))
@@ -127,7 +125,7 @@ namespace dortavel.geodesy.chgeo.v98r
 				// check coordinates if in border and fix them if allowed
 				if (CheckBorder(ref east, ref north))
 				{
-					// consir the grid zero position
+					// consider the grid zero position
 					GridPos(east, north, ref Ygrd, ref Xgrd);
 
 					// Do the interpolation in 8 directions
@@ -135,7 +133,6 @@ namespace dortavel.geodesy.chgeo.v98r
 
 					// The undulation N is returned in every mode. In the two conversion modes,
 					// height is also adjusted in place.
-					val = Geo;
 
 					// EllipsoidtoCHGeo98 computes HN = h - N; CHGeo98toEllipsoid computes h = HN +
 					// N.
@@ -146,7 +143,6 @@ namespace dortavel.geodesy.chgeo.v98r
 
 					if (transformation != HeightTransformation.ComputeQuoteOnly)
 						height = height + HoeVz * Geo;
-					returnVal = val;
 				}
 				else
 				{
@@ -156,15 +152,15 @@ namespace dortavel.geodesy.chgeo.v98r
 				}
 
 			} // end lock
-			return returnVal;
+			return Geo;
 		}
 
 		private static Stream getEmbeddedResource(string filename)
 		{
-			return resources.binaries.getEmbeddedResource(filename) as Stream;
+			return resources.binaries.getEmbeddedResource(filename);
 		}
 
-		/// <summary> Read NTv2 file into data</summary>
+		/// <summary> Read the grid file into data</summary>
 		///
 		/// <param name="data">Return the raw data float array</param>
 		/// <param name="filename">Filename as string if not in current module directory</param>
@@ -371,7 +367,6 @@ namespace dortavel.geodesy.chgeo.v98r
 			double dX, dY;
 			double[] a = new double[9];
 			double[] c = new double[9];
-			double val = 0;
 
 			// Calculate internal rounding
 			CX = (int)System.Math.Round(Xpos);
@@ -419,11 +414,9 @@ namespace dortavel.geodesy.chgeo.v98r
 			c[8] = a[0] - (a[1] + a[3] + a[5] + a[7]) / 2.0 + (a[2] + a[4] + a[6] + a[8]) / 4.0;
 
 			// compute quadratic element to get value
-			val = c[0] + c[1] * dX + c[2] * dY + c[3] * dX * dY + c[4] * dX * dX
+			return c[0] + c[1] * dX + c[2] * dY + c[3] * dX * dY + c[4] * dX * dX
 				+ c[5] * dY * dY + c[6] * dX * dY * dY + c[7] * dX * dX * dY
 				+ c[8] * dX * dX * dY * dY;
-
-			return val;
 		}
 
 	}
