@@ -9,11 +9,6 @@ namespace SeldeVik.LabelingSetupGui
     public class IsObstacleCellHandler : CheckBoxLabelingTreeGridCellHandler
     {
         /// <summary>
-        /// Define BooleanValue consts
-        /// </summary>
-        const bool TRUE = true;
-
-        /// <summary>
         /// Define Constructor for instantiate Handler
         /// </summary>
         /// <param name="tgv">TreeGridView</param>
@@ -35,7 +30,7 @@ namespace SeldeVik.LabelingSetupGui
             {
                 PutCellValue(tgn, -1);
             }
-            else if (b.Value == TRUE)
+            else if (b.Value)
             {
                 PutCellValue(tgn, 1);
             }
@@ -58,11 +53,11 @@ namespace SeldeVik.LabelingSetupGui
             // on save.
             if (iValue == 1)
             {
-                bValue = TRUE;
+                bValue = true;
             }
             else
             {
-                bValue = !TRUE;
+                bValue = false;
             }
             GetUsableTagObject(tgn).IsObstaclePresentedValue = bValue;
         }

@@ -101,7 +101,7 @@ namespace SeldeVik.LabelingSetupGui.Interfaces
 					{
 						// Assumes InnerException is non-null; if it is null, a
 						// NullReferenceException replaces the original error.
-						String foo = e.InnerException.Message;
+						String innerMessage = e.InnerException.Message;
                     }
 					// If the serializer construction above failed, the expression builder
 					// serializer is still in use here.
